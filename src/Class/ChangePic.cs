@@ -1,0 +1,93 @@
+using System;
+using System.Drawing;
+using System.Windows;
+using System.Windows.Media.Imaging;
+using System.Windows.Media;
+using Microsoft.Win32;
+using System.IO;
+using System.Net;
+
+namespace NordaRo.Class
+{
+    public class ChangePic
+    {
+        /// <summary>
+        /// The cast requires a BitmapSource; other ImageSource types such as DrawingImage throw
+        /// InvalidCastException.
+        /// </summary>
+        public static Bitmap ImageSourceToBitmap(ImageSource imageSource)
+        {
+            BitmapSource m = (BitmapSource)imageSource;
+            Bitmap bmp = new Bitmap(m.PixelWidth, m.PixelHeight, System.Drawing.Imaging.PixelFormat.Format32bppPArgb);
+            System.Drawing.Imaging.BitmapData data = bmp.LockBits(new Rectangle(System.Drawing.Point.Empty, bmp.Size),
+                System.Drawing.Imaging.ImageLockMode.WriteOnly,
+                System.Drawing.Imaging.PixelFormat.Format32bppPArgb);
+            // Raw pixels are copied in the source's own layout into a 4-byte-per-pixel
+            // premultiplied ARGB buffer. The source is therefore expected to be 32 bits per pixel.
+            // Int32Rect.Empty copies the whole image.
+            m.CopyPixels(Int32Rect.Empty, data.Scan0, data.Height * data.Stride, data.Stride);
+            bmp.UnlockBits(data);
+            return bmp;
+        }
+
+        public static BitmapImage BitmapToBitmapImage(Bitmap bitmap)
+        {
+            using (MemoryStream memory = new MemoryStream())
+            {
+                bitmap.Save(memory, System.Drawing.Imaging.ImageFormat.Bmp);
+                memory.Position = 0;
+                BitmapImage bitmapImage = new BitmapImage();
+                bitmapImage.BeginInit();
+                // OnLoad decodes during EndInit, so the MemoryStream can be disposed when the
+                // using block ends.
+                bitmapImage.CacheOption = BitmapCacheOption.OnLoad;
+                bitmapImage.StreamSource = memory;
+                bitmapImage.EndInit();
+                // Freezing makes the image read-only and usable from threads other than the one
+                // that created it.
+                bitmapImage.Freeze();
+                return bitmapImage;
+            }
+        }
+
+        /// <summary>
+        /// Returns null on any failure, including a bad URL, network errors and HTTP error
+        /// statuses, which GetResponse throws on.
+        /// </summary>
+        public static byte[] GetImageFromResponse(string url, string cookie = null)
+        {
+            try
+            {
+                WebRequest webRequest = WebRequest.Create(url);
+                if (!string.IsNullOrWhiteSpace(cookie))
+                {
+                    webRequest.Headers[HttpRequestHeader.Cookie] = cookie;
+                }
+                WebResponse webResponse = webRequest.GetResponse();
+                using (Stream responseStream = webResponse.GetResponseStream())
+                {
+                    using (MemoryStream memoryStream = new MemoryStream())
+                    {
+                        byte[] array = new byte[1024];
+                        int num = 0;
+                        int num2;
+                        do
+                        {
+                            // The first pass writes zero bytes; each later pass writes the chunk
+                            // from the previous Read. The loop stops when Read returns 0.
+                            memoryStream.Write(array, 0, num);
+                            num2 = responseStream.Read(array, 0, array.Length);
+                            num = num2;
+                        }
+                        while (num2 != 0);
+                        return memoryStream.ToArray();
+                    }
+                }
+            }
+            catch (System.Exception)
+            {
+                return null;
+            }
+        }
+    }
+}

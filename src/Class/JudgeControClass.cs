@@ -1,0 +1,45 @@
+using System.Windows.Controls;
+
+namespace NordaRo.Class
+{
+    class JudgeControClass
+    {
+        /// <summary>
+        /// 判断ScrollViewer是否滚动到底部
+        /// </summary>
+        /// <param name="s"></param>
+        /// <returns></returns>
+        public static bool IsVerticalScrollBarAtButtom(ScrollViewer s)
+        {
+            double verticalOffset = s.VerticalOffset;
+            double viewportHeight = s.ViewportHeight;
+            double extentHeight = s.ExtentHeight;
+            bool bottom;
+            if (verticalOffset != 0)
+            {
+                // This is an exact double comparison, so fractional layout values can miss the
+                // bottom by a tiny amount.
+                if (verticalOffset + viewportHeight == extentHeight)
+                {
+                    bottom = true;
+                }
+                else
+                {
+                    bottom = false;
+                }
+            }
+            else
+            {
+                bottom = false;
+            }
+            if (s.VerticalScrollBarVisibility ==
+            System.Windows.Controls.ScrollBarVisibility.Disabled ||
+            s.VerticalScrollBarVisibility ==
+            System.Windows.Controls.ScrollBarVisibility.Hidden)
+            {
+                bottom = true;
+            }
+            return bottom;
+        }
+    }
+}

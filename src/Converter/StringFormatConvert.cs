@@ -1,0 +1,47 @@
+using System;
+using System.Globalization;
+using System.Windows;
+using System.Windows.Data;
+
+namespace NordaRo.Converter
+{
+    //格式化字符串，空格换行
+
+    /// <summary>
+    /// 格式化字符串，空格换行
+    /// </summary>
+    public class StringFormatConvert : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            // Only full-width spaces become CRLF line breaks; ordinary spaces stay. A null value
+            // throws NullReferenceException.
+            return value.ToString().Replace("　", "\r\n");
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotImplementedException();
+        }
+    }
+
+    /// <summary>
+    /// 电子书显示格式化
+    /// </summary>
+    public class FontToSizeConvert : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            int Probate;
+            // Any value that parses as an int gives 28, for example "12". Anything else gives 20,
+            // including null and "abc".
+            return value != null && int.TryParse(value.ToString(), out Probate) ? 28 : 20;
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotImplementedException();
+        }
+    }
+
+}

@@ -1,0 +1,43 @@
+using NordaRo.Class.Enum;
+using NordaRo.Modules.StashInDBModule.ViewModel;
+using Microsoft.Win32;
+using System;
+using WPF_GF;
+
+namespace NordaRo.ExportWord
+{
+    /// <summary>
+    /// 导出WORD
+    /// </summary>
+    public partial class ExportToWord
+    {
+        //导出Word文件
+        public static void ToWord(ToWordType toWordType)
+        {
+            var open = new SaveFileDialog();
+            open.Filter = "word files（*.doc）|*.doc";
+            // The stamp holds year, month, day and seconds only, with no hours or minutes.
+            open.FileName = Public_Class.GetEnumDescription(toWordType) + string.Format("{0:yyyyMMddss}", System.DateTime.Now); //设置保存时默认文件名
+
+            open.DefaultExt = "doc";
+            open.AddExtension = true;
+            open.RestoreDirectory = true;
+            // ShowDialog returns a nullable bool, so cancelling writes nothing.
+            if (open.ShowDialog() == true)
+            {
+                SetWord(open.FileName.ToString(), toWordType);
+                Action action = new Action(() =>
+                {
+                    // The wait and the open run on a thread-pool task, so the UI thread is not
+                    // blocked; Process.Start opens the file in the viewer associated with its
+                    // extension.
+                    System.Threading.Thread.Sleep(1000);
+                    System.Diagnostics.Process.Start(open.FileName.ToString());
+                });
+                var newTask = new System.Threading.Tasks.Task(action);
+                newTask.Start();
+            }
+        }
+
+    }
+}

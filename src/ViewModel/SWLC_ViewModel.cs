@@ -1,0 +1,64 @@
+using System;
+using System.Collections.ObjectModel;
+using System.Linq;
+using AutoUpgradeProgram.GeneralMethod;
+using NordaRo.Class;
+using NordaRo.Models;
+using Newtonsoft.Json.Linq;
+
+namespace NordaRo.ViewModel
+{
+    /// <summary>
+    /// Processing history of one registered mark, loaded synchronously from the service in the
+    /// constructor.
+    /// </summary>
+    class SWLC_ViewModel
+    {
+        public static SWLC_ViewModel Instance { get; set; }
+
+        public SWLC_ViewModel(string markNo, string markClass)
+        {
+            MarkNo = markNo;
+            MarkClass = markClass;
+            // Blocks the caller until getMarkProcess returns. A missing data.MarkProcess or a
+            // missing entry field throws, and Instance is then never set.
+            InitSW(markNo, markClass);
+
+            Instance = this;
+        }
+
+        public string MarkNo { get; set; }
+        public string MarkClass { get; set; }
+        /// <summary>
+        /// 商务流程
+        /// </summary>
+        public ObservableCollection<TransactionProcess> MarkCodeSW { get; set; }
+
+        /// <summary>
+        /// 商务流程
+        /// </summary>
+        /// <param name="MarkNo"></param>
+        /// <param name="MarkClass"></param>
+        private void InitSW(string MarkNo, string MarkClass)
+        {
+            MarkCodeSW = new ObservableCollection<TransactionProcess>();
+            string apiResult = QueryAPI.GetMarkNoDataPost(MarkNo, MarkClass, "getMarkProcess");
+            JObject JTemp2 = JObject.Parse(apiResult);
+            JArray JArrayTemp2 = JArray.Parse(JTemp2["data"]["MarkProcess"].ToString());
+            if (JArrayTemp2.Count > 0)
+            {
+                for (int j = 0; j < JArrayTemp2.Count(); j++)
+                {
+                    MarkCodeSW.Add(new TransactionProcess()
+                    {
+                        ID = j + 1,
+                        XiangMu = JArrayTemp2[j]["XiangMu"].ToString(),
+                        LiuchengDate = JArrayTemp2[j]["LiuchengDate"].ToString(),
+                        StepName = JArrayTemp2[j]["StepName"].ToString(),
+                        Inference = JArrayTemp2[j]["Inference"].ToString(),
+                    });
+                }
+            }
+        }
+    }
+}
