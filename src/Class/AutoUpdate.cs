@@ -30,7 +30,7 @@ namespace NordaRo.Class
             List<string> File_Name = new List<string>();
 
             // The update URL is stored encrypted in the app config and is decrypted before use.
-            string UpdateUrl = WPF_GF.Crypt.GfDeCrypt("<decrypt-key>", WPF_GF.Public_Class.GetAppConfig("UpdateUrl"));
+            string UpdateUrl = WPF_GF.Crypt.GfDeCrypt("CRYPT_KEY_PLACEHOLDER", WPF_GF.Public_Class.GetAppConfig("UpdateUrl"));
 
             // With no connection the user is told and an empty list comes back. Null comes back
             // only when an XPath query failed.

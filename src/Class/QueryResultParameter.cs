@@ -1,5 +1,4 @@
 using System.Windows;
-using NordaRo.View;
 using System.Drawing;
 using System.Data.SqlTypes;
 using System.Windows.Interop;

@@ -1,8 +1,6 @@
 using NordaRo.Class;
 using NordaRo.Models;
 
-using NordaRo.Pages;
-using NordaRo.View;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;

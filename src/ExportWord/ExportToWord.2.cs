@@ -1,4 +1,4 @@
-using NordaRo.Class.Enum;
+using static NordaRo.Class.Enum;
 using NordaRo.ViewModel;
 using Microsoft.Office.Interop.Word;
 using System;

@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
-using NordaRo.Class.Enum;
+using static NordaRo.Class.Enum;
 using NordaRo.ViewModel;
 using Application = Microsoft.Office.Interop.Word.Application;
 using Range = Microsoft.Office.Interop.Word.Range;

@@ -1,5 +1,4 @@
-using NordaRo.Class.Enum;
-using NordaRo.Modules.StashInDBModule.ViewModel;
+using static NordaRo.Class.Enum;
 using Microsoft.Win32;
 using System;
 using WPF_GF;

@@ -1,4 +1,4 @@
-using NordaRo.Class.Enum;
+using static NordaRo.Class.Enum;
 using GalaSoft.MvvmLight;
 
 namespace NordaRo.Models

@@ -65,7 +65,7 @@ namespace NordaRo.PageUIForFunction
         {
             if (Img_Cut.ImageSource == null)
             {
-                Public_Class.MessageBoxShow("请上传图片！！！");
+                Public_Class.MessageBoxShow("请上传图片！！！", false);
                 return;
             }
             Img_Cut.ImageSource = OriBmpSource as BitmapImage;
@@ -75,7 +75,7 @@ namespace NordaRo.PageUIForFunction
         {
             if (Img_Cut.ImageSource == null)
             {
-                Public_Class.MessageBoxShow("请上传图片！！！");
+                Public_Class.MessageBoxShow("请上传图片！！！", false);
                 return;
             }
             if (itype == 1)

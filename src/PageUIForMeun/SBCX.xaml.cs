@@ -10,7 +10,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using NordaRo.PageUIForQueryResultEdit;
 using NordaRo.Class;
-using NordaRo.Class.Enum;
+using static NordaRo.Class.Enum;
 using NordaRo.Models;
 
 namespace NordaRo.PageUIForMeun

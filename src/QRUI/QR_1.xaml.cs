@@ -84,6 +84,12 @@ namespace NordaRo.QRUI
             mainmuen.Show();
             this.Hide();
         }
+        private void Code_Click(object sender, RoutedEventArgs e)
+        {
+            QR_3 mainmuen = new QR_3();
+            mainmuen.Show();
+            this.Hide();
+        }
         private void WindowX_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
             Application.Current.Shutdown();

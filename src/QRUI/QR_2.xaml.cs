@@ -229,7 +229,6 @@ namespace NordaRo.QRUI
             // differ by one second.
             int sjc = (int)ts.TotalSeconds;
             string SignCode = QrCode + "|" + sjc.ToString();
-            // The argument order is (text, key) here and (key, text) in QR_3.GetQrLoginInf.
             SignCode = GF.Public.GfCrypt.EnCrypt(SignCode, "YOUR_SIGN_KEY");
             Dictionary<string, string> dict = new Dictionary<string, string>();
             dict.Add("SignCode", SignCode);

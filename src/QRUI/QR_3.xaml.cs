@@ -21,7 +21,7 @@ namespace NordaRo.QRUI
         public QR_3()
         {
             InitializeComponent();
-
+            LogHelper.Init();
         }
 
         private void Button_Click(object sender, RoutedEventArgs e)
@@ -178,7 +178,7 @@ namespace NordaRo.QRUI
             // truncating cast in QR_2.
             int sjc = Convert.ToInt32(ts.TotalSeconds);
             string SignCode = CheckCode + "|" + sjc.ToString();
-            SignCode = GF.Public.GfCrypt.EnCrypt("YOUR_SIGN_KEY", SignCode);
+            SignCode = GF.Public.GfCrypt.EnCrypt(SignCode, "YOUR_SIGN_KEY");
             Dictionary<string, string> dict = new Dictionary<string, string>();
             dict.Add("SignCode", SignCode);
             // The third argument is true here and false in QR_2, so the two requests are sent

@@ -14,7 +14,7 @@ using Newtonsoft.Json.Linq;
 using WPF_GF;
 using System.Windows.Media.Imaging;
 using System.Windows.Controls;
-using NordaRo.Class.Enum;
+using static NordaRo.Class.Enum;
 
 namespace NordaRo.ViewModel
 {

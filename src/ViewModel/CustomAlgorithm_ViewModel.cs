@@ -1,7 +1,7 @@
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using NordaRo.Class;
-using NordaRo.Class.Enum;
+using static NordaRo.Class.Enum;
 using NordaRo.Models;
 using Newtonsoft.Json.Linq;
 using System;

@@ -1,5 +1,4 @@
 using GalaSoft.MvvmLight;
-using NordaRo.Common;
 using NordaRo.Models;
 
 

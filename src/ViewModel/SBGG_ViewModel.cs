@@ -7,7 +7,7 @@ using Panuon.UI.Silver;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows.Media.Imaging;
-using static AutoUpgradeProgram.GeneralMethod;
+using AutoUpgradeProgram.GeneralMethod;
 using static NordaRo.Class.ChangePic;
 using static NordaRo.Class.Interface;
 
@@ -106,7 +106,7 @@ namespace NordaRo.ViewModel
                 MarkClass = MarkClass,
                 BulletinInfoList = new ObservableCollection<BulletinInfo>()
             };
-            var url = "https://api.example/gf/trademark/tm/getTmGGForMobile";
+            var url = WPF_GF.Public_Class.GetAppConfig("GGUrl") + "/gf/trademark/tm/getTmGGForMobile";
             // Both values are escaped because they go into the query string.
             var url1 = url + "?regNo=" + System.Uri.EscapeDataString(MarkNo) + "&classNo=" + System.Uri.EscapeDataString(MarkClass);
             var str = GetQuery(url1);

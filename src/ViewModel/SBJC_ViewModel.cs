@@ -694,7 +694,7 @@ namespace NordaRo.ViewModel
                     {
                         handler.UpdateMessage("正在生成文字信息...");
                     });
-                    Img_GetCon = QueryAPI.Img_GetContent(MonitorCaseData.ImgName, 1, 1);
+                    Img_GetCon = QueryAPI.Img_GetContent(MonitorCaseData.ImgName, 1, 1, "");
                 }
                 if (System.IO.File.Exists(TempPath)) System.IO.File.Delete(TempPath);
             }).ContinueWith(ant =>
