@@ -36,8 +36,7 @@ namespace NordaRo.PageUIForMeun
             MessageBoxResult result = WPF_GF.Public_Class.MessageBoxShowOKCancel("是否确认删除该案件？\r\n删除后将不可恢复！");
             if (result == MessageBoxResult.OK)
             {
-                // The bound command receives true to delete or false on cancel; unlike the case
-                // page, false is not reset afterwards.
+                // The bound command receives true to delete or false on cancel.
                 DeleteData.CommandParameter = true;
                 // After confirming, the selection is cleared and the list scrolls back to the top.
                 ResultListDg.SelectedIndex = -1;
@@ -50,6 +49,8 @@ namespace NordaRo.PageUIForMeun
             else
             {
                 DeleteData.CommandParameter = false;
+                // Reset once this click's command has been refused, so the button does not stay disabled.
+                Dispatcher.BeginInvoke(new System.Action(() => DeleteData.CommandParameter = true));
             }
         }
     }
