@@ -258,6 +258,14 @@ namespace NordaRo.PageUIForQueryResultEdit
         }
 
         /// <summary>
+        /// 表格选中事件：以选中行查询详情
+        /// </summary>
+        private void DataGridList_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            (DataContext as QueryResult_ViewModel)?.GetMarkCodeInfoCmd.Execute(DataGridList.SelectedItem as Models.QueryResult_Model);
+        }
+
+        /// <summary>
         /// 列表滚动事件
         /// </summary>
         private async void DataGridList_ScrollChanged(object sender, ScrollChangedEventArgs e)

@@ -888,7 +888,7 @@ namespace NordaRo.ViewModel
                 if (isFirstPage) FilterCount = jsonRoot["data"]["iCount"].ToString();
                 // The service may answer while the task result is still being built. The user is
                 // warned that the filtered count may be incomplete, but the rows are still shown.
-                if (jsonRoot["data"]["State"].ToString() == "未完成")
+                if (jsonRoot["data"]["State"]?.ToString() == "未完成")
                 {
                     Public_Class.MessageBoxShow_Dispatcher("    当前查询结果数据未完整生成，过滤结果数不完整！\r\n\r\n（如需完整数据请稍后重新过滤）", false);
                 }
