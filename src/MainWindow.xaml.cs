@@ -37,6 +37,8 @@ namespace NordaRo
                 case "SBCX": OpenPage(menu.Content.ToString(), () => new SBCX()); break;
                 case "SBJC": OpenPage(menu.Content.ToString(), () => new SBJC()); break;
                 case "SBJC_Report": OpenPage(menu.Content.ToString(), () => new SBJC_Report()); break;
+                case "CXLS": OpenPage(menu.Content.ToString(), () => new CXLS()); break;
+                case "Log": OpenPage(menu.Content.ToString(), () => new Log()); break;
                 case "CheckUpdate":
                     menu.IsChecked = false;
                     CheckUpdate();

@@ -48,6 +48,7 @@ namespace NordaRo.ViewModel
             log_Commd = new Log_Commd();
             SearchCommd = new RelayCommand(SearchQuery);
             ResetCommd = new RelayCommand(Reset);
+            Query();
         }
 
         /// <summary>
