@@ -17,13 +17,13 @@ namespace NordaRo.Class
         /// </summary>
         public static Bitmap ImageSourceToBitmap(ImageSource imageSource)
         {
-            BitmapSource m = (BitmapSource)imageSource;
+            BitmapSource m = new FormatConvertedBitmap((BitmapSource)imageSource, PixelFormats.Pbgra32, null, 0);
             Bitmap bmp = new Bitmap(m.PixelWidth, m.PixelHeight, System.Drawing.Imaging.PixelFormat.Format32bppPArgb);
             System.Drawing.Imaging.BitmapData data = bmp.LockBits(new Rectangle(System.Drawing.Point.Empty, bmp.Size),
                 System.Drawing.Imaging.ImageLockMode.WriteOnly,
                 System.Drawing.Imaging.PixelFormat.Format32bppPArgb);
-            // Raw pixels are copied in the source's own layout into a 4-byte-per-pixel
-            // premultiplied ARGB buffer. The source is therefore expected to be 32 bits per pixel.
+            // The source is first converted to Pbgra32, the layout of the 4-byte-per-pixel
+            // premultiplied ARGB buffer, so 24-bit and indexed images copy correctly too.
             // Int32Rect.Empty copies the whole image.
             m.CopyPixels(Int32Rect.Empty, data.Scan0, data.Height * data.Stride, data.Stride);
             bmp.UnlockBits(data);

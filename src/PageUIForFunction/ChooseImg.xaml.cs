@@ -249,8 +249,8 @@ namespace NordaRo.PageUIForFunction
                                 };
                             }
                             // The warning is shown only when the service answered status 1 but
-                            // found no figurative element codes.
-                            ShowTip = success && Parameter.imgData.IsNullOrEmpty();      // 判断是否显示警告提示信息
+                            // found no figurative element codes (none, or an empty array).
+                            ShowTip = success && Parameter.imgData.Replace("[]", "").IsNullOrEmpty();      // 判断是否显示警告提示信息
                         });
                     });
                     // The continuation is awaited, so by here ShowTip has been set on the UI

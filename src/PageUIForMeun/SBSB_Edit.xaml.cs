@@ -24,6 +24,13 @@ namespace NordaRo.PageUIForMeun
             InitializeComponent();
         }
 
+        // 重新识别：再次打开隐藏的图片窗口（图片、裁剪和分卡图保留）
+        private void ChangeImg_Click(object sender, RoutedEventArgs e)
+        {
+            Public_Class.MaskOpen();
+            ChooseImg.Instance.ShowDialog();
+        }
+
         // 标注文字
         private void ChangeText_Click(object sender, RoutedEventArgs e)
         {
@@ -70,6 +77,11 @@ namespace NordaRo.PageUIForMeun
                 MainWindow.Instance.TabControl.Items.Add(new TabItem { Header = cnname, IsSelected = true, Content = QueryResultWin });
                 QueryResultWin.DataContext = queryResult_ViewModel;
                 MainWindow.RepeatList.Add(cnname);
+                // 显示已选图片
+                MainWindow.Instance.ShowTradeMarkImg.Source = SBSB_ViewModel.Instance.SearchImg;
+                MainWindow.Instance.ShowImg.IsChecked = true;
+                MainWindow.Instance.ShowImg.Visibility = Visibility.Visible;
+                MainWindow.Instance.TradeMarkImg.Visibility = Visibility.Visible;
             }
             handler.Close();
             Public_Class.MaskClose();

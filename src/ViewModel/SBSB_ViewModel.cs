@@ -64,10 +64,10 @@ namespace NordaRo.ViewModel
             set
             {
                 cnword = value;
-                // Setting CnWord changes isQueryPy directly, without raising IsQueryPy, so a bound
-                // view is not told about the change.
+                // Setting CnWord switches pinyin matching on exactly when there is a Chinese word.
                 isQueryPy = !string.IsNullOrWhiteSpace(value);
                 RaisePropertyChanged("CnWord");
+                RaisePropertyChanged("IsQueryPy");
             }
         }
 
@@ -222,10 +222,11 @@ namespace NordaRo.ViewModel
                         });
                     }
                 }
-                // Assigns the field, not the property, so no normalisation, no synchronisation and
-                // no change notification happen here.
-                imgBasic = string.Join(";", ImgDataList.Where(v => v.IsChecked).Select(v => v.ImgType));
             }
+            // Assigns the field, not the property, so no normalisation, no synchronisation and
+            // no change notification happen here. With no categories it is emptied, so the codes of
+            // a previous image are not carried over.
+            imgBasic = string.Join(";", ImgDataList.Where(v => v.IsChecked).Select(v => v.ImgType));
         }
     }
 }
