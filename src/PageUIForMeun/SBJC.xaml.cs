@@ -25,7 +25,8 @@ namespace NordaRo.PageUIForMeun
         {
             InitializeComponent();
             Instance = this;
-            TipPanel.Visibility = Visibility.Collapsed;
+            // SetCurrentValue keeps the panel's binding to the view model's LoadPanelVisibility.
+            TipPanel.SetCurrentValue(VisibilityProperty, Visibility.Collapsed);
         }
         /// <summary>
         /// Shared by the Add button and by row focus; only a click from a Button clears the
@@ -194,9 +195,19 @@ namespace NordaRo.PageUIForMeun
         }
         private void ClearImg_Click(object sender, RoutedEventArgs e)
         {
-            // Hiding the auto-recognise button ties it to having an image.
-            AutoMonElement.Visibility = Visibility.Collapsed;
-            MarkImage.Source = null;
+            // Hiding the auto-recognise button ties it to having an image. Both are cleared in the
+            // view model, which the button's Visibility and the image's Source are bound to.
+            var vm = (SBJC_ViewModel)DataContext;
+            vm.AutoMonElementVisibility = Visibility.Collapsed;
+            vm.MarkImage = null;
+        }
+        private void CaseListDg_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            // A selected row loads its case into the editor; a cleared selection loads nothing.
+            if (CaseListDg.SelectedItem is Models.MonitorCaseListModel item)
+            {
+                ((SBJC_ViewModel)DataContext).GetMonCaseDetailCommand.Execute(item);
+            }
         }
         private async void GoodsClassBtn_Click(object sender, RoutedEventArgs e)
         {
