@@ -286,7 +286,13 @@ namespace NordaRo.ViewModel
                                     CanTurnPage = false;
                                 }
                                 else
+                                {
+                                    // An empty first page means no cases at all, so the counts
+                                    // (and with them CanAddMonData) go to zero too.
                                     MonitorCaseList = new ObservableCollection<MonitorCaseListModel>();
+                                    TotalCount = 0;
+                                    LoadCount = 0;
+                                }
                             }
                         }
                     }
