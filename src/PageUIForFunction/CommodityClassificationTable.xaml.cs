@@ -1,6 +1,8 @@
 using Panuon.UI.Silver;
+using NordaRo.ViewModel;
 using System.ComponentModel;
 using System.Windows;
+using System.Windows.Controls;
 
 namespace NordaRo.PageUIForFunction
 {
@@ -28,6 +30,14 @@ namespace NordaRo.PageUIForFunction
         private void Button_Click(object sender, RoutedEventArgs e)
         {
             this.Hide();
+        }
+
+        /// <summary>
+        /// 类似群类别切换：刷新群编码下拉
+        /// </summary>
+        private void GroupClassCbx_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            (DataContext as CommodityClassificationTable_ViewModel)?.GroupClassCbxCommand.Execute(GroupClassCbx.SelectedItem);
         }
     }
 }
