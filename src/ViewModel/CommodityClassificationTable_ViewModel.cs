@@ -408,7 +408,7 @@ namespace NordaRo.ViewModel {
             // the UI thread.
             Application.Current.Dispatcher.Invoke(() => {
                 if (goodsModelsList != null && goodsModelsList.Count() > 0) GoodsModelsList.Clear();
-                allGroupChildren = new ObservableCollection<string>() { "所有" };
+                AllGroupChildren = new ObservableCollection<string>() { "所有" };
                 if (chooseGoodsData != null && chooseGoodsData.Count() > 0) { chooseGoodsData.Clear(); RaisePropertyChanged(() => ChooseGoodsData); }
             });
             #endregion
