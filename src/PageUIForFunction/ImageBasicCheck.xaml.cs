@@ -17,7 +17,7 @@ namespace NordaRo.PageUIForFunction
         private void SearchValueTxBx_TextChanged(object sender, TextChangedEventArgs e)
         {
             // Clearing the box re-runs the bound search with its parameter, which restores the
-            // full list. This throws if btSearch has no Command bound.
+            // full list.
             if (string.IsNullOrWhiteSpace(SearchValueTxBx.Text))
             {
                 btSearch.Command.Execute(btSearch.CommandParameter);
