@@ -21,8 +21,9 @@ namespace NordaRo.ExportWord
             open.DefaultExt = "doc";
             open.AddExtension = true;
             open.RestoreDirectory = true;
-            // ShowDialog returns a nullable bool, so cancelling writes nothing.
-            if (open.ShowDialog() == true)
+            // ShowDialog returns a nullable bool, so cancelling writes nothing. The dialog runs on
+            // the UI thread, since some callers export from a worker task.
+            if (System.Windows.Application.Current.Dispatcher.Invoke(() => open.ShowDialog()) == true)
             {
                 SetWord(open.FileName.ToString(), toWordType);
                 Action action = new Action(() =>
@@ -31,7 +32,7 @@ namespace NordaRo.ExportWord
                     // blocked; Process.Start opens the file in the viewer associated with its
                     // extension.
                     System.Threading.Thread.Sleep(1000);
-                    System.Diagnostics.Process.Start(open.FileName.ToString());
+                    System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(open.FileName.ToString()) { UseShellExecute = true });
                 });
                 var newTask = new System.Threading.Tasks.Task(action);
                 newTask.Start();

@@ -25,7 +25,7 @@ namespace NordaRo.PageUIForQueryResultEdit
         private void ToPrint_Click(object sender, RoutedEventArgs e)
         {
             // "All" means only records with ID up to 100, not every record; "Checked" means ticked
-            // records. An unset radio button makes IsChecked.Value throw.
+            // records.
             var iData = All.IsChecked.Value ? ViewModel.QueryResult_ViewModel.Instance.QueryResultList.Where(v => v.ID <= 100) : ViewModel.QueryResult_ViewModel.Instance.QueryResultList.Where(v => v.IsCheck);
             if (iData.Count()>0)
             {
