@@ -34,6 +34,21 @@ namespace NordaRo.Tests
         }
 
         [Fact]
+        public void GoodsAndProcessListsOfAMark()
+        {
+            // SetWord (the Word export of these lists) also loads QueryResult_ViewModel, whose Visibility field needs
+            // WPF, so on this machine the export stops there; the lists it writes are checked here.
+            var goods = new ViewModel.SPFW_ViewModel(Huayuan.No, Huayuan.Cls);
+            Assert.Equal(Huayuan.Goods, goods.MarkCodeSP.Select(g => g.GoodsName));
+            Assert.Equal(Huayuan.Groups, goods.MarkCodeSP.Select(g => g.MarkGroup));
+            Assert.Equal(Enumerable.Range(1, Huayuan.Goods.Length), goods.MarkCodeSP.Select(g => g.ID));
+
+            var process = new ViewModel.SWLC_ViewModel(Huayuan.No, Huayuan.Cls);
+            Assert.Equal(Huayuan.Process.Select(p => p[2]), process.MarkCodeSW.Select(p => p.StepName));
+            Assert.Equal(Huayuan.Process.Select(p => p[1]), process.MarkCodeSW.Select(p => p.LiuchengDate));
+        }
+
+        [Fact]
         public async System.Threading.Tasks.Task UploadRecogniseAndConfirmCards()
         {
             string path = Path.Combine(Path.GetTempPath(), "nordaro-upload.png");
