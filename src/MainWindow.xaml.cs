@@ -1,4 +1,3 @@
-using NordaRo.Class;
 using NordaRo.PageUIForMeun;
 using Panuon.UI.Silver;
 using System.Collections.Generic;
@@ -41,7 +40,7 @@ namespace NordaRo
                 case "Log": OpenPage(menu.Content.ToString(), () => new Log()); break;
                 case "CheckUpdate":
                     menu.IsChecked = false;
-                    CheckUpdate();
+                    QRUI.QR_1.CheckUpdate();
                     break;
                 case "LogOut":
                     Public_Class.Restart();
@@ -66,36 +65,6 @@ namespace NordaRo
             }
             TabControl.Items.Add(new TabItem { Header = header, Content = page(), IsSelected = true });
             RepeatList.Add(header);
-        }
-
-        private void CheckUpdate()
-        {
-            List<string> UpdateFile = AutoUpdate.WhetherUpdate();
-            if (UpdateFile != null && UpdateFile.Count() > 0)
-            {
-                MessageBoxResult YN = MessageBoxX.Show("检测到新版本，是否现在更新？", "提示", this,
-                              MessageBoxButton.OKCancel, new Panuon.UI.Silver.Core.MessageBoxXConfigurations
-                              {
-                                  OKButton = "确定",
-                                  CancelButton = "取消",
-                                  MessageBoxStyle = MessageBoxStyle.VS,
-                                  MessageBoxIcon = MessageBoxIcon.Warning,
-                                  ButtonBrush = Extension.ToBrush(Extension.ToColor("#FF15472E")),
-                                  ReverseButtonSequence = true
-                              });
-                if (YN == MessageBoxResult.OK)
-                {
-                    try
-                    {
-                        System.Diagnostics.Process.Start(@"AutoUpdateTool.exe");
-                        Application.Current.Shutdown();
-                    }
-                    catch
-                    {
-                        MessageBox.Show("缺少更新程序！");
-                    }
-                }
-            }
         }
 
         private void ShowImg_Changed(object sender, RoutedEventArgs e)

@@ -35,6 +35,14 @@ namespace NordaRo.QRUI
             }
             #endregion
             InitializeComponent();
+            CheckUpdate();
+        }
+
+        /// <summary>
+        /// 检查更新：有新版本时询问是否启动更新程序（启动窗口和主窗口菜单共用）
+        /// </summary>
+        public static void CheckUpdate()
+        {
             #region 自动更新
             // A non-empty list means an update is available. The updater is started by relative
             // path, so it depends on the current working directory.
