@@ -36,8 +36,8 @@ namespace NordaRo.PageUIForMeun
             MessageBoxResult result = WPF_GF.Public_Class.MessageBoxShowOKCancel("是否确认删除该案件？\r\n删除后将不可恢复！");
             if (result == MessageBoxResult.OK)
             {
-                // The bound command receives true to delete or false on cancel.
-                DeleteData.CommandParameter = true;
+                // The bound RelayCommand<bool?> runs on null (a boxed true fails its conversion) and refuses false.
+                DeleteData.CommandParameter = null;
                 // After confirming, the selection is cleared and the list scrolls back to the top.
                 ResultListDg.SelectedIndex = -1;
                 if (ResultListDg != null && ResultListDg.Items.Count > 0)

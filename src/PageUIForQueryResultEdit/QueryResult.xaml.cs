@@ -310,7 +310,7 @@ namespace NordaRo.PageUIForQueryResultEdit
             // mark is selected.
             if (!string.IsNullOrWhiteSpace(MarkNo.Text) || !string.IsNullOrWhiteSpace(MarkClass.Text))
             {
-                (FindResource("OpenStoryboard") as Storyboard).Begin();
+                (FindResource("OpenStoryboard") as Storyboard).Begin(this);
 
                 await Task.Run(() => {
                     // This waits 1000 ms, longer than the 0.5 s width animation, so the card
@@ -338,7 +338,7 @@ namespace NordaRo.PageUIForQueryResultEdit
                 // selected card once the width settles.
                 itemCtlScroll.ScrollToTop();
             }
-            (FindResource("CloseStoryboard") as Storyboard).Begin();
+            (FindResource("CloseStoryboard") as Storyboard).Begin(this);
             if (itemCtlScroll != null)
             {
                 await Task.Run(() =>
