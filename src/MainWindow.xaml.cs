@@ -53,18 +53,15 @@ namespace NordaRo
         /// </summary>
         public void OpenPage(string header, System.Func<UIElement> page)
         {
-            if (RepeatList.Contains(header))
+            TabItem open = TabControl.Items.OfType<TabItem>().FirstOrDefault(v => v.Header.ToString() == header);
+            if (open == null)
             {
-                TabItem open = TabControl.Items.OfType<TabItem>().FirstOrDefault(v => v.Header.ToString() == header);
-                if (open != null)
-                {
-                    open.IsSelected = true;
-                    return;
-                }
-                RepeatList.Remove(header);
+                open = new TabItem { Header = header, Content = page() };
+                TabControl.Items.Add(open);
+                if (!RepeatList.Contains(header))
+                    RepeatList.Add(header);
             }
-            TabControl.Items.Add(new TabItem { Header = header, Content = page(), IsSelected = true });
-            RepeatList.Add(header);
+            open.IsSelected = true;
         }
 
         private void ShowImg_Changed(object sender, RoutedEventArgs e)

@@ -49,8 +49,9 @@ namespace NordaRo.PageUIForMeun
             else
             {
                 DeleteData.CommandParameter = false;
-                // Reset once this click's command has been refused, so the button does not stay disabled.
-                Dispatcher.BeginInvoke(new System.Action(() => DeleteData.CommandParameter = true));
+                // Reset to the same null once this click's command has been refused, so the button
+                // does not stay disabled.
+                Dispatcher.BeginInvoke(new System.Action(() => DeleteData.CommandParameter = null));
             }
         }
     }

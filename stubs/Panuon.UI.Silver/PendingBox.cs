@@ -56,12 +56,6 @@ namespace Panuon.UI.Silver
                     Child = panel
                 }
             };
-            if (canCancel)
-            {
-                var cancel = new Button { Content = "取消", HorizontalAlignment = HorizontalAlignment.Right, Margin = new Thickness(0, 10, 0, 0), Padding = new Thickness(12, 2, 12, 2) };
-                cancel.Click += (s, e) => window.Close();
-                panel.Children.Add(cancel);
-            }
             // Owner can only be a window that has been shown (has a handle).
             if (owner != null && new WindowInteropHelper(owner).Handle != IntPtr.Zero)
             {
