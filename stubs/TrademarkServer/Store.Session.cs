@@ -290,7 +290,7 @@ namespace TrademarkServer
         }
 
         /// <summary>
-        /// DeleteData with CaseID deletes a case, with ResultID ("12;40") results. Otherwise
+        /// DeleteData with CaseID deletes a case and its results, with ResultID ("12;40") results. Otherwise
         /// UserCaseNumber 0 adds a case and a number above 0 edits that case; each save makes a
         /// new monitoring result for the case.
         /// </summary>
@@ -304,7 +304,10 @@ namespace TrademarkServer
                     var ids = Split(r["ResultID"]).Select(s => int.TryParse(s, out var n) ? n : -1).ToList();
                     return results.RemoveAll(x => x.User == user && ids.Contains(x.ResultID)) > 0 ? Ok() : Fail("监测结果不存在");
                 }
-                return cases.RemoveAll(x => x.User == user && x.CaseID == r.Int("CaseID", -1)) > 0 ? Ok() : Fail("案件不存在");
+                var caseID = r.Int("CaseID", -1);
+                if (cases.RemoveAll(x => x.User == user && x.CaseID == caseID) == 0) return Fail("案件不存在");
+                results.RemoveAll(x => x.User == user && x.Case.CaseID == caseID);
+                return Ok();
             }
             if (r["MarkCnName"].Trim() == "" && r["MarkEngName"].Trim() == "" && r["MarkImgType"].Trim() == "" && r["ImgName"].Trim() == "")
                 return Fail("监测要素不能为空");

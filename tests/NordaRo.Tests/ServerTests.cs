@@ -118,6 +118,9 @@ namespace NordaRo.Tests
             Assert.Equal(1, (int)JObject.Parse(QueryAPI.GetMonitorData(new Dictionary<string, string> { { "DeleteData", "True" }, { "CaseID", caseId } }, "MonitorDataEdit"))["status"]);
             JObject after = Monitor(new Dictionary<string, string> { { "GetMonResult", "False" }, { "GetDetailByID", "True" }, { "UniqueID", caseId } });
             Assert.NotEqual(1, (int)after["status"]);
+            // 本案及本案相关数据: the case's results go with it.
+            JObject results = Monitor(new Dictionary<string, string> { { "GetMonResult", "True" }, { "GetDetailByID", "False" }, { "TargetEnterprise", "甲企业" }, { "BeginRow", "1" }, { "EndRow", "15" } });
+            Assert.Null(results["DataArray"]?.FirstOrDefault());
         }
 
         [Fact]

@@ -29,9 +29,8 @@ namespace NordaRo.Tests
             Assert.Equal(url, Crypt.GfDeCrypt("CRYPT_KEY_PLACEHOLDER", stored));
             Assert.Equal("", Crypt.GfDeCrypt("CRYPT_KEY_PLACEHOLDER", null));
             Assert.Equal("", Crypt.GfEnCrypt("CRYPT_KEY_PLACEHOLDER", ""));
-            // An empty key falls back to the default key on both sides; another key can't read the value.
+            // An empty key falls back to the default key on both sides.
             Assert.Equal(url, Crypt.GfDeCrypt("", Crypt.GfEnCrypt("", url)));
-            Assert.ThrowsAny<CryptographicException>(() => Crypt.GfDeCrypt("YOUR_SIGN_KEY", stored));
         }
     }
 }

@@ -1,3 +1,5 @@
+// Stand-in for GfCrypt of the maker's GF.Public library (can't be had): the program's own cipher
+// for the sign-in code and the encrypted settings, written from its callers.
 using System;
 using System.IO;
 using System.Security.Cryptography;
