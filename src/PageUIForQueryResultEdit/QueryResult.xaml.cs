@@ -361,10 +361,12 @@ namespace NordaRo.PageUIForQueryResultEdit
             Application.Current.Dispatcher.Invoke(new Action(() =>
             {
                 var itemCtlScroll = ItemsControlList.Template.FindName("scrollViewer", ItemsControlList) as ScrollViewer;
-                if (itemCtlScroll != null && QueryResult_ViewModel.Instance.QueryResultList.Where(v => v.IsSelected).Count() > 0)
+                // Only the shown card list is positioned; in table view its containers are never laid out.
+                if (itemCtlScroll != null && ItemsControlList.Visibility == Visibility.Visible && QueryResult_ViewModel.Instance.QueryResultList.Where(v => v.IsSelected).Count() > 0)
                 {
                     var First = QueryResult_ViewModel.Instance.QueryResultList.Where(v => v.IsSelected).First();
                     DependencyObject container = this.ItemsControlList.ItemContainerGenerator.ContainerFromItem(First);
+                    if (container == null || VisualTreeHelper.GetChildrenCount(container) == 0) return;
                     var grid = VisualTreeHelper.GetChild(container, 0) as Grid;
                     // The card's top-left, measured relative to the scroll viewer, gives its
                     // distance from the visible top. For example, an offset of 300 with the card
