@@ -74,7 +74,7 @@ namespace TrademarkServer
             });
             app.MapGet("/gf/trademark/tm/getTmGGForMobile", async (HttpContext c) => await Write(c, Store.Run(Store.Announcements, await Req.Read(c))));
             app.MapGet("/ClentFile.xml", () => Results.File(Path.Combine(AppContext.BaseDirectory, "ClentFile.xml"), "text/xml; charset=utf-8"));
-            app.MapGet("/img/{**path}", (string path) => Store.Run(r => Store.HasImage(path), null) ? Results.Bytes(Png.Blank, "image/png") : Results.NotFound());
+            app.MapGet("/img/{**path}", (string path) => Store.Run(r => Store.Image(path), null) is byte[] png ? Results.Bytes(png, "image/png") : Results.NotFound());
             app.MapGet("/upload/{id}", (string id) =>
             {
                 var upload = Store.Run(r => Store.FindUpload(id), null);
@@ -142,12 +142,12 @@ namespace TrademarkServer
         }
     }
 
-    /// <summary>The blank placeholder picture served where the data has no picture of its own.</summary>
+    /// <summary>Plain gray placeholder pictures: the shared blank, and each mark's own (Store.Image).</summary>
     internal static class Png
     {
         public static readonly byte[] Blank = Make(160, 120, 0xEE);
 
-        static byte[] Make(int width, int height, byte gray)
+        public static byte[] Make(int width, int height, byte gray)
         {
             // Each row is a filter byte (0) followed by one gray byte per pixel.
             var raw = new byte[(width + 1) * height];

@@ -1,6 +1,7 @@
 // Stands in for the program's trademark server (the real one can't be had): sign-in, the user
 // and the member card, the sign-in log, uploaded pictures and the monitoring cases with their
 // results, all kept in memory.
+using System.Buffers.Binary;
 using System.Text.Json.Nodes;
 
 namespace TrademarkServer
@@ -8,9 +9,9 @@ namespace TrademarkServer
     /// <summary>A picture uploaded through uploadFile or uploadCardImg, served back at /upload/{Id}.</summary>
     internal sealed class Upload
     {
-        public string Id, Parent, ContentType;
-        public int CardNum;
+        public string Id, ContentType;
         public byte[] Bytes;
+        public (int Width, int Height)? Size;
         public List<string> Cards = new List<string>();
     }
 
@@ -155,6 +156,31 @@ namespace TrademarkServer
             return "application/octet-stream";
         }
 
+        /// <summary>The pixel size from a PNG's IHDR or a JPEG's SOF header; null for anything else.</summary>
+        static (int Width, int Height)? PixelSize(byte[] b)
+        {
+            if (TypeOf(b) == "image/png" && b.Length >= 24) return (BinaryPrimitives.ReadInt32BigEndian(b.AsSpan(16)), BinaryPrimitives.ReadInt32BigEndian(b.AsSpan(20)));
+            if (TypeOf(b) != "image/jpeg") return null;
+            for (int i = 2; i + 8 < b.Length;)
+            {
+                if (b[i] != 0xFF) return null;
+                int marker = b[i + 1];
+                if (marker == 0xFF) { i++; continue; }
+                if (marker == 0x01 || (marker >= 0xD0 && marker <= 0xD8)) { i += 2; continue; }
+                // SOF0..SOF15 (not DHT C4, JPG C8, DAC CC): length, precision, height, width.
+                if (marker >= 0xC0 && marker <= 0xCF && marker != 0xC4 && marker != 0xC8 && marker != 0xCC)
+                    return (b[i + 7] << 8 | b[i + 8], b[i + 5] << 8 | b[i + 6]);
+                i += 2 + (b[i + 2] << 8 | b[i + 3]);
+            }
+            return null;
+        }
+
+        /// <summary>The mark whose own picture has the upload's pixel size (the program uploads re-encodings with the same pixels).</summary>
+        static Mark Recognise(Upload u) => u?.Size == null ? null : data.Marks.FirstOrDefault(m => MarkSize(m) == u.Size.Value);
+
+        /// <summary>The marks in the confirmed cards: "auto:id" is a card of the split (the picture itself), else a card upload.</summary>
+        static List<Mark> CardMarks(Upload u) => u.Cards.Select(c => Recognise(c.StartsWith("auto:") ? u : FindUpload(c))).Where(m => m != null).Distinct().ToList();
+
         /// <summary>uploadFile and uploadCardImg: keeps the file's bytes and answers a new SrcImgID.</summary>
         internal static object UploadFile(Req r)
         {
@@ -164,22 +190,35 @@ namespace TrademarkServer
             var u = new Upload
             {
                 Id = "U" + (++uploadSeq),
-                Parent = r["SrcImgID"],
-                CardNum = r.Int("cardNum", -1),
                 Bytes = bytes.ToArray(),
             };
             u.ContentType = TypeOf(u.Bytes);
+            u.Size = PixelSize(u.Bytes);
             uploads[u.Id] = u;
             return new { status = 1, err = "", SrcImgID = u.Id };
         }
 
-        /// <summary>No recognition here: no words, no figurative types; the card split is the picture itself.</summary>
+        /// <summary>
+        /// Recognises only the store's own mark pictures, by pixel size. isAutoImgToWord 1 reads the
+        /// whole picture (its mark's names), 0 the confirmed cards; isAutoImgToImgbasic 1 adds their
+        /// marks' figurative codes. A picture of no mark gets no words and no codes; the card split
+        /// is the picture itself.
+        /// </summary>
         internal static object GraphTranslation(Req r)
         {
             var u = FindUpload(r["SrcImgID"]);
             if (u == null) return Fail("图片不存在，请重新上传");
+            var mark = r.Bool("isAutoImgToWord") ? Recognise(u) : null;
+            var found = r.Bool("isAutoImgToWord") ? new[] { mark }.Where(m => m != null).ToList() : CardMarks(u);
+            var codes = r.Bool("isAutoImgToImgbasic") ? found.SelectMany(m => m.Codes).Distinct().ToList() : new List<string>();
+            object imgData = codes.Count == 0 ? "" : codes.Select(code => new
+            {
+                imgType = code,
+                imgTypeDes = CodeNode(data.ImageCodes, code)?.Name ?? "",
+                markImgList = data.Marks.Where(m => m.Codes.Contains(code)).Select(m => MarkImage(r.Base, m)).ToList(),
+            }).ToList();
             var cardImage = new[] { new { address = UploadUrl(r.Base, u.Id), id = "1" } };
-            return new { status = 1, err = "", data = new { keyWordCn = "", keyWordEn = "", imgData = "", cardImage } };
+            return new { status = 1, err = "", data = new { keyWordCn = mark?.Cn ?? "", keyWordEn = mark?.En ?? "", imgData, cardImage } };
         }
 
         internal static object ConfirmCard(Req r)

@@ -343,18 +343,23 @@ namespace TrademarkServer
             return mode >= 0 && mode <= 3 ? new[] { "完全相同", "前包含", "后包含", "包含" }[mode] : "";
         }
 
-        /// <summary>Matches the words (CnContent, EnContent, PingYin) and the figurative codes (ImageCode); pictures are not compared.</summary>
+        /// <summary>
+        /// Matches the words (CnContent, EnContent, PingYin), the figurative codes (ImageCode) and the
+        /// marks whose picture is the uploaded one (SrcImgID) or one of its confirmed cards.
+        /// </summary>
         internal static object SearchImage(Req r)
         {
             var t = TaskOf(r);
             if (t == null) return Fail("任务不存在，请重新查询");
+            var upload = FindUpload(r["SrcImgID"]);
+            var pictures = upload == null ? new List<Mark>() : CardMarks(upload).Append(Recognise(upload)).Where(m => m != null).ToList();
             string cn = r["CnContent"].Trim(), en = r["EnContent"].Trim();
             var pinyins = new[] { r["isQueryPy"] == "1" && cn != "" ? Pinyin(cn) : "", Pinyin(r["PingYin"]) }.Where(p => p != "").ToList();
             var codes = Split(r["ImageCode"]);
             int cnMode = r["CnQueryMode"] == "0" ? 0 : 4, enMode = r["EnQueryMode"] == "0" ? 0 : 4;
             var scope = Scope(r["MarkClass"], r["MarkGroup"]);
             t.Rows = data.Marks.Where(m => scope(m) && InDates(m, r) && (Like(m.Cn, cn, cnMode) || Like(m.En, en, enMode)
-                || pinyins.Any(p => Like(m.PinYin, p, 3)) || HasCode(m, codes))).ToList();
+                || pinyins.Any(p => Like(m.PinYin, p, 3)) || HasCode(m, codes) || pictures.Contains(m))).ToList();
             t.Kind = "2";
             t.TaskType = "图形识别";
             t.SrcImgID = r["SrcImgID"];
@@ -524,14 +529,21 @@ namespace TrademarkServer
             return new { status = 1, err = "", data = list };
         }
 
-        /// <summary>The pictures the store knows of: /img/1.jpg..3.jpg, marks and announcement pages.</summary>
-        internal static bool HasImage(string path)
+        /// <summary>
+        /// The pictures the store knows of: /img/1.jpg..3.jpg and the announcement pages are the shared
+        /// blank; each mark's own is a gray placeholder of its own pixel size. Null for any other path.
+        /// </summary>
+        internal static byte[] Image(string path)
         {
-            if (path == "1.jpg" || path == "2.jpg" || path == "3.jpg") return true;
-            if (path.StartsWith("mark/") && path.EndsWith(".png")) return data.Marks.Any(m => "mark/" + m.Key + ".png" == path);
-            if (path.StartsWith("ann/") && path.EndsWith(".png")) return data.Marks.Any(m => m.Ann.Any(a => "ann/" + a[0] + "-" + a[1] + ".png" == path));
-            return false;
+            if (path == "1.jpg" || path == "2.jpg" || path == "3.jpg") return Png.Blank;
+            var mark = data.Marks.FirstOrDefault(m => "mark/" + m.Key + ".png" == path);
+            if (mark != null) return Png.Make(MarkSize(mark).Width, MarkSize(mark).Height, 0xCC);
+            if (path.StartsWith("ann/") && path.EndsWith(".png") && data.Marks.Any(m => m.Ann.Any(a => "ann/" + a[0] + "-" + a[1] + ".png" == path))) return Png.Blank;
+            return null;
         }
+
+        /// <summary>A mark's picture size: 200 plus its place in data.json, by 150 pixels (the shared blank is 160 by 120).</summary>
+        static (int Width, int Height) MarkSize(Mark m) => (200 + data.Marks.IndexOf(m), 150);
 
         internal static object GroupList(Req r)
         {
@@ -555,13 +567,12 @@ namespace TrademarkServer
             var parent = r["parentCode"].Trim();
             List<ImageNode> level = data.ImageCodes;
             if (parent != "" && parent != "0" && !parent.Equals("root", StringComparison.OrdinalIgnoreCase))
-            {
-                ImageNode FindNode(List<ImageNode> nodes) => nodes.Select(n => n.Code == parent ? n : FindNode(n.Children)).FirstOrDefault(n => n != null);
-                level = FindNode(data.ImageCodes)?.Children ?? new List<ImageNode>();
-            }
+                level = CodeNode(data.ImageCodes, parent)?.Children ?? new List<ImageNode>();
             var rows = level.Select(n => (object)new { imageCode = n.Code, imageName = n.Name }).ToList();
             return new { status = 1, err = "", data = Page(rows, r) };
         }
+
+        static ImageNode CodeNode(List<ImageNode> nodes, string code) => nodes.Select(n => n.Code == code ? n : CodeNode(n.Children, code)).FirstOrDefault(n => n != null);
 
         internal static object Algorithms(Req r)
         {

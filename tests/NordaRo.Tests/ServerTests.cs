@@ -51,22 +51,43 @@ namespace NordaRo.Tests
         [Fact]
         public async System.Threading.Tasks.Task UploadRecogniseAndConfirmCards()
         {
+            // The stand-in knows its own mark pictures by pixel size: a saved one is recognised, another picture is not.
             string path = Path.Combine(Path.GetTempPath(), "nordaro-upload.png");
-            File.WriteAllBytes(path, Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8BQDwAEhQGAhKmMIQAAAABJRU5ErkJggg=="));
-            string id = (string)JObject.Parse(QueryAPI.ImgUpLoadForm("uploadFile", path, "nordaro-upload.png"))["SrcImgID"];
-            Assert.False(string.IsNullOrEmpty(id));
+            string picture = (string)JObject.Parse(QueryAPI.GetTMInfo(Huayuan.No))["data"]["MarkImagePath"];
+            File.WriteAllBytes(path, await new System.Net.Http.HttpClient().GetByteArrayAsync(picture));
+            string id = (string)JObject.Parse(QueryAPI.ImgUpLoadForm("uploadFile", path, "temp.jpg"))["SrcImgID"];
 
-            // The stand-in recognises no words; the card split hands back the uploaded picture as the one card.
+            JObject whole = JObject.Parse(QueryAPI.Img_GetContent(id, 1, 1, ""));
+            Assert.Equal(Huayuan.Cn, (string)whole["data"]["keyWordCn"]);
+            Assert.Equal(Huayuan.En, (string)whole["data"]["keyWordEn"]);
+            JToken code = Assert.Single(whole["data"]["imgData"]);
+            Assert.Equal(Huayuan.Codes[0], (string)code["imgType"]);
+            Assert.False(string.IsNullOrEmpty((string)code["imgTypeDes"]));
+            Assert.Contains(picture, code["markImgList"].Select(u => (string)u));
+
+            string other = Path.Combine(Path.GetTempPath(), "nordaro-other.png");
+            File.WriteAllBytes(other, Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8BQDwAEhQGAhKmMIQAAAABJRU5ErkJggg=="));
+            JObject none = JObject.Parse(QueryAPI.Img_GetContent((string)JObject.Parse(QueryAPI.ImgUpLoadForm("uploadFile", other, "temp.jpg"))["SrcImgID"], 1, 1, ""));
+            Assert.Equal("", (string)none["data"]["keyWordCn"]);
+            Assert.Equal("", none["data"]["imgData"].ToString());
+
+            // Cards, as ChooseImg sends them: the split's card id and the id of a hand-cut card's upload.
             JObject split = JObject.Parse(QueryAPI.Img_GetContent(id, 1, 0, ""));
-            Assert.Equal(1, (int)split["status"]);
-            Assert.Equal("", (string)split["data"]["keyWordCn"]);
-            string card = (string)split["data"]["cardImage"][0]["address"];
-            Assert.Equal(File.ReadAllBytes(path), await new System.Net.Http.HttpClient().GetByteArrayAsync(card));
+            Assert.Equal(File.ReadAllBytes(path), await new System.Net.Http.HttpClient().GetByteArrayAsync((string)split["data"]["cardImage"][0]["address"]));
+            string cardId = (string)JObject.Parse(QueryAPI.ImgUpLoadForm("uploadCardImg", other, "temp.jpg", id, 1))["SrcImgID"];
+            Assert.Equal(1, (int)JObject.Parse(QueryAPI.ImgCard_Confirm(id, (string)split["data"]["cardImage"][0]["id"], cardId))["status"]);
+            JObject cards = JObject.Parse(QueryAPI.Img_GetContent(id, 0, 1, ""));
+            Assert.Equal(Huayuan.Codes, cards["data"]["imgData"].Select(c => (string)c["imgType"]));
 
-            string cardId = (string)JObject.Parse(QueryAPI.ImgUpLoadForm("uploadCardImg", path, "card1.png", id, 1))["SrcImgID"];
-            Assert.NotEqual(id, cardId);
-            Assert.Equal(1, (int)JObject.Parse(QueryAPI.ImgCard_Confirm(id, (string)split["data"]["cardImage"][0]["id"], "card1.png"))["status"]);
-            Assert.Equal(1, (int)JObject.Parse(QueryAPI.Img_GetContent(id, 0, 1, ""))["status"]);
+            // A search by the picture alone finds its mark.
+            string taskId = (string)JObject.Parse(Interface.PostInterface("getTaskID", null, true))["taskID"];
+            JObject found = JObject.Parse(Interface.PostInterface("searchByImg", new Dictionary<string, string>
+            {
+                { "TaskID", taskId }, { "FrontCount", "100" }, { "QueryMode", "" }, { "MarkClass", Huayuan.Cls }, { "MarkGroup", "" }, { "SrcImgID", id },
+                { "ImgIDs", "" }, { "selectImg", "1" }, { "isQueryPy", "0" }, { "PingYin", "" }, { "CnContent", "" }, { "CnQueryMode", "3" },
+                { "EnContent", "" }, { "EnQueryMode", "3" }, { "ImageCode", "" }, { "State", "0" }, { "DateType", "" },
+            }, true));
+            Assert.Equal(Huayuan.Key, (string)Assert.Single(found["data"]["Result"])["MarkNoClass"]);
         }
 
         [Fact]
