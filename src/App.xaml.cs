@@ -1,7 +1,9 @@
+using AutoUpgradeProgram.GeneralMethod;
 using System;
 using System.Threading.Tasks;
 using System.Windows;
 using Panuon.UI.Silver;
+using WPF_GF;
 
 namespace NordaRo
 {
@@ -22,10 +24,14 @@ namespace NordaRo
 
         private void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e)
         {
+            LogHelper.Error(e.ExceptionObject);
         }
 
         private void App_DispatcherUnhandledException(object sender, System.Windows.Threading.DispatcherUnhandledExceptionEventArgs e)
         {
+            LogHelper.Error(e.Exception);
+            Public_Class.MessageBoxShow(e.Exception.Message, false);
+            e.Handled = true;
         }
 
         /// <summary>
@@ -37,6 +43,8 @@ namespace NordaRo
             Exception ex = e.Exception;
             if (ex != null)
             {
+                LogHelper.Error(ex);
+                e.SetObserved();
             }
         }
     }
