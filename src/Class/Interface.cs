@@ -35,12 +35,12 @@ namespace NordaRo.Class
                     if (Parameter.CommonList().Count > 0)
                         Parameter.CommonList().ToList().ForEach(delegate (KeyValuePair<string, string> x)
                         {
-                            keyandvalue = keyandvalue + x.Key + "=" + x.Value + "&";
+                            keyandvalue = keyandvalue + x.Key + "=" + System.Net.WebUtility.UrlEncode(x.Value) + "&";
                         });
                 }
                 dic.ToList().ForEach(delegate (KeyValuePair<string, string> item)
                 {
-                    keyandvalue = keyandvalue + item.Key + "=" + item.Value + "&";
+                    keyandvalue = keyandvalue + item.Key + "=" + System.Net.WebUtility.UrlEncode(item.Value) + "&";
                 });
                 // Removes the trailing '&'. Keys a=1 and b=2 give "a=1&b=2".
                 keyandvalue = keyandvalue.TrimEnd('&');
@@ -80,12 +80,12 @@ namespace NordaRo.Class
                     if (Parameter.CommonList().Count > 0)
                         Parameter.CommonList().ToList().ForEach(delegate (KeyValuePair<string, string> x)
                         {
-                            keyandvalue = keyandvalue + x.Key + "=" + x.Value + "&";
+                            keyandvalue = keyandvalue + x.Key + "=" + System.Net.WebUtility.UrlEncode(x.Value) + "&";
                         });
                 }
                 dic.ToList().ForEach(delegate (KeyValuePair<string, string> item)
                 {
-                    keyandvalue = keyandvalue + item.Key + "=" + item.Value + "&";
+                    keyandvalue = keyandvalue + item.Key + "=" + System.Net.WebUtility.UrlEncode(item.Value) + "&";
                 });
                 keyandvalue = keyandvalue.TrimEnd('&');
                 url = web_url + "/handler/" + InterfaceName + ".ashx?" + keyandvalue;

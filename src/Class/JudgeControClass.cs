@@ -17,9 +17,9 @@ namespace NordaRo.Class
             bool bottom;
             if (verticalOffset != 0)
             {
-                // This is an exact double comparison, so fractional layout values can miss the
-                // bottom by a tiny amount.
-                if (verticalOffset + viewportHeight == extentHeight)
+                // Fractional layout values can miss the bottom by a tiny amount, so less than a
+                // pixel short counts as the bottom.
+                if (extentHeight - (verticalOffset + viewportHeight) < 1)
                 {
                     bottom = true;
                 }

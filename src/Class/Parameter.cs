@@ -32,8 +32,7 @@ namespace NordaRo.Class
         public static string[] CODE_DEFAULT_NUMBER = { "h5", "h6" };                                                                //数字
         public static string[] CODE_DEFAULT_SYMBOL = { "b7", "b8" };                                                               //符号
         /// <summary>
-        /// Maps a display name to a type index. Unknown names, including several entries of
-        /// QueryType_shuzu such as "商标图形要素" and "拼音", fall back to 0. Indexes 9 and 12 are never
+        /// Maps a display name to a type index. Unknown names fall back to 0. Index 9 is never
         /// returned.
         /// </summary>
         public static int ChangeTypeCode(string name)
@@ -47,7 +46,7 @@ namespace NordaRo.Class
             {
                 code = 1;
             }
-            else if (name == "图形要素编码")
+            else if (name == "图形要素编码" || name == "商标图形要素")
             {
                 code = 2;
             }
@@ -82,6 +81,10 @@ namespace NordaRo.Class
             else if (name == "商品服务西文")
             {
                 code = 11;
+            }
+            else if (name == "拼音")
+            {
+                code = 12;
             }
             else if (name == "数字")
             {

@@ -47,11 +47,10 @@ namespace NordaRo.Commd
 
             AutoUpgradeProgram.GeneralMethod.LogHelper.Info(json.ToString());
 
-            JArray data = JArray.Parse(json["data"].ToString());
-
             // Only status 1 fills the list; any other status leaves it empty.
             if (Convert.ToInt32(json["status"].ToString()) == 1)
             {
+                JArray data = JArray.Parse(json["data"].ToString());
                 for (int i = 0; i < data.Count; i++)
                 {
                     // Id is the 1-based position in the order the server returned.

@@ -34,8 +34,8 @@ namespace NordaRo.Converter
         {
             int Probate;
             // Any value that parses as an int gives 28, for example "12". Anything else gives 20,
-            // including null and "abc".
-            return value != null && int.TryParse(value.ToString(), out Probate) ? 28 : 20;
+            // including null and "abc". The sizes are doubles, the type of a font size.
+            return value != null && int.TryParse(value.ToString(), out Probate) ? 28.0 : 20.0;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

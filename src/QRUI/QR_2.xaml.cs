@@ -32,7 +32,7 @@ namespace NordaRo.QRUI
             // in all; the polling tick always signs whichever token is current.
             myguid = "GFTM_" + Guid.NewGuid().ToString().Replace("-", "");
 
-            Bitmap bmp = Create_ImgCode(myguid);
+            using Bitmap bmp = Create_ImgCode(myguid);
 
             MemoryStream ms = new MemoryStream();
             bmp.Save(ms, ImageFormat.Bmp);
@@ -72,7 +72,7 @@ namespace NordaRo.QRUI
         {
             myguid = "GFTM_" + Guid.NewGuid().ToString().Replace("-", "");
 
-            Bitmap bmp = Create_ImgCode(myguid);
+            using Bitmap bmp = Create_ImgCode(myguid);
 
             MemoryStream ms = new MemoryStream();
             bmp.Save(ms, ImageFormat.Bmp);
@@ -101,6 +101,9 @@ namespace NordaRo.QRUI
 
             if (jb["RetCode"].ToString() == "1")
             {
+                // The scanned code is used up: a new one is shown at once, so the next ticks wait
+                // for a new scan instead of logging in again after a failed login.
+                Timer1_Tick(sender, e);
                 JObject loginInf = JObject.Parse(jb["loginInf"].ToString());
                 // platformType 1 goes to "loginb" with platformCheckCode sent as checkCode; any
                 // other value goes to "login" with the MD5 checkCode.
@@ -124,10 +127,7 @@ namespace NordaRo.QRUI
                 else
                 {
                     var password = loginInf["password"].ToString();
-                    // The stored password is passed in the validCode slot, and Login sends an
-                    // empty password for type 2, because that is how this call lays out its
-                    // arguments.
-                    ret = Login(2, platformType, isWeb, userName, devID, password, "", rand, checkCode);
+                    ret = Login(2, platformType, isWeb, userName, devID, "", password, rand, checkCode);
                 }
                 if (string.IsNullOrEmpty(ret))
                     return;

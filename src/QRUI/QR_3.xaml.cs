@@ -54,7 +54,7 @@ namespace NordaRo.QRUI
                 else
                 {
                     var password = loginInf["password"].ToString();
-                    ret = Login(2, platformType, isWeb, userName, devID, password, "", rand, checkCode);
+                    ret = Login(2, platformType, isWeb, userName, devID, "", password, rand, checkCode);
                 }
                 if (string.IsNullOrEmpty(ret))
                     return;

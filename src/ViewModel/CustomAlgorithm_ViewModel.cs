@@ -131,8 +131,8 @@ namespace NordaRo.ViewModel
             // Stored before Result runs because SameFuc, PartSameFuc and SimilarFuc read _typecode
             // when asking for the algorithm detail.
             _typecode = typecode;
-            // Type codes 9 and 12 have no branch, so for them the list is not rebuilt and keeps
-            // its previous contents.
+            // Type code 9 has no branch, so for it the list is not rebuilt and keeps its previous
+            // contents.
             if (typecode.Equals(0))
                 Result(typecode, CODE_DEFAULT_BRAND_NAME_CN);
             else if (typecode.Equals(1))
@@ -159,6 +159,8 @@ namespace NordaRo.ViewModel
                 Result(typecode, CODE_DEFAULT_SERVICE_CN);
             else if (typecode.Equals(11))
                 Result(typecode, CODE_DEFAULT_SERVICE_EN);
+            else if (typecode.Equals(12))
+                Result(typecode, CODE_DEFAULT_GRAPHI_FEATURES);
         }
 
         /// <summary>

@@ -130,9 +130,10 @@ namespace TrademarkServer
             return new { status = 1, err = "", userInfo = Profile(card == null ? JsonValue.Create("") : card.DeepClone()) };
         }
 
-        /// <summary>This user's sign-ins between from and to (whole days), newest first.</summary>
+        /// <summary>This user's sign-ins between from and to (whole days), newest first; refused for another userID.</summary>
         internal static object UserLogList(Req r)
         {
+            if (r["userID"] != UserID) return Fail("用户未登录");
             var from = ParseDate(r["from"]);
             var to = ParseDate(r["to"]);
             var rows = signIns.Where(s => s.User == r["userID"]).Where(s =>

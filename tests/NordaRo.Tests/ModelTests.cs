@@ -1,7 +1,10 @@
+using NordaRo.Class;
 using NordaRo.Models;
 using NordaRo.ViewModel;
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using WPF_GF;
 using Xunit;
 
 namespace NordaRo.Tests
@@ -32,6 +35,12 @@ namespace NordaRo.Tests
             model.MarkEngName = "AB商标";
             Assert.Equal("请勿输入中文字符", model["MarkEngName"]);
         }
+
+        [Fact]
+        public void EveryQueryTypeOfTheMenuHasItsOwnTypeCode()
+        {
+            Assert.Equal(new[] { 0, 1, 2, 3, 4, 8, 10, 12 }, Parameter.QueryType_shuzu.Select(Parameter.ChangeTypeCode));
+        }
     }
 
     [Collection("server")]
@@ -53,6 +62,31 @@ namespace NordaRo.Tests
             log.ResetCommd.Execute(null);
             Assert.NotEmpty(log.GridList);
             Assert.Equal(1, log.Month_FirstDay.Day);
+        }
+
+        [Fact]
+        public void LoginLogShowsTheDeviceAsSentAndStaysEmptyWhenRefused()
+        {
+            // Both GET forms of Interface send values such as a device name with &, =, + and # whole.
+            var login = new Dictionary<string, string> { { "platformType", "2" }, { "isWeb", "2" }, { "userName", "u" }, { "password", "" }, { "rand", "" }, { "checkCode", "" } };
+            Interface.GetInterface("login", new Dictionary<string, string>(login) { { "device", "PC&isWeb=1+2#a" } }, false);
+            Interface.GetInterface("login", new Dictionary<string, string>(login) { { "device", "PC&isWeb=1+2#b" } }, false, false);
+            ServerFixture.SignIn();
+            var devices = new Log_ViewModel().GridList.Select(l => l.LgnDevice).ToList();
+            Assert.Contains("PC&isWeb=1+2#a", devices);
+            Assert.Contains("PC&isWeb=1+2#b", devices);
+
+            // A refused list (another user's) leaves the log empty.
+            int userID = User.userID;
+            try
+            {
+                User.userID = 0;
+                Assert.Empty(new Log_ViewModel().GridList);
+            }
+            finally
+            {
+                User.userID = userID;
+            }
         }
     }
 }

@@ -30,6 +30,9 @@ namespace NordaRo.Tests
             File.WriteAllText(config, "<?xml version=\"1.0\" encoding=\"utf-8\"?><configuration><appSettings><add key=\"Url\" value=\""
                 + Crypt.GfEnCrypt("CRYPT_KEY_PLACEHOLDER", Url) + "\" /></appSettings></configuration>");
             AppDomain.CurrentDomain.SetData("APP_CONFIG_FILE", config);
+            // LogHelper.Init reads log4net.config from the working directory, joined as on Windows.
+            string logConfig = Directory.GetCurrentDirectory() + "\\log4net.config";
+            if (!File.Exists(logConfig)) File.Copy(Path.Combine(AppContext.BaseDirectory, "log4net.config"), logConfig);
             AutoUpgradeProgram.GeneralMethod.LogHelper.Init();
             SignIn();
         }

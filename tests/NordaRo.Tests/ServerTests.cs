@@ -201,6 +201,16 @@ namespace NordaRo.Tests
         }
 
         [Fact]
+        public void LogLinesReachTheConfiguredLogFile()
+        {
+            string line = "log check " + Guid.NewGuid();
+            AutoUpgradeProgram.GeneralMethod.LogHelper.Info(line);
+            string path = Path.Combine(Directory.GetCurrentDirectory(), "Logs", "log.txt");
+            using var reader = new StreamReader(new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite));
+            Assert.Contains(line, reader.ReadToEnd());
+        }
+
+        [Fact]
         public void QueryHistoryListsASearchTask()
         {
             string taskId = (string)JObject.Parse(Interface.PostInterface("getTaskID", null, true))["taskID"];

@@ -44,8 +44,9 @@ namespace AutoUpgradeProgram.GeneralMethod
                 //指定自定义Resource中的logger实例
                 _logger = LogManager.GetLogger(C_RepositoryName, "MarkLog");
 
-                // The config file is loaded only if the logger reports at least one level enabled.
-                if (_logger.IsDebugEnabled || _logger.IsInfoEnabled || _logger.IsWarnEnabled || _logger.IsErrorEnabled || _logger.IsFatalEnabled)
+                // A new repository reports every level disabled until it is configured, so the
+                // config file is loaded while it is not.
+                if (!repository.Configured)
                 {
                     //加载配置文件
                     XmlConfigurator.Configure(repository, configFile);
