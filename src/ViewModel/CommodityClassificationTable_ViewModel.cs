@@ -471,6 +471,9 @@ namespace NordaRo.ViewModel {
                 SelectIdx = 1;
                 ClassShow = Visibility.Collapsed;
             }
+            // Both are plain properties, so the view is told of the change here.
+            RaisePropertyChanged(() => SelectIdx);
+            RaisePropertyChanged(() => ClassShow);
         }
     }
 }

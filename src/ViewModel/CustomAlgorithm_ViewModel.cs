@@ -216,13 +216,12 @@ namespace NordaRo.ViewModel
                 for (int i = 0; i < ja_list.Count; i++)
                 {
                     JObject Json_list = JObject.Parse(ja_list[i].ToString());
-                    // Entries are joined with "/" but the result is split on ",", so each string
-                    // in the list may still hold "/" between entries. Example: "a,b" and "c" give
-                    // "a,b/c", which splits into "a" and "b/c".
-                    strList = strList + Json_list["AlgorithmList"].ToString() + "/";
+                    // Entries are joined with "," like the codes inside them. Example: "a,b" and
+                    // "c" give "a,b,c".
+                    strList = strList + Json_list["AlgorithmList"].ToString() + ",";
                 }
                 // Removes the trailing separator added after the last entry.
-                strList = strList.TrimEnd('/');
+                strList = strList.TrimEnd(',');
                 res = strList.Split(new[] { ',' }).ToList();
             }
             return res;

@@ -61,11 +61,9 @@ namespace NordaRo.ViewModel
             int firstIdplus, secondIdplus;
             string FirstParent = QueryAPI.ImageBasicListAPI("", "", "");
             JObject first_JObject = JObject.Parse(FirstParent);
-            // The data array is parsed before the status is checked, so a failed response with no
-            // data array throws here.
-            JArray first_JArray = JArray.Parse( first_JObject["data"].ToString());
             if (Convert.ToInt32(first_JObject["status"].ToString())==1)
             {
+                JArray first_JArray = JArray.Parse( first_JObject["data"].ToString());
                 for (int f = 0; f < first_JArray.Count(); f++)//第一级节点循环
                 {
                     firstIdplus = i++;
@@ -130,10 +128,12 @@ namespace NordaRo.ViewModel
             {
                 if (firstNode.IsExpanded)
                     firstNode.IsExpanded = false;
-                // First-level nodes always get their label back, even a first-level node with no
-                // children, which was built with a checkbox.
-                if (firstNode.TxBxVisibility == Visibility.Collapsed)
+                // First-level nodes with children get their label back; one with no children
+                // keeps the checkbox it was built with.
+                if (firstNode.ChildNodes.Count() > 0 && firstNode.TxBxVisibility == Visibility.Collapsed)
                     firstNode.TxBxVisibility = Visibility.Visible;
+                else if (firstNode.ChildNodes.Count() == 0 && ResChecked && firstNode.IsChecked)
+                    firstNode.IsChecked = false;
 
                 foreach (GraphicElementModel secondNode in firstNode.ChildNodes)
                 {
@@ -173,8 +173,7 @@ namespace NordaRo.ViewModel
         {
             if (graEleTreeNodeList != null && graEleTreeNodeList.Count() > 0)
             {
-                // Spaces are removed from the keyword only, while node names keep theirs, so a
-                // keyword can fail to match a name that contains a space.
+                // Spaces are removed from the keyword and from the node names it is matched with.
                 if (keyword != null)
                     keyword = keyword.Replace(" ", "");
                 // A blank keyword resets visibility but keeps the user's checks.
@@ -195,7 +194,7 @@ namespace NordaRo.ViewModel
                             foreach (GraphicElementModel thirdNode in secondNode.ChildNodes)
                             {
                                 // Case-sensitive substring match on "code name".
-                                if (thirdNode.NodeName.Contains(keyword))
+                                if (thirdNode.NodeName.Replace(" ", "").Contains(keyword))
                                 {
                                     if (!firNodeComp)
                                         firNodeComp = true;
@@ -229,7 +228,7 @@ namespace NordaRo.ViewModel
                         }
                         else//处理单个匹配子项
                         {
-                            if (secondNode.NodeName.Contains(keyword))//搜索
+                            if (secondNode.NodeName.Replace(" ", "").Contains(keyword))//搜索
                             {
                                 if (!firNodeComp)
                                     firNodeComp = true;
@@ -277,6 +276,9 @@ namespace NordaRo.ViewModel
                 List<string> contentCheckedList = new List<string>();//已选内容列表
                 foreach (GraphicElementModel firstNode in graEleTreeNodeList)
                 {
+                    // A first-level node with no children is a leaf with its own checkbox.
+                    if (firstNode.ChildNodes.Count() == 0 && firstNode.IsChecked)
+                        contentCheckedList.Add(firstNode.ImageCode);
                     foreach (GraphicElementModel secondNode in firstNode.ChildNodes)
                     {
                         if (secondNode.ChildNodes != null && secondNode.ChildNodes.Count() > 0)//处理多个匹配子项

@@ -686,7 +686,8 @@ namespace NordaRo.ViewModel
                         if (!SBCX_ViewModel.Instance.chooseTotalData.Contains("全类"))
                         {
                             // Entries of two characters or fewer are class numbers. Longer entries
-                            // are taken as group codes and sent as QueryMode instead.
+                            // are group codes; the QueryMode local carries them to the MarkGroup
+                            // parameter, as Algorithm carries the match mode to QueryMode.
                             if (SBCX_ViewModel.Instance.chooseTotalData[0].Length <= 2)
                             {
                                 bool flag = true;

@@ -61,29 +61,39 @@ namespace NordaRo.ViewModel
                     PageUIForQueryResultEdit.SBGG.Instance.IsMaskVisible = true;
                 // The download and decode run off the UI thread. The await returns to the caller's
                 // context, so closing the box and clearing the mask happen on the UI thread.
-                await System.Threading.Tasks.Task.Run(() =>
+                bool loaded = true;
+                try
                 {
-
-                    if (IsSelectGG.BulImage == null)
+                    await System.Threading.Tasks.Task.Run(() =>
                     {
-                        var arr = GetImageFromResponse(imgUrl, null);
-                        System.IO.MemoryStream ms = new System.IO.MemoryStream(arr);
-                        BitmapImage bitmap = new BitmapImage();
-                        bitmap.BeginInit();
-                        // OnLoad reads the whole stream during EndInit, so the bitmap does not
-                        // depend on the stream afterwards.
-                        bitmap.CacheOption = BitmapCacheOption.OnLoad;
-                        bitmap.StreamSource = ms;
-                        bitmap.EndInit();
-                        // Freezing is required before a bitmap created on a worker thread can be
-                        // used by the UI thread.
-                        bitmap.Freeze();
-                        IsSelectGG.BulImage = bitmap;
-                    }
-                });
+
+                        if (IsSelectGG.BulImage == null)
+                        {
+                            var arr = GetImageFromResponse(imgUrl, null);
+                            System.IO.MemoryStream ms = new System.IO.MemoryStream(arr);
+                            BitmapImage bitmap = new BitmapImage();
+                            bitmap.BeginInit();
+                            // OnLoad reads the whole stream during EndInit, so the bitmap does not
+                            // depend on the stream afterwards.
+                            bitmap.CacheOption = BitmapCacheOption.OnLoad;
+                            bitmap.StreamSource = ms;
+                            bitmap.EndInit();
+                            // Freezing is required before a bitmap created on a worker thread can be
+                            // used by the UI thread.
+                            bitmap.Freeze();
+                            IsSelectGG.BulImage = bitmap;
+                        }
+                    });
+                }
+                catch
+                {
+                    // The page stays unloaded, so selecting the notice again retries it.
+                    loaded = false;
+                }
                 handler.Close();
                 if (PageUIForQueryResultEdit.SBGG.Instance != null)
                     PageUIForQueryResultEdit.SBGG.Instance.IsMaskVisible = false;
+                if (!loaded) WPF_GF.Public_Class.MessageBoxShow("公告图片加载失败！", false);
                 RaisePropertyChanged("LoadImg");
             }
         }

@@ -223,8 +223,8 @@ namespace NordaRo.ViewModel
                             }
                             else
                             {
-                                // An empty or missing DataArray on page 1 shows an empty list but
-                                // leaves TotalCount and UnReadCount unchanged.
+                                // An empty or missing DataArray on page 1 shows an empty list with
+                                // the counts of the reply.
                                 if (CurrentPageNum > 1)
                                 {
                                     // 不是第一页的时候加载无数据,不可以无限加载下去
@@ -234,6 +234,8 @@ namespace NordaRo.ViewModel
                                 else
                                 {
                                     MonitorResultList = new ObservableCollection<MonitorResultListModel>();
+                                    TotalCount = get.ContainsKey("iCount") && int.TryParse(get["iCount"].ToString(), out int iCount) ? iCount : 0;
+                                    UnReadCount = get.ContainsKey("UnReadCount") && int.TryParse(get["UnReadCount"].ToString(), out int iUnReadCount) ? iUnReadCount : 0;
                                 }
                             }
                         }

@@ -428,20 +428,27 @@ namespace NordaRo.ViewModel
                             });
                             if (iSuccess)
                             {
-                                var iResult = QueryAPI.ImgUpLoadForm("uploadFile", TempPath, "temp02.jpg");
-                                if (!string.IsNullOrWhiteSpace(iResult))
+                                try
                                 {
-                                    var obj = JObject.Parse(iResult);
-                                    if (obj.ContainsKey("SrcImgID"))
+                                    var iResult = QueryAPI.ImgUpLoadForm("uploadFile", TempPath, "temp02.jpg");
+                                    if (!string.IsNullOrWhiteSpace(iResult))
                                     {
-                                        MonitorCaseData.ImgName = obj["SrcImgID"].ToString();
+                                        var obj = JObject.Parse(iResult);
+                                        if (obj.ContainsKey("SrcImgID"))
+                                        {
+                                            MonitorCaseData.ImgName = obj["SrcImgID"].ToString();
+                                        }
+                                        else
+                                        {
+                                            iSuccess = false;
+                                        }
                                     }
                                     else
                                     {
                                         iSuccess = false;
                                     }
                                 }
-                                else
+                                catch
                                 {
                                     iSuccess = false;
                                 }
@@ -470,6 +477,8 @@ namespace NordaRo.ViewModel
                 if (string.IsNullOrWhiteSpace(WrongTxt))
                 {
                     var monData = QueryAPI.GetMonitorData(iDictionary, "MonitorDataEdit");
+                    // Stays unless the reply reports success.
+                    WrongTxt = "操作失败！";
                     if (!string.IsNullOrWhiteSpace(monData))
                     {
                         try
@@ -481,6 +490,7 @@ namespace NordaRo.ViewModel
                                 // the case limit are recalculated.
                                 if (obj["status"].ToString() == "1")
                                 {
+                                    WrongTxt = string.Empty;
                                     CurrentPageNum = 1;
                                     GetMonitorList();
                                 }
@@ -500,9 +510,7 @@ namespace NordaRo.ViewModel
             handler.Close();
             if (string.IsNullOrWhiteSpace(WrongTxt))
             {
-                // The field is set directly, so no change notification reaches the view for this
-                // reset.
-                monitorCaseData = new MonitorCaseModel();
+                MonitorCaseData = new MonitorCaseModel();
             }
             else
             {
@@ -687,57 +695,69 @@ namespace NordaRo.ViewModel
             Public_Class.MaskOpen();
             var handler = PendingBox.Show("正在上传图样...", "", false, Application.Current.MainWindow);
             var Img_GetCon = "";
-            await Task.Run(() =>
+            var WrongTxt = string.Empty;
+            try
             {
-                var iUploadResult = string.Empty;
-                iUploadResult = QueryAPI.ImgUpLoadForm("uploadFile", TempPath, "temp01.jpg");
-                var Img_Form = JObject.Parse(iUploadResult);
-                AutoUpgradeProgram.GeneralMethod.LogHelper.Info("[ImgID]\r\n" + Img_Form.ToString());
-                MonitorCaseData.ImgName = Img_Form["SrcImgID"].ToString();
-                if (GetText)
+                await Task.Run(() =>
                 {
-                    Application.Current.Dispatcher.Invoke(() =>
+                    var iUploadResult = string.Empty;
+                    iUploadResult = QueryAPI.ImgUpLoadForm("uploadFile", TempPath, "temp01.jpg");
+                    var Img_Form = JObject.Parse(iUploadResult);
+                    AutoUpgradeProgram.GeneralMethod.LogHelper.Info("[ImgID]\r\n" + Img_Form.ToString());
+                    MonitorCaseData.ImgName = Img_Form["SrcImgID"].ToString();
+                    if (GetText)
                     {
-                        handler.UpdateMessage("正在生成文字信息...");
-                    });
-                    Img_GetCon = QueryAPI.Img_GetContent(MonitorCaseData.ImgName, 1, 1, "");
-                }
-                if (System.IO.File.Exists(TempPath)) System.IO.File.Delete(TempPath);
-            }).ContinueWith(ant =>
-            {
-                if (GetText)
-                {
-                    var sObj = JObject.Parse(Img_GetCon);
-                    AutoUpgradeProgram.GeneralMethod.LogHelper.Info(sObj.ToString());
-                    if (sObj["status"].ToString() == "1" && sObj.ContainsKey("data"))
-                    {
-                        var dt = JObject.Parse(sObj["data"].ToString());
-                        MonitorCaseData.MarkCnName = !string.IsNullOrEmpty(dt["keyWordCn"].ToString()) ? dt["keyWordCn"].ToString() : "";
-                        // Pinyin matching is switched on only when a Chinese name was recognised.
-                        monitorCaseData.MarkPinYin = !string.IsNullOrWhiteSpace(MonitorCaseData.MarkCnName);
-
-                        MonitorCaseData.MarkEngName = !string.IsNullOrEmpty(dt["keyWordEn"].ToString()) ? dt["keyWordEn"].ToString() : "";
-                        if (dt.ContainsKey("imgData") && !string.IsNullOrEmpty(dt["imgData"].ToString()))
+                        Application.Current.Dispatcher.Invoke(() =>
                         {
-                            var iImgData = JsonConvert.DeserializeObject<List<ImageCode_Model>>(dt["imgData"].ToString());
-                            // Image types are de-duplicated and joined with ";", e.g. types A, B,
-                            // A become "A;B"; an empty list leaves MarkImgType null.
-                            var iMarkImgType = iImgData.Count > 0 ? iImgData.Select(v => v.ImgType).Distinct() : null;
-                            MonitorCaseData.MarkImgType = iMarkImgType != null && iMarkImgType.Count() > 0 ? string.Join(";", iMarkImgType) : null;
+                            handler.UpdateMessage("正在生成文字信息...");
+                        });
+                        Img_GetCon = QueryAPI.Img_GetContent(MonitorCaseData.ImgName, 1, 1, "");
+                    }
+                    if (System.IO.File.Exists(TempPath)) System.IO.File.Delete(TempPath);
+                }).ContinueWith(ant =>
+                {
+                    // A failed upload or content request is rethrown, so the catch below sees it.
+                    ant.GetAwaiter().GetResult();
+                    if (GetText)
+                    {
+                        var sObj = JObject.Parse(Img_GetCon);
+                        AutoUpgradeProgram.GeneralMethod.LogHelper.Info(sObj.ToString());
+                        if (sObj["status"].ToString() == "1" && sObj.ContainsKey("data"))
+                        {
+                            var dt = JObject.Parse(sObj["data"].ToString());
+                            MonitorCaseData.MarkCnName = !string.IsNullOrEmpty(dt["keyWordCn"].ToString()) ? dt["keyWordCn"].ToString() : "";
+                            // Pinyin matching is switched on only when a Chinese name was recognised.
+                            monitorCaseData.MarkPinYin = !string.IsNullOrWhiteSpace(MonitorCaseData.MarkCnName);
+
+                            MonitorCaseData.MarkEngName = !string.IsNullOrEmpty(dt["keyWordEn"].ToString()) ? dt["keyWordEn"].ToString() : "";
+                            if (dt.ContainsKey("imgData") && !string.IsNullOrEmpty(dt["imgData"].ToString()))
+                            {
+                                var iImgData = JsonConvert.DeserializeObject<List<ImageCode_Model>>(dt["imgData"].ToString());
+                                // Image types are de-duplicated and joined with ";", e.g. types A, B,
+                                // A become "A;B"; an empty list leaves MarkImgType null.
+                                var iMarkImgType = iImgData.Count > 0 ? iImgData.Select(v => v.ImgType).Distinct() : null;
+                                MonitorCaseData.MarkImgType = iMarkImgType != null && iMarkImgType.Count() > 0 ? string.Join(";", iMarkImgType) : null;
+                            }
+                            else
+                            {
+                                MonitorCaseData.MarkImgType = null;
+                            }
                         }
                         else
                         {
-                            MonitorCaseData.MarkImgType = null;
+                            Public_Class.MessageBoxShow_Dispatcher(sObj.ContainsKey("err") ? sObj["err"].ToString() : Public_Class.dataStatus_2(System.Convert.ToInt32(sObj["status"])), false);
                         }
                     }
-                    else
-                    {
-                        Public_Class.MessageBoxShow_Dispatcher(sObj.ContainsKey("err") ? sObj["err"].ToString() : Public_Class.dataStatus_2(System.Convert.ToInt32(sObj["status"])), false);
-                    }
-                }
-            });
+                });
+            }
+            catch
+            {
+                if (System.IO.File.Exists(TempPath)) System.IO.File.Delete(TempPath);
+                WrongTxt = "图片上传失败！";
+            }
             handler.Close();
             AutoMonElementVisibility = Visibility.Collapsed;
+            if (!string.IsNullOrWhiteSpace(WrongTxt)) Public_Class.MessageBoxShow(WrongTxt, false);
             Public_Class.MaskClose();
         }
 

@@ -580,10 +580,11 @@ namespace TrademarkServer
             return new { status = 1, err = "", type = list.Select(x => new { name = x[1], code = x[0] }).ToList() };
         }
 
+        /// <summary>The codes of one match type, an AlgorInfo entry for each ";" part of data.json's list.</summary>
         internal static object AlgorDetail(Req r)
         {
             var key = r["queryMethod"] + "_" + r["contentType"] + "_" + r["algorType"];
-            var info = data.AlgorDetails.TryGetValue(key, out var list) ? new List<object> { new { AlgorithmList = list } } : new List<object>();
+            var info = data.AlgorDetails.TryGetValue(key, out var list) ? list.Split(';').Select(x => (object)new { AlgorithmList = x }).ToList() : new List<object>();
             return new { status = 1, err = "", data = new { AlgorInfo = info } };
         }
     }

@@ -201,6 +201,16 @@ namespace NordaRo.Tests
         }
 
         [Fact]
+        public void CustomAlgorithmTicksEveryCodeOfTheChosenMatchType()
+        {
+            // The stand-in sends the codes of 近似 Chinese-name matching as two AlgorInfo entries, a1..a3 and a4..g4.
+            var custom = new ViewModel.CustomAlgorithm_ViewModel { CustomAlgorithmList = new System.Collections.ObjectModel.ObservableCollection<Models.Algorithm>(
+                new[] { "a1", "a3", "a4", "g4" }.Select(c => new Models.Algorithm { Code = c })) };
+            custom.Similar.Execute(null);
+            Assert.All(custom.CustomAlgorithmList, a => Assert.True(a.IsChecked, a.Code));
+        }
+
+        [Fact]
         public void LogLinesReachTheConfiguredLogFile()
         {
             string line = "log check " + Guid.NewGuid();
