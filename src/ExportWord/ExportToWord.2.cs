@@ -130,9 +130,11 @@ namespace NordaRo.ExportWord
                     break;
                 case ToWordType.SBDAfw:
                     wname = "商标服务列表";
+                    rows = SPFW_ViewModel.Instance.MarkCodeSP.Count() + 1;
                     cols = 3;
                     t_rows = new int[] { 80, 250, 150 };
                     table_head = new string[3] { "序号", "商品/服务（中文）", "群组" };
+                    source = SPFW_ViewModel.Instance.MarkCodeSP;
                     break;
             }
 
@@ -164,7 +166,7 @@ namespace NordaRo.ExportWord
             // AtLeast makes 0.8 cm (about 22.7 pt) a minimum height. Rows still grow to fit
             // wrapped text or images.
             table.Rows.HeightRule = WdRowHeightRule.wdRowHeightAtLeast;
-            table.Rows.Height = word.CentimetersToPoints(float.Parse("0.8"));
+            table.Rows.Height = word.CentimetersToPoints(float.Parse("0.8", System.Globalization.CultureInfo.InvariantCulture));
             //设置字符文字大小
             table.Range.Font.Size = 10;
             table.Range.Font.Bold = 0;

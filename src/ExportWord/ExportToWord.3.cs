@@ -119,7 +119,7 @@ namespace NordaRo.ExportWord
             table.Rows.HeightRule = Microsoft.Office.Interop.Word.WdRowHeightRule.wdRowHeightAtLeast;
             // 0.8 cm is about 22.7 points. With the AtLeast rule, rows still grow to fit longer
             // text.
-            table.Rows.Height = wordApp.CentimetersToPoints(Convert.ToSingle("0.8")); //指定行高 
+            table.Rows.Height = wordApp.CentimetersToPoints(Convert.ToSingle("0.8", System.Globalization.CultureInfo.InvariantCulture)); //指定行高 
             table.Range.Font.Size = (float) 7.5;
             table.Range.Font.Bold = 0;
             table.Range.ParagraphFormat.Alignment = Microsoft.Office.Interop.Word.WdParagraphAlignment.wdAlignParagraphCenter;

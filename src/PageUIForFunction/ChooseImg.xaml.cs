@@ -169,7 +169,7 @@ namespace NordaRo.PageUIForFunction
                         List<string> list_CustomCardImgeName = new List<string>();
                         foreach (var item in imgList)
                         {
-                            new System.Drawing.Bitmap(item.Key).Save(path);
+                            using (var bitmap = new System.Drawing.Bitmap(item.Key)) bitmap.Save(path);
                             string bubzkAll = string.Empty;
                             // Value 0 uploads a new source image and yields a new SrcImgID. Card
                             // uploads are attached to the SrcImgID already held from the tab
@@ -199,6 +199,13 @@ namespace NordaRo.PageUIForFunction
                         Img_GetCon = QueryAPI.Img_GetContent(User.SrcImgID, mainImg ? 1 : 0, 1, "");
                     }).ContinueWith(ant =>
                     {
+                        // A failed upload or request leaves the page without the previous image's
+                        // words and codes.
+                        if (ant.Exception != null)
+                        {
+                            Public_Class.MessageBoxShow_Dispatcher("操作失败！", false);
+                            return;
+                        }
                         bool success = false;
                         if (!string.IsNullOrWhiteSpace(Img_GetCon))
                         {
@@ -293,23 +300,35 @@ namespace NordaRo.PageUIForFunction
                     if (File.Exists(temppath)) File.Delete(temppath);
                 }).ContinueWith(ant =>
                 {
-                    // Cleared even when parsing fails, so the same image is not re-uploaded on
-                    // every tab switch.
-                    ImgChange = false;  // 更新成功后不再做其他变更
+                    // Cleared once the upload went through, even when parsing fails, so the same
+                    // image is not re-uploaded on every tab switch; a failed upload is tried again.
+                    ImgChange = ant.Exception != null;  // 更新成功后不再做其他变更
+                    if (ImgChange)
+                    {
+                        Parameter.cardImage = "";
+                        Public_Class.MessageBoxShow_Dispatcher("操作失败！", false);
+                    }
                     if (!string.IsNullOrWhiteSpace(Img_GetCon))
                     {
-                        var qr2 = JObject.Parse(Img_GetCon);
-                        AutoUpgradeProgram.GeneralMethod.LogHelper.Info(qr2.ToString());
-                        if (qr2["status"].ToString() == "1")
+                        try
                         {
-                            var qr3 = JObject.Parse(qr2["data"].ToString());
-                            Parameter.cn = !qr3["keyWordCn"].ToString().IsNullOrEmpty() ? qr3["keyWordCn"].ToString() : "";
-                            Parameter.en = !qr3["keyWordEn"].ToString().IsNullOrEmpty() ? qr3["keyWordEn"].ToString() : "";
-                            Parameter.cardImage = !qr3["cardImage"].ToString().IsNullOrEmpty() ? qr3["cardImage"].ToString() : "";
+                            var qr2 = JObject.Parse(Img_GetCon);
+                            AutoUpgradeProgram.GeneralMethod.LogHelper.Info(qr2.ToString());
+                            if (qr2["status"].ToString() == "1")
+                            {
+                                var qr3 = JObject.Parse(qr2["data"].ToString());
+                                Parameter.cn = !qr3["keyWordCn"].ToString().IsNullOrEmpty() ? qr3["keyWordCn"].ToString() : "";
+                                Parameter.en = !qr3["keyWordEn"].ToString().IsNullOrEmpty() ? qr3["keyWordEn"].ToString() : "";
+                                Parameter.cardImage = !qr3["cardImage"].ToString().IsNullOrEmpty() ? qr3["cardImage"].ToString() : "";
+                            }
+                            else
+                            {
+                                Public_Class.MessageBoxShow_Dispatcher(Public_Class.dataStatus_2(Convert.ToInt32(qr2["status"])), false);
+                            }
                         }
-                        else
+                        catch
                         {
-                            Public_Class.MessageBoxShow_Dispatcher(Public_Class.dataStatus_2(Convert.ToInt32(qr2["status"])), false);
+                            Public_Class.MessageBoxShow_Dispatcher("操作失败！", false);
                         }
                     }
                     Dispatcher.Invoke(() =>

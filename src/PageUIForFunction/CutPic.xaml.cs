@@ -44,7 +44,9 @@ namespace NordaRo.PageUIForFunction
             }
             else
             {
-                OriBmpSource = ChangePic.BitmapToBitmapImage((System.Drawing.Bitmap)System.Drawing.Image.FromFile(_path));
+                // The copy is taken before the file is released.
+                using (var file = (System.Drawing.Bitmap)System.Drawing.Image.FromFile(_path))
+                    OriBmpSource = ChangePic.BitmapToBitmapImage(file);
             }
             // The "as" cast yields null if the conversion returns something other than a
             // BitmapImage, leaving the cropper empty.

@@ -188,6 +188,8 @@ namespace NordaRo.PageUIForMeun
                 isHaveContent = queryResult_ViewModel.QueryResultList != null && queryResult_ViewModel.QueryResultList.Count() > 0;
             }).ContinueWith(ant =>
             {
+                if (ant.Exception != null)
+                    WPF_GF.Public_Class.MessageBoxShow_Dispatcher("操作失败！请稍后重试！", false);
                 if (isHaveContent)
                 {
                     Application.Current.Dispatcher.Invoke(() =>

@@ -58,12 +58,18 @@ namespace NordaRo.PageUIForQueryResultEdit
             // The pending box is not topmost, so other windows can cover it during a long export.
             var handler = Panuon.UI.Silver.PendingBox.Show("正在导出数据...", "", false, Application.Current.MainWindow, new Panuon.UI.Silver.Core.PendingBoxConfigurations() {  Topmost=false});
 
-                await System.Threading.Tasks.Task.Run(() =>
+                try
                 {
-                    ExportToWord.ToWord(Class.Enum.ToWordType.QueryResult);
-                });
-                handler.Close();
-                this.IsMaskVisible = false;
+                    await System.Threading.Tasks.Task.Run(() =>
+                    {
+                        ExportToWord.ToWord(Class.Enum.ToWordType.QueryResult);
+                    });
+                }
+                finally
+                {
+                    handler.Close();
+                    this.IsMaskVisible = false;
+                }
                 this.Hide();
             }
             else

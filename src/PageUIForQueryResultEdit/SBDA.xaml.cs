@@ -50,12 +50,19 @@ namespace NordaRo.PageUIForQueryResultEdit
             // a worker thread so the UI keeps repainting meanwhile.
             IsMaskVisible = true;
             IPendingHandler handler = PendingBox.Show("正在导出数据...", "", false, Application.Current.MainWindow);
-            await Task.Run(() =>
+            // A failed export still clears both, then goes on to the program's error box.
+            try
             {
-                ExportToWord.ToWord(NordaRo.Class.Enum.ToWordType.SBDA);
-            });
-            handler.Close();
-            IsMaskVisible = false;
+                await Task.Run(() =>
+                {
+                    ExportToWord.ToWord(NordaRo.Class.Enum.ToWordType.SBDA);
+                });
+            }
+            finally
+            {
+                handler.Close();
+                IsMaskVisible = false;
+            }
         }
     }
 }
