@@ -68,18 +68,16 @@ namespace NordaRo.Class
                 {
                     using (MemoryStream memoryStream = new MemoryStream())
                     {
-                        byte[] array = new byte[1024];
-                        int num = 0;
-                        int num2;
+                        byte[] buffer = new byte[1024];
+                        int count = 0;
                         do
                         {
                             // The first pass writes zero bytes; each later pass writes the chunk
                             // from the previous Read. The loop stops when Read returns 0.
-                            memoryStream.Write(array, 0, num);
-                            num2 = responseStream.Read(array, 0, array.Length);
-                            num = num2;
+                            memoryStream.Write(buffer, 0, count);
+                            count = responseStream.Read(buffer, 0, buffer.Length);
                         }
-                        while (num2 != 0);
+                        while (count != 0);
                         return memoryStream.ToArray();
                     }
                 }
