@@ -52,12 +52,12 @@ namespace NordaRo.QRUI
         private string GetIp()
         {
             string strIp = "";
-            IPHostEntry bb = Dns.GetHostEntry(Dns.GetHostName());
-            foreach (IPAddress M in bb.AddressList)
+            IPHostEntry hostEntry = Dns.GetHostEntry(Dns.GetHostName());
+            foreach (IPAddress address in hostEntry.AddressList)
             {
-                if (M.AddressFamily == AddressFamily.InterNetwork)
+                if (address.AddressFamily == AddressFamily.InterNetwork)
                 {
-                    strIp = M.ToString();
+                    strIp = address.ToString();
                 }
             }
             return strIp;
@@ -101,8 +101,8 @@ namespace NordaRo.QRUI
                 devID = Public_Class.MD5(userName + strIp);
                 checkCode = Public_Class.MD5("platformCheckCode=" + platformCheckCode + "&rand=" + rand);
                 var result = GetValidCode(0, platformType, isWeb, userName, devID, rand, checkCode, "");
-                JObject JTamp = JObject.Parse(result);
-                if (JTamp["status"].ToString() != "1")
+                JObject reply = JObject.Parse(result);
+                if (reply["status"].ToString() != "1")
                 {
                     MessageBox.Show("获取验证码失败！", "提示", MessageBoxButton.OK, MessageBoxImage.Exclamation);
                 }
@@ -162,8 +162,8 @@ namespace NordaRo.QRUI
                     }
 
                     //前台界面的展示
-                    MainWindow mainmuen = new MainWindow();
-                    mainmuen.Show();
+                    MainWindow mainWindow = new MainWindow();
+                    mainWindow.Show();
                     this.Hide();
                 }
                 catch (Exception ex)

@@ -49,7 +49,7 @@ namespace NordaRo.QRUI
             List<string> UpdateFile = AutoUpdate.WhetherUpdate();
             if (UpdateFile != null && UpdateFile.Count() > 0)
             {
-                MessageBoxResult YN = PanuonUI.MessageBoxX.Show("检测到新版本，是否现在更新？", "提示", null,
+                MessageBoxResult answer = PanuonUI.MessageBoxX.Show("检测到新版本，是否现在更新？", "提示", null,
                               MessageBoxButton.OKCancel, new PanuonUI.Core.MessageBoxXConfigurations
                               {
                                   OKButton = "确定",
@@ -59,7 +59,7 @@ namespace NordaRo.QRUI
                                   ButtonBrush = PanuonUI.Extension.ToBrush(PanuonUI.Extension.ToColor("#FF15472E")),
                                   ReverseButtonSequence = true
                               });
-                if (YN == MessageBoxResult.OK)
+                if (answer == MessageBoxResult.OK)
                 {
                     try
                     {
@@ -80,22 +80,22 @@ namespace NordaRo.QRUI
 
         private void Button_Click(object sender, RoutedEventArgs e)
         {
-           QR_2 mainmuen = new QR_2();
-            mainmuen.Show();
+           QR_2 qrWindow = new QR_2();
+            qrWindow.Show();
             // Hide rather than Close, because closing this window shuts down the application.
             this.Hide();
         }
 
         private void Phone_Click(object sender, RoutedEventArgs e)
         {
-            Login mainmuen = new Login();
-            mainmuen.Show();
+            Login loginWindow = new Login();
+            loginWindow.Show();
             this.Hide();
         }
         private void Code_Click(object sender, RoutedEventArgs e)
         {
-            QR_3 mainmuen = new QR_3();
-            mainmuen.Show();
+            QR_3 codeWindow = new QR_3();
+            codeWindow.Show();
             this.Hide();
         }
         private void WindowX_Closing(object sender, System.ComponentModel.CancelEventArgs e)

@@ -172,8 +172,8 @@ namespace NordaRo.QRUI
                             UserCard.attachedCardCount = Convert.ToInt32(objresult["userInfo"]["userCard"]["attachedCardCount"]);
                         }
 
-                        MainWindow loginWindow = new MainWindow();
-                        loginWindow.Show();
+                        MainWindow mainWindow = new MainWindow();
+                        mainWindow.Show();
                         // Stopping the poll here keeps a later tick from logging in a second time
                         // and opening a second main window; Hide is used instead of Close because
                         // closing this window shuts down the app.
@@ -227,8 +227,8 @@ namespace NordaRo.QRUI
             System.TimeSpan ts = Convert.ToDateTime(Public_Class.GetNetDateTime(true)) - Convert.ToDateTime("1989-12-31");
             // The (int) cast truncates; QR_3 rounds with Convert.ToInt32 instead, so the two can
             // differ by one second.
-            int sjc = (int)ts.TotalSeconds;
-            string SignCode = QrCode + "|" + sjc.ToString();
+            int seconds = (int)ts.TotalSeconds;
+            string SignCode = QrCode + "|" + seconds.ToString();
             SignCode = GF.Public.GfCrypt.EnCrypt(SignCode, "YOUR_SIGN_KEY");
             Dictionary<string, string> dict = new Dictionary<string, string>();
             dict.Add("SignCode", SignCode);

@@ -97,8 +97,8 @@ namespace NordaRo.QRUI
                             UserCard.attachedCardCount = Convert.ToInt32(objresult["userInfo"]["userCard"]["attachedCardCount"]);
                         }
 
-                        MainWindow loginWindow = new MainWindow();
-                        loginWindow.Show();
+                        MainWindow mainWindow = new MainWindow();
+                        mainWindow.Show();
                         // Hidden rather than closed, since closing this window shuts down the
                         // whole program.
                         this.Hide();
@@ -176,8 +176,8 @@ namespace NordaRo.QRUI
             System.TimeSpan ts = Convert.ToDateTime(Public_Class.GetNetDateTime(true)) - Convert.ToDateTime("1989-12-31");
             // Convert.ToInt32 rounds the seconds to the nearest whole number, unlike the
             // truncating cast in QR_2.
-            int sjc = Convert.ToInt32(ts.TotalSeconds);
-            string SignCode = CheckCode + "|" + sjc.ToString();
+            int seconds = Convert.ToInt32(ts.TotalSeconds);
+            string SignCode = CheckCode + "|" + seconds.ToString();
             SignCode = GF.Public.GfCrypt.EnCrypt(SignCode, "YOUR_SIGN_KEY");
             Dictionary<string, string> dict = new Dictionary<string, string>();
             dict.Add("SignCode", SignCode);
