@@ -20,13 +20,13 @@ namespace NordaRo.Class
         public static string LsqListAPI(string typeCode, string groupCode, string pageSize, string page)
         {
             string result;
-            Dictionary<string, string> strosDrugadd = new Dictionary<string, string>();
-            strosDrugadd.Add("typeCode", typeCode);
-            strosDrugadd.Add("groupCode", groupCode);
-            strosDrugadd.Add("pageSize", pageSize);
-            strosDrugadd.Add("page", page);
+            Dictionary<string, string> fields = new Dictionary<string, string>();
+            fields.Add("typeCode", typeCode);
+            fields.Add("groupCode", groupCode);
+            fields.Add("pageSize", pageSize);
+            fields.Add("page", page);
             // isUse=true adds the shared session fields to the form, ahead of these arguments.
-            result = Interface.PostInterface("productGroupList", strosDrugadd, true);
+            result = Interface.PostInterface("productGroupList", fields, true);
             return result;
         }
         /// <summary>
@@ -40,27 +40,27 @@ namespace NordaRo.Class
         public static string GoodsListAPI(string typeCode, string groupCode, string productName, string pageSize, string page)
         {
             string result;
-            Dictionary<string, string> strosDrugadd = new Dictionary<string, string>();
-            strosDrugadd.Add("typeCode", typeCode);
-            strosDrugadd.Add("groupCode", groupCode);
-            strosDrugadd.Add("productName", productName);
-            strosDrugadd.Add("pageSize", pageSize);
-            strosDrugadd.Add("page", page);
-            result = Interface.PostInterface("productServiceList", strosDrugadd, true);
+            Dictionary<string, string> fields = new Dictionary<string, string>();
+            fields.Add("typeCode", typeCode);
+            fields.Add("groupCode", groupCode);
+            fields.Add("productName", productName);
+            fields.Add("pageSize", pageSize);
+            fields.Add("page", page);
+            result = Interface.PostInterface("productServiceList", fields, true);
             return result;
         }
 
         public static string ImageBasicListAPI(string parentCode, string pageSize, string page)
         {
             string result;
-            Dictionary<string, string> astrosDrugadd;
-            astrosDrugadd = new Dictionary<string, string>()
+            Dictionary<string, string> fields;
+            fields = new Dictionary<string, string>()
             {
                 {"parentCode",parentCode },
                 {"pageSize", pageSize },
                 {"page",page }
             };
-            result = Interface.PostInterface("imageBasicList", astrosDrugadd, true);
+            result = Interface.PostInterface("imageBasicList", fields, true);
             return result;
         }
 
@@ -73,10 +73,10 @@ namespace NordaRo.Class
         /// <returns></returns>
         public static string ImgUpLoadForm(string InterfaceName, string filepath, string filepathname, string SrcImgID = "", int cardNum = -1)
         {
-            string jsonResult;
+            string url;
             // The address is always decrypted from config here, so a Test.txt address is ignored
             // for uploads, unlike in Interface.
-            jsonResult = Crypt.GfDeCrypt("CRYPT_KEY_PLACEHOLDER", Public_Class.GetAppConfig("Url")) + "/handler/" + InterfaceName + ".ashx";
+            url = Crypt.GfDeCrypt("CRYPT_KEY_PLACEHOLDER", Public_Class.GetAppConfig("Url")) + "/handler/" + InterfaceName + ".ashx";
             var fileParameter = new FormUpload.FileParameter(File.ReadAllBytes(filepath), filepathname);
             var fieldList = new Dictionary<string, object>()
                 {
@@ -109,12 +109,12 @@ namespace NordaRo.Class
             }
 
             // The response is not disposed, and errors throw from here rather than returning "".
-            HttpWebResponse response = FormUpload.MultipartFormDataPost(jsonResult, "Mozilla/5.0 (Windows NT 6.1; WOW64) AppleWebKit/535.19 (KHTML, like Gecko) Chrome/18.0.1025.3 Safari/535.19", fieldList);
+            HttpWebResponse response = FormUpload.MultipartFormDataPost(url, "Mozilla/5.0 (Windows NT 6.1; WOW64) AppleWebKit/535.19 (KHTML, like Gecko) Chrome/18.0.1025.3 Safari/535.19", fieldList);
             Stream responseStream = response.GetResponseStream();
             StreamReader responseReader = new StreamReader(responseStream, Encoding.UTF8);
-            string desktopUrl_str = responseReader.ReadToEnd();
+            string responseText = responseReader.ReadToEnd();
             responseReader.Close();
-            return desktopUrl_str;
+            return responseText;
         }
 
         /// <summary>
@@ -127,24 +127,24 @@ namespace NordaRo.Class
         public static string Img_GetContent(string SrcImgID, int isAutoImgToWord, int isAutoImgToImgbasic, string UnionType)
         {
 
-            Dictionary<string, string> strosDrugadd = new Dictionary<string, string>();
-            strosDrugadd.Add("SrcImgID", SrcImgID);
-            strosDrugadd.Add("isAutoImgToWord", isAutoImgToWord.ToString());
-            strosDrugadd.Add("isAutoImgToImgbasic", isAutoImgToImgbasic.ToString());
-            strosDrugadd.Add("UnionType", UnionType);
-            return Interface.PostInterface("GraphTranslation", strosDrugadd, true);
+            Dictionary<string, string> fields = new Dictionary<string, string>();
+            fields.Add("SrcImgID", SrcImgID);
+            fields.Add("isAutoImgToWord", isAutoImgToWord.ToString());
+            fields.Add("isAutoImgToImgbasic", isAutoImgToImgbasic.ToString());
+            fields.Add("UnionType", UnionType);
+            return Interface.PostInterface("GraphTranslation", fields, true);
         }
 
         public static string ImgCard_Confirm(string SrcImgID, string AutoCardIDs, string CustomCardImgeNames, bool test = true)
         {
-            Dictionary<string, string> strosDrugadd = new Dictionary<string, string>();
+            Dictionary<string, string> fields = new Dictionary<string, string>();
             // The server field name here is "ScrImgID", which differs from the "SrcImgID" used by
             // the other calls. The test argument is not used.
-            strosDrugadd.Add("ScrImgID", SrcImgID);
+            fields.Add("ScrImgID", SrcImgID);
             // A null AutoCardIDs or CustomCardImgeNames throws here on ToString.
-            strosDrugadd.Add("AutoCardIDs", AutoCardIDs.ToString());
-            strosDrugadd.Add("CustomCardImgeNames", CustomCardImgeNames.ToString());
-            return Interface.PostInterface("confirmcard", strosDrugadd, true);
+            fields.Add("AutoCardIDs", AutoCardIDs.ToString());
+            fields.Add("CustomCardImgeNames", CustomCardImgeNames.ToString());
+            return Interface.PostInterface("confirmcard", fields, true);
         }
         #endregion
 
@@ -158,10 +158,10 @@ namespace NordaRo.Class
         /// <returns></returns>
         public static string GetMarkNoDataPost(string MarkNo, string MarkClass, string ApiName)
         {
-            Dictionary<string, string> strosDrugadd = new Dictionary<string, string>();
-            strosDrugadd.Add("MarkNo", MarkNo);
-            strosDrugadd.Add("MarkClass", MarkClass);
-            return Interface.PostInterface(ApiName, strosDrugadd, true);
+            Dictionary<string, string> fields = new Dictionary<string, string>();
+            fields.Add("MarkNo", MarkNo);
+            fields.Add("MarkClass", MarkClass);
+            return Interface.PostInterface(ApiName, fields, true);
         }
         /// <summary>
         /// 获取商标数据详情
@@ -171,11 +171,11 @@ namespace NordaRo.Class
         /// <returns>商标数据内容</returns>
         public static string GetTMInfo(string MarkNo, bool OnlyImgContent = true)
         {
-            Dictionary<string, string> strosDrugadd = new Dictionary<string, string>();
-            strosDrugadd.Add("MarkNo", MarkNo);
+            Dictionary<string, string> fields = new Dictionary<string, string>();
+            fields.Add("MarkNo", MarkNo);
             // bool.ToString sends "True" or "False" with a capital letter.
-            strosDrugadd.Add("OnlyImgContent", OnlyImgContent.ToString());
-            return Interface.PostInterface("getTMInfo", strosDrugadd, true);
+            fields.Add("OnlyImgContent", OnlyImgContent.ToString());
+            return Interface.PostInterface("getTMInfo", fields, true);
         }
         #endregion
 
@@ -188,10 +188,10 @@ namespace NordaRo.Class
         /// <returns></returns>
         public static string GetDataList(int PageSize, int Page, string ApiName)
         {
-            Dictionary<string, string> strosDrugadd = new Dictionary<string, string>();
-            strosDrugadd.Add("pageSize", PageSize.ToString());
-            strosDrugadd.Add("page", Page.ToString());
-            return Interface.PostInterface(ApiName, strosDrugadd, true);
+            Dictionary<string, string> fields = new Dictionary<string, string>();
+            fields.Add("pageSize", PageSize.ToString());
+            fields.Add("page", Page.ToString());
+            return Interface.PostInterface(ApiName, fields, true);
         }
         #endregion
 
