@@ -68,7 +68,7 @@ namespace NordaRo.Class
                 XmlDocument xmlDoc = new XmlDocument();
                 xmlDoc.Load(ClentPath);
 
-                List<UpdateFileInfoModel> UpdateURL_Files = new List<UpdateFileInfoModel>();
+                List<UpdateFileInfoModel> localFiles = new List<UpdateFileInfoModel>();
 
                 XmlNodeList xmlNodeBlockArr = GetXmlNodeListByXpath(xmlDoc, @"/Config/Files/File");
                 // SelectNodes returns an empty list when nothing matches. Null means
@@ -78,7 +78,7 @@ namespace NordaRo.Class
 
                 foreach (XmlNode xmlNode in xmlNodeBlockArr)
                 {
-                    UpdateURL_Files.Add(new UpdateFileInfoModel()
+                    localFiles.Add(new UpdateFileInfoModel()
                     {
                         Name = GetNodeAttributeValue(xmlNode, "Name"),
                         Version = GetNodeAttributeValue(xmlNode, "Version"),
@@ -91,7 +91,7 @@ namespace NordaRo.Class
                 // to the caller.
                 xmlDoc1.Load(UpdateUrl + @"/ClentFile.xml");
 
-                List<UpdateFileInfoModel> ClentFile = new List<UpdateFileInfoModel>();
+                List<UpdateFileInfoModel> serverFiles = new List<UpdateFileInfoModel>();
 
                 XmlNodeList xmlNodeBlockArr1 = GetXmlNodeListByXpath(xmlDoc1, @"/Config/Files/File");
                 if (xmlNodeBlockArr1 == null)
@@ -99,7 +99,7 @@ namespace NordaRo.Class
 
                 foreach (XmlNode xmlNode in xmlNodeBlockArr1)
                 {
-                    ClentFile.Add(new UpdateFileInfoModel()
+                    serverFiles.Add(new UpdateFileInfoModel()
                     {
                         Name = GetNodeAttributeValue(xmlNode, "Name"),
                         Version = GetNodeAttributeValue(xmlNode, "Version"),
@@ -110,11 +110,11 @@ namespace NordaRo.Class
 
                 // Only files listed on the server are checked; local entries the server no longer
                 // lists are ignored.
-                foreach (UpdateFileInfoModel item in ClentFile)
+                foreach (UpdateFileInfoModel item in serverFiles)
                 {
                     // Find takes the first local entry with this name, so duplicate local names
                     // after the first are ignored.
-                    UpdateFileInfoModel updateFileInfo = UpdateURL_Files.Find(file => file.Name == item.Name);
+                    UpdateFileInfoModel updateFileInfo = localFiles.Find(file => file.Name == item.Name);
                     //文件不存在或文件版本不一致
                     if (updateFileInfo == null || updateFileInfo.Version != item.Version)
                     {
