@@ -171,9 +171,9 @@ namespace WPF_GF
         /// MessageBoxX消息框
         /// </summary>
         /// <returns></returns>
-        public static void MessageBoxShow(string content, bool MarkBoolen)
+        public static void MessageBoxShow(string content, bool showMask)
         {
-            if (MarkBoolen)
+            if (showMask)
             {
                 // The mask covers the main window while the modal box is up and is cleared after
                 // it closes.
@@ -185,7 +185,7 @@ namespace WPF_GF
                 MessageBoxIcon = MessageBoxIcon.Error,
                 ButtonBrush = Extension.ToColor("#FF15472E").ToBrush(),
             });
-            if (MarkBoolen)
+            if (showMask)
             {
                 MaskClose();
             }
@@ -195,13 +195,13 @@ namespace WPF_GF
         /// MessageBoxX消息框
         /// </summary>
         /// <returns></returns>
-        public static void MessageBoxShow_Dispatcher(string content, bool MarkBoolen)
+        public static void MessageBoxShow_Dispatcher(string content, bool showMask)
         {
             // Invoke is synchronous, so a background caller waits here until the user closes the
             // box.
             System.Windows.Application.Current.Dispatcher.Invoke(() =>
             {
-                if (MarkBoolen)
+                if (showMask)
                 {
                     MaskOpen();
                 }
@@ -211,7 +211,7 @@ namespace WPF_GF
                     MessageBoxIcon = MessageBoxIcon.Error,
                     ButtonBrush = Extension.ToColor("#FF15472E").ToBrush(),
                 });
-                if (MarkBoolen)
+                if (showMask)
                 {
                     MaskClose();
                 }
@@ -307,10 +307,10 @@ namespace WPF_GF
 
         public static void WriteTxt(Object content, string name)
         {
-            string exeName = AppDomain.CurrentDomain.BaseDirectory; //获取应用程序路径
+            string baseDirectory = AppDomain.CurrentDomain.BaseDirectory; //获取应用程序路径
             // For example, name "abc" writes Log_abc.txt in the base directory.
             string txtName = "Log_" + name + ".txt";
-            string fullName = System.IO.Path.Combine(exeName, txtName);
+            string fullName = System.IO.Path.Combine(baseDirectory, txtName);
             // FileMode.Create replaces any existing file, so each call keeps only the latest
             // content.
             FileStream fs = new FileStream(fullName, FileMode.Create);
