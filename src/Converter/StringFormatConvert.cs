@@ -32,10 +32,10 @@ namespace NordaRo.Converter
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            int Probate;
+            int number;
             // Any value that parses as an int gives 28, for example "12". Anything else gives 20,
             // including null and "abc". The sizes are doubles, the type of a font size.
-            return value != null && int.TryParse(value.ToString(), out Probate) ? 28.0 : 20.0;
+            return value != null && int.TryParse(value.ToString(), out number) ? 28.0 : 20.0;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
