@@ -189,9 +189,7 @@ namespace NordaRo.Class
             int bufLen = GetPrivateProfileString(Section, Key,
                 "", buffer, buffer.GetUpperBound(0),
                 inipath);
-            string s = Encoding.UTF8.GetString(buffer, 0, bufLen);
-
-            return s;
+            return Encoding.UTF8.GetString(buffer, 0, bufLen);
         }
     }
 }

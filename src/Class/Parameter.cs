@@ -157,7 +157,7 @@ namespace NordaRo.Class
         /// </summary>
         public static Dictionary<string, string> CommonList()
         {
-            Dictionary<string, string> CommonDic = new Dictionary<string, string>()
+            return new Dictionary<string, string>()
             {
                {"platformType",WPF_GF.User.platformType.ToString()},
             {"isWeb",WPF_GF.User.isWeb.ToString()},
@@ -166,7 +166,6 @@ namespace NordaRo.Class
             {"rand",WPF_GF.User.rand},
             {"checkCode",WPF_GF.User.checkCode }
             };
-            return CommonDic;
         }
 
     }

@@ -19,15 +19,13 @@ namespace NordaRo.Class
         /// <param name="page">页数</param>
         public static string LsqListAPI(string typeCode, string groupCode, string pageSize, string page)
         {
-            string result;
             Dictionary<string, string> fields = new Dictionary<string, string>();
             fields.Add("typeCode", typeCode);
             fields.Add("groupCode", groupCode);
             fields.Add("pageSize", pageSize);
             fields.Add("page", page);
             // isUse=true adds the shared session fields to the form, ahead of these arguments.
-            result = Interface.PostInterface("productGroupList", fields, true);
-            return result;
+            return Interface.PostInterface("productGroupList", fields, true);
         }
         /// <summary>
         /// 获取商品/服务数据
@@ -39,20 +37,17 @@ namespace NordaRo.Class
         /// <param name="page">页数</param>
         public static string GoodsListAPI(string typeCode, string groupCode, string productName, string pageSize, string page)
         {
-            string result;
             Dictionary<string, string> fields = new Dictionary<string, string>();
             fields.Add("typeCode", typeCode);
             fields.Add("groupCode", groupCode);
             fields.Add("productName", productName);
             fields.Add("pageSize", pageSize);
             fields.Add("page", page);
-            result = Interface.PostInterface("productServiceList", fields, true);
-            return result;
+            return Interface.PostInterface("productServiceList", fields, true);
         }
 
         public static string ImageBasicListAPI(string parentCode, string pageSize, string page)
         {
-            string result;
             Dictionary<string, string> fields;
             fields = new Dictionary<string, string>()
             {
@@ -60,8 +55,7 @@ namespace NordaRo.Class
                 {"pageSize", pageSize },
                 {"page",page }
             };
-            result = Interface.PostInterface("imageBasicList", fields, true);
-            return result;
+            return Interface.PostInterface("imageBasicList", fields, true);
         }
 
         /// <summary>

@@ -85,17 +85,13 @@ namespace NordaRo.Commd
 
         private string loglist_show(string pageSize, string page, string date1, string date2)
         {
-            string message = "";
-
             Dictionary<string, string> parm = new Dictionary<string, string>();
             parm.Add("from", date1);
             parm.Add("to", date2);
             parm.Add("pageSize",pageSize);
             parm.Add("page",page);
 
-            message = Interface.PostInterface("userLogList", parm, true);
-
-            return message;
+            return Interface.PostInterface("userLogList", parm, true);
         }
     }
 }

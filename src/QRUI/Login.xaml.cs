@@ -189,7 +189,6 @@ namespace NordaRo.QRUI
             //validCode            验证码
             //rand                 随机数
             //checkCode            验证 
-            string result = "";
             string methodName = "";
             if (itype == 0)//获取验证码
             {
@@ -210,8 +209,7 @@ namespace NordaRo.QRUI
             }
             par.Add("rand", rand.ToString());
             par.Add("checkCode", checkCode.ToString());
-            result = Interface.GetInterface(methodName, par, false, false);
-            return result;
+            return Interface.GetInterface(methodName, par, false, false);
         }
 
         private void WindowX_Closing(object sender, System.ComponentModel.CancelEventArgs e)

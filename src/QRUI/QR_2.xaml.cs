@@ -214,8 +214,7 @@ namespace NordaRo.QRUI
             qrCodeEncoder.QRCodeScale = 11;
             qrCodeEncoder.QRCodeVersion = 0;
             qrCodeEncoder.QRCodeErrorCorrect = MessagingToolkit.QRCode.Codec.QRCodeEncoder.ERROR_CORRECTION.M;
-            Bitmap bitmap = qrCodeEncoder.Encode(codeNumber);
-            return bitmap;
+            return qrCodeEncoder.Encode(codeNumber);
         }
 
         /// <summary>
@@ -232,8 +231,7 @@ namespace NordaRo.QRUI
             SignCode = GF.Public.GfCrypt.EnCrypt(SignCode, "YOUR_SIGN_KEY");
             Dictionary<string, string> dict = new Dictionary<string, string>();
             dict.Add("SignCode", SignCode);
-            string result = Class.Interface.GetInterface("GetQrLoginInf", dict, false, false);
-            return result;
+            return Class.Interface.GetInterface("GetQrLoginInf", dict, false, false);
         }
         /// <summary>
         /// type 1 sends validCode and leaves out password; any other type sends password and leaves
@@ -241,7 +239,6 @@ namespace NordaRo.QRUI
         /// </summary>
         public static string Login(int type, int platformType, int isWeb, string userName, string devID, string validCode, string password, string rand, string checkCode)
         {
-            string result = "";
             string interfaceName = "";
             if(type == 1)
             {
@@ -268,9 +265,7 @@ namespace NordaRo.QRUI
             }
             dict.Add("rand", rand.ToString());
             dict.Add("checkCode", checkCode.ToString());
-            result = Class.Interface.GetInterface(interfaceName, dict, false, false);
-
-            return result;
+            return Class.Interface.GetInterface(interfaceName, dict, false, false);
         }
 
         private void WindowX_Closing(object sender, System.ComponentModel.CancelEventArgs e)

@@ -125,7 +125,6 @@ namespace NordaRo.QRUI
 
         public static string Login(int type, int platformType, int isWeb, string userName, string devID, string validCode, string password, string rand, string checkCode)
         {
-            string result = "";
             string interfaceName = "";
             if (type == 1)
             {
@@ -152,9 +151,7 @@ namespace NordaRo.QRUI
             }
             dict.Add("rand", rand.ToString());
             dict.Add("checkCode", checkCode.ToString());
-            result = Class.Interface.GetInterface(interfaceName, dict, false, false);
-
-            return result;
+            return Class.Interface.GetInterface(interfaceName, dict, false, false);
         }
         /// <summary>
         /// type 1 uses "GetQrLoginInfb" and anything else uses "GetQrLoginInf"; the request is
@@ -162,7 +159,6 @@ namespace NordaRo.QRUI
         /// </summary>
         public static string GetQrLoginInf(string CheckCode, int type)
         {
-            string result = "";
             string interfaceName = "";
             if (type == 1)
             {
@@ -183,8 +179,7 @@ namespace NordaRo.QRUI
             dict.Add("SignCode", SignCode);
             // The third argument is true here and false in QR_2, so the two requests are sent
             // differently.
-            result = Class.Interface.GetInterface(interfaceName, dict, true, false);
-            return result;
+            return Class.Interface.GetInterface(interfaceName, dict, true, false);
         }
 
         private void WindowX_Closing(object sender, System.ComponentModel.CancelEventArgs e)

@@ -429,8 +429,7 @@ namespace WPF_GF
                     {
                         datetime = headerCollection[h];
                         // The header is in GMT, and Parse converts it to local time.
-                        DateTime dt = DateTime.Parse(datetime);
-                        return dt;
+                        return DateTime.Parse(datetime);
                     }
                 }
                 return GetLocal? DateTime.Now: new DateTime();
