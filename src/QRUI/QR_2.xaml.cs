@@ -48,18 +48,18 @@ namespace NordaRo.QRUI
 
             LogHelper.Info("生成二维码！！！");
 
-            timer1 = new DispatcherTimer();
+            refreshTimer = new DispatcherTimer();
             // 1000 * 30 * 60 ms = 1,800,000 ms, so the code is replaced every 30 minutes.
-            timer1.Interval = TimeSpan.FromMilliseconds(1000 * 30 * 60);
-            timer1.Tick += Timer1_Tick;
-            timer1.Start();
+            refreshTimer.Interval = TimeSpan.FromMilliseconds(1000 * 30 * 60);
+            refreshTimer.Tick += RefreshTimer_Tick;
+            refreshTimer.Start();
 
-            timer2 = new DispatcherTimer();
+            pollTimer = new DispatcherTimer();
             // Polls twice a second on the UI thread, so each server call blocks the window for as
             // long as it takes.
-            timer2.Interval = TimeSpan.FromMilliseconds(500);
-            timer2.Tick += Timer2_Tick;
-            timer2.Start();
+            pollTimer.Interval = TimeSpan.FromMilliseconds(500);
+            pollTimer.Tick += PollTimer_Tick;
+            pollTimer.Start();
 
 
         }
@@ -68,7 +68,7 @@ namespace NordaRo.QRUI
         /// Swaps in a new token and image; after this, a scan of the old code no longer matches
         /// what the poll sends.
         /// </summary>
-        private void Timer1_Tick(object sender, EventArgs e)
+        private void RefreshTimer_Tick(object sender, EventArgs e)
         {
             myguid = "GFTM_" + Guid.NewGuid().ToString().Replace("-", "");
 
@@ -90,7 +90,7 @@ namespace NordaRo.QRUI
         /// Login flow shared with QR_3: RetCode "1" logs in, "-1" keeps waiting, and any other code
         /// shows the server message and shuts the app down.
         /// </summary>
-        private void Timer2_Tick(object sender, EventArgs e)
+        private void PollTimer_Tick(object sender, EventArgs e)
         {
             string result = CheckAuthorize(myguid);
             // An empty reply counts as "no answer yet" and the next tick tries again.
@@ -103,7 +103,7 @@ namespace NordaRo.QRUI
             {
                 // The scanned code is used up: a new one is shown at once, so the next ticks wait
                 // for a new scan instead of logging in again after a failed login.
-                Timer1_Tick(sender, e);
+                RefreshTimer_Tick(sender, e);
                 JObject loginInf = JObject.Parse(jb["loginInf"].ToString());
                 // platformType 1 goes to "loginb" with platformCheckCode sent as checkCode; any
                 // other value goes to "login" with the MD5 checkCode.
@@ -177,7 +177,7 @@ namespace NordaRo.QRUI
                         // Stopping the poll here keeps a later tick from logging in a second time
                         // and opening a second main window; Hide is used instead of Close because
                         // closing this window shuts down the app.
-                        timer2.Stop();
+                        pollTimer.Stop();
                         this.Hide();
                     }
                     catch (Exception ex)
@@ -197,8 +197,8 @@ namespace NordaRo.QRUI
                 Application.Current.Shutdown();
             }
         }
-        private DispatcherTimer timer1;
-        private DispatcherTimer timer2;
+        private DispatcherTimer refreshTimer;
+        private DispatcherTimer pollTimer;
 
         [System.Runtime.InteropServices.DllImport("user32.dll", EntryPoint = "MessageBoxTimeoutA")]
         public static extern int MessageBoxTimeoutA(IntPtr hWnd, String msg, String Caps, int type, Int32 Id, Int32 time);
