@@ -192,7 +192,7 @@ namespace NordaRo.QRUI
                 this.IsMaskVisible = true;
                 // The native call blocks for up to 3000 ms or until dismissed; the mask stays on
                 // for that time, and the app quits afterwards.
-                MessageBoxTimeoutA((IntPtr)0, jb["RetMsg"].ToString() + "\r\n\r\n3秒后将自动关闭程序！", "提示", 0, 0, 3000);
+                MessageBoxTimeoutA(IntPtr.Zero, jb["RetMsg"].ToString() + "\r\n\r\n3秒后将自动关闭程序！", "提示", 0, 0, 3000);
                 this.IsMaskVisible = false;
                 Application.Current.Shutdown();
             }
