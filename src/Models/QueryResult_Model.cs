@@ -71,9 +71,9 @@ namespace NordaRo.Models
         /// Highlights this row only when both the number and the class match, and clears it on
         /// every other row, so calling this on each row leaves at most the matching ones selected.
         /// </summary>
-        public void Set(string iMarkNo, string iMarkClass)
+        public void Set(string markNo, string markClass)
         {
-            if (iMarkNo == MarkNo && iMarkClass == MarkClass)
+            if (markNo == MarkNo && markClass == MarkClass)
             {
                 IsSelected = true;
                 // Light-blue highlight; BackgroundColor is a colour string that the binding
