@@ -38,7 +38,7 @@ namespace NordaRo.Models
                 };
                 List<ValidationResult> results = new List<ValidationResult>();
                 // Throws if columnName is not a public property of the runtime type.
-                bool isValidated = Validator.TryValidateProperty(GetType().GetProperty(columnName).GetValue(this, null), context, results);
+                Validator.TryValidateProperty(GetType().GetProperty(columnName).GetValue(this, null), context, results);
                 if (results.Count > 0)
                 {
                     string message = string.Join(System.Environment.NewLine, results.Select(r => r.ErrorMessage).ToArray());
