@@ -635,15 +635,15 @@ namespace NordaRo.ViewModel
                     string SearchType;
                     string Content;
                     string MarkClass;
-                    string QueryMode;
+                    string GroupCodes;
                     string State = "";
                     int DateType = 0;
                     string BeginDate = "";
                     string EndDate = "";
-                    string Algorithm;
+                    string MatchMode;
                     //部分条件特意处理
-                    if (SBCX_ViewModel.Instance.AlgorithmList == null || !SBCX_ViewModel.Instance.AlgorithmList.Any(v=>v.IsChecked)) Algorithm = "1"; 
-                    else Algorithm = SBCX_ViewModel.Instance.AlgorithmList.First(v => v.IsChecked).Id.ToString();
+                    if (SBCX_ViewModel.Instance.AlgorithmList == null || !SBCX_ViewModel.Instance.AlgorithmList.Any(v=>v.IsChecked)) MatchMode = "1"; 
+                    else MatchMode = SBCX_ViewModel.Instance.AlgorithmList.First(v => v.IsChecked).Id.ToString();
                     switch (SBCX_ViewModel.Instance.SearchTypeID)
                     {
                         // Search type -1 uses the alternate type ID with a date range. DateType 4
@@ -678,7 +678,7 @@ namespace NordaRo.ViewModel
                     }
 
                     MarkClass = "";
-                    QueryMode = "";
+                    GroupCodes = "";
                     // Choosing "全类", or all 45 two-digit classes "01".."45", sends an empty
                     // MarkClass, which means no class limit.
                     if (SBCX_ViewModel.Instance.chooseTotalData.Count() > 0)
@@ -686,8 +686,7 @@ namespace NordaRo.ViewModel
                         if (!SBCX_ViewModel.Instance.chooseTotalData.Contains("全类"))
                         {
                             // Entries of two characters or fewer are class numbers. Longer entries
-                            // are group codes; the QueryMode local carries them to the MarkGroup
-                            // parameter, as Algorithm carries the match mode to QueryMode.
+                            // are group codes, sent as MarkGroup.
                             if (SBCX_ViewModel.Instance.chooseTotalData[0].Length <= 2)
                             {
                                 bool flag = true;
@@ -703,12 +702,12 @@ namespace NordaRo.ViewModel
                             }
                             else
                             {
-                                QueryMode = String.Join(";", SBCX_ViewModel.Instance.chooseTotalData);
+                                GroupCodes = String.Join(";", SBCX_ViewModel.Instance.chooseTotalData);
                             }
                         }
                     }
 
-                    string str = QueryResult_API_SBCX(TaskID, SearchType, Content, MarkClass, QueryMode, Algorithm, State, DateType, BeginDate, EndDate, "", SearchMode, 0);
+                    string str = QueryResult_API_SBCX(TaskID, SearchType, Content, MarkClass, GroupCodes, MatchMode, State, DateType, BeginDate, EndDate, "", SearchMode, 0);
                     if (str.IsNullOrEmpty())
                         return;
                     JObject jsonRoot = JObject.Parse(str);
