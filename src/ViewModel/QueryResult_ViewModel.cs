@@ -689,16 +689,16 @@ namespace NordaRo.ViewModel
                             // are group codes, sent as MarkGroup.
                             if (SBCX_ViewModel.Instance.chooseTotalData[0].Length <= 2)
                             {
-                                bool flag = true;
+                                bool allClassesChosen = true;
                                 for (int i = 1; i <= 45; i++)
                                 {
-                                    string temp = i.ToString().PadLeft(2, '0');
-                                    if (!SBCX_ViewModel.Instance.chooseTotalData.Contains(temp))
+                                    string classCode = i.ToString().PadLeft(2, '0');
+                                    if (!SBCX_ViewModel.Instance.chooseTotalData.Contains(classCode))
                                     {
-                                        flag = false;
+                                        allClassesChosen = false;
                                     }
                                 }
-                                MarkClass = flag ? "" : String.Join(";", SBCX_ViewModel.Instance.chooseTotalData);
+                                MarkClass = allClassesChosen ? "" : String.Join(";", SBCX_ViewModel.Instance.chooseTotalData);
                             }
                             else
                             {
