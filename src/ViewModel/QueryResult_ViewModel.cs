@@ -525,7 +525,6 @@ namespace NordaRo.ViewModel
                     }
 
                     MarkGroup = userInfo["userInfo"]["userCard"]["validMethod"].ToString();
-                    string TaskID = taskId;
                     // The registration check asks for a fixed first batch of 100 rows, matching
                     // PerPageCount.
                     string FrontCount = "100";
@@ -546,7 +545,7 @@ namespace NordaRo.ViewModel
                     string DateType = ""; string BeginDate = ""; string EndDate = "";
                     string ImgIDs = ""; string selectImg = "1";
                     string PingYin = "";
-                    string str = QueryResult_API_SBSB(TaskID, FrontCount, QueryMode, MarkClass, string.Empty, User.SrcImgID, isQueryPy, Cn, "3", "", En, "3", "", ImgBasic, CodeQm, CodeAL, ImgQm, ImgAL, State, DateType, BeginDate, EndDate, ImgIDs, selectImg, PingYin);
+                    string str = QueryResult_API_SBSB(taskId, FrontCount, QueryMode, MarkClass, string.Empty, User.SrcImgID, isQueryPy, Cn, "3", "", En, "3", "", ImgBasic, CodeQm, CodeAL, ImgQm, ImgAL, State, DateType, BeginDate, EndDate, ImgIDs, selectImg, PingYin);
                     if (str.IsNullOrEmpty())
                         return;
                     JObject jsonRoot = JObject.Parse(str);
@@ -630,7 +629,6 @@ namespace NordaRo.ViewModel
                     }
 
                     MarkGroup = userInfo["userInfo"]["userCard"]["validMethod"].ToString();
-                    string TaskID = taskId;
                     string SearchMode = "2";
                     string SearchType;
                     string Content;
@@ -707,7 +705,7 @@ namespace NordaRo.ViewModel
                         }
                     }
 
-                    string str = QueryResult_API_SBCX(TaskID, SearchType, Content, MarkClass, GroupCodes, MatchMode, State, DateType, BeginDate, EndDate, "", SearchMode, 0);
+                    string str = QueryResult_API_SBCX(taskId, SearchType, Content, MarkClass, GroupCodes, MatchMode, State, DateType, BeginDate, EndDate, "", SearchMode, 0);
                     if (str.IsNullOrEmpty())
                         return;
                     JObject jsonRoot = JObject.Parse(str);
