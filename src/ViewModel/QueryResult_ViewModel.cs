@@ -334,8 +334,8 @@ namespace NordaRo.ViewModel
                             MarkCodeInfo.HolderAddrCn = (String)(MarkInfo[0]["HolderAddrCn"] ?? "");
                             // The validity period is shown as "start 至 end" only when both dates
                             // exist and are non-empty; otherwise it is an empty string.
-                            MarkCodeInfo.StartEndDate = MarkInfo[0]["StartDate"]!=null && !((Object)MarkInfo[0]["StartDate"]).ToString().IsNullOrEmpty()
-                                                        && MarkInfo[0]["EndDate"] != null &&  !((Object)MarkInfo[0]["EndDate"]).ToString().IsNullOrEmpty()
+                            MarkCodeInfo.StartEndDate = MarkInfo[0]["StartDate"]!=null && !MarkInfo[0]["StartDate"].ToString().IsNullOrEmpty()
+                                                        && MarkInfo[0]["EndDate"] != null &&  !MarkInfo[0]["EndDate"].ToString().IsNullOrEmpty()
                                 ? string.Format("{0} 至 {1} ", MarkInfo[0]["StartDate"], MarkInfo[0]["EndDate"])
                                 : "";
                             MarkCodeInfo.AgentName = (String)(MarkInfo[0]["AgentName"] ?? "");
