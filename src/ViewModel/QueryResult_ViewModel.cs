@@ -118,11 +118,11 @@ namespace NordaRo.ViewModel
             // 50 pages, so rows past 5000 are never requested even when the service reports more.
             MaxPageNum = (int)Math.Ceiling((Single)MaxTotalCount / (Single)PerPageCount);
             #region 初始化
-            if (type == 0)
+            if (type == Convert.ToInt32(SearchType.SBSB))
             {
                 Init_SBSB();
             }
-            else if (type == 1)
+            else if (type == Convert.ToInt32(SearchType.SBCX))
             {
                 Init_SBCX();
             }
@@ -134,7 +134,7 @@ namespace NordaRo.ViewModel
             }
             // The report button appears only for type 2, the screen that pages existing results
             // instead of running a new search.
-            ReportBtn = type == 2 ? Visibility.Visible : Visibility.Collapsed;
+            ReportBtn = type == Convert.ToInt32(SearchType.SBJC) ? Visibility.Visible : Visibility.Collapsed;
             GetMarkCodeInfoCmd = new RelayCommand<QueryResult_Model>((t) => GetMarkCodeInfoFuc(t));
             SortSetUpCommand = new RelayCommand(SortSetUpCommandFuc);
             FilterCommand = new RelayCommand(FilterCommandFuc);
