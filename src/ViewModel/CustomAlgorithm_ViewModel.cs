@@ -175,14 +175,14 @@ namespace NordaRo.ViewModel
             string result = AlgorithmAPI(TypeCode);
             JObject json = JObject.Parse(result);
             // Throws if the response has no "type" member or it is not an array.
-            JArray Ja_Image = JArray.Parse(json["type"].ToString());
-            for (int i = 0; i < Ja_Image.Count; i++)
+            JArray algorithms = JArray.Parse(json["type"].ToString());
+            for (int i = 0; i < algorithms.Count; i++)
             {
                 CustomAlgorithmList.Add(new Algorithm
                 {
                     IsChecked = false,
-                    TestCaseInfo = Ja_Image[i]["name"].ToString(),
-                    Code = Ja_Image[i]["code"].ToString(),
+                    TestCaseInfo = algorithms[i]["name"].ToString(),
+                    Code = algorithms[i]["code"].ToString(),
                 });
             }
             // When _querytype matches none of the three types, every entry stays unchecked.
@@ -212,13 +212,13 @@ namespace NordaRo.ViewModel
             // Any status other than 1 yields an empty list, which unchecks every algorithm.
             if (Convert.ToInt32(json["status"]) == 1)
             {
-                JArray ja_list = json["data"].Value<JArray>("AlgorInfo");
-                for (int i = 0; i < ja_list.Count; i++)
+                JArray algorInfoList = json["data"].Value<JArray>("AlgorInfo");
+                for (int i = 0; i < algorInfoList.Count; i++)
                 {
-                    JObject Json_list = JObject.Parse(ja_list[i].ToString());
+                    JObject algorInfo = JObject.Parse(algorInfoList[i].ToString());
                     // Entries are joined with "," like the codes inside them. Example: "a,b" and
                     // "c" give "a,b,c".
-                    strList = strList + Json_list["AlgorithmList"].ToString() + ",";
+                    strList = strList + algorInfo["AlgorithmList"].ToString() + ",";
                 }
                 // Removes the trailing separator added after the last entry.
                 strList = strList.TrimEnd(',');
