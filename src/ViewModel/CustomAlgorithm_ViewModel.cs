@@ -275,11 +275,9 @@ namespace NordaRo.ViewModel
         /// </summary>
         private string AlgorithmAPI(int typeCode)
         {
-            string result = "";
             Dictionary<string, string> paramDic = new Dictionary<string, string>();
             paramDic.Add("typeCode", typeCode.ToString());
-            result = Interface.PostInterface("algorism", paramDic, true);
-            return result;
+            return Interface.PostInterface("algorism", paramDic, true);
         }
 
         /// <summary>
@@ -287,13 +285,11 @@ namespace NordaRo.ViewModel
         /// </summary>
         private string GetAlgorDetail(int queryMethod, int contentType, int algorType)
         {
-            string result = "";
             Dictionary<string, string> paramDic = new Dictionary<string, string>();
             paramDic.Add("queryMethod", queryMethod.ToString());
             paramDic.Add("contentType", contentType.ToString());
             paramDic.Add("algorType", algorType.ToString());
-            result = Interface.PostInterface("getAlgorDetail", paramDic, true);
-            return result;
+            return Interface.PostInterface("getAlgorDetail", paramDic, true);
         }
         #endregion
 
