@@ -20,7 +20,7 @@ namespace NordaRo.ViewModel {
         #endregion
 
         //构造函数
-        public CommodityClassificationTable_ViewModel(int iType = 0) {
+        public CommodityClassificationTable_ViewModel(int requester = 0) {
             //实例初始化
             Init();
             //类似群(+);类似群(-)下拉;类似群查询;按类查询(+)下拉切换;按类查询查询;商品库查询;商品库提交所选项
@@ -37,7 +37,7 @@ namespace NordaRo.ViewModel {
             // SBJC_ViewModel.Instance, so a Requester of 2 needs the monitoring screen to exist
             // already.
             Instance = this;
-            Requester = iType;
+            Requester = requester;
 
             //按类查询下拉项
             MarkClassList = new List<MarkClass_Model>();
@@ -161,13 +161,13 @@ namespace NordaRo.ViewModel {
         /// 选择类触发
         /// </summary>
         public GalaSoft.MvvmLight.Command.RelayCommand<string> GroupClassCbxCommand { get; set; }
-        private void GroupClassCbxChange(string iClass) {
+        private void GroupClassCbxChange(string classCode) {
             if (allGroupChildren == null) allGroupChildren = new ObservableCollection<string>(); else allGroupChildren.Clear();
             allGroupChildren.Add("所有");
-            if (iClass != "所有") {
+            if (classCode != "所有") {
                 // Only the first class whose code matches supplies its group codes. An unknown
                 // class leaves just "所有" in the list.
-                if (analogueGroupList.Where(v => v.GroupCode == iClass).Count() > 0) { analogueGroupList.Where(v => v.GroupCode == iClass).First().GroupChildren.ForEach(v => allGroupChildren.Add(v.GroupCode)); }
+                if (analogueGroupList.Where(v => v.GroupCode == classCode).Count() > 0) { analogueGroupList.Where(v => v.GroupCode == classCode).First().GroupChildren.ForEach(v => allGroupChildren.Add(v.GroupCode)); }
             }
             // The group selection goes back to "所有" because the previous group code may not belong
             // to the newly chosen class.
@@ -178,11 +178,11 @@ namespace NordaRo.ViewModel {
         /// 类似群查询方式_查询按钮
         /// </summary>
         public GalaSoft.MvvmLight.Command.RelayCommand<string> LsqSearchCommand { get; set; }
-        private void LsqSearch(string iClass) {
+        private void LsqSearch(string classCode) {
             //类似群查询方式_查询按钮
             if (analogueGroupList != null && analogueGroupList.Count() > 0) {
                 // A blank or "所有" class resets the tree: every node becomes visible and collapsed.
-                if (string.IsNullOrWhiteSpace(iClass) || iClass == "所有") {
+                if (string.IsNullOrWhiteSpace(classCode) || classCode == "所有") {
                     foreach (var itemA in analogueGroupList) {
                         itemA.IsExpanded = false;
                         itemA.TreeItemVisibility = Visibility.Visible;
@@ -199,7 +199,7 @@ namespace NordaRo.ViewModel {
                             // and the group filter is "所有", blank, or equal to the child's code. A
                             // parent stays visible and expanded only if at least one of its
                             // children is shown.
-                            if (itemA.GroupCode == iClass && (GroupCbxValue == "所有" || string.IsNullOrWhiteSpace(GroupCbxValue) || itemB.GroupCode == GroupCbxValue)) {
+                            if (itemA.GroupCode == classCode && (GroupCbxValue == "所有" || string.IsNullOrWhiteSpace(GroupCbxValue) || itemB.GroupCode == GroupCbxValue)) {
                                 hasVisibleChild = true;
                                 itemB.TreeItemVisibility = Visibility.Visible;
                             } else {
@@ -245,16 +245,16 @@ namespace NordaRo.ViewModel {
         /// 更新已选商品列表
         /// </summary>
         public GalaSoft.MvvmLight.Command.RelayCommand<GoodsList_Model> UpdateChooseGoodsCommand { get; set; }
-        private void UpdateChooseGoods(GoodsList_Model iGood) {
-            if (!string.IsNullOrWhiteSpace(iGood.GoodsContent)) {
+        private void UpdateChooseGoods(GoodsList_Model goodsItem) {
+            if (!string.IsNullOrWhiteSpace(goodsItem.GoodsContent)) {
                 // Selected goods are keyed by GoodsContent, so the same name returned by different
                 // queries is stored once. Unchecking removes every entry with that name.
-                if (chooseGoodsData.Count() > 0 && chooseGoodsData.Any(v => v.GoodsContent == iGood.GoodsContent)) {
-                    if (!iGood.IsChecked) {
-                        chooseGoodsData.RemoveAll(v => v.GoodsContent == iGood.GoodsContent);
+                if (chooseGoodsData.Count() > 0 && chooseGoodsData.Any(v => v.GoodsContent == goodsItem.GoodsContent)) {
+                    if (!goodsItem.IsChecked) {
+                        chooseGoodsData.RemoveAll(v => v.GoodsContent == goodsItem.GoodsContent);
                     }
                 } else {
-                    if (iGood.IsChecked) chooseGoodsData.Add(iGood);
+                    if (goodsItem.IsChecked) chooseGoodsData.Add(goodsItem);
                 }
                 RaisePropertyChanged(() => ChooseGoodsData);
             }
@@ -270,7 +270,7 @@ namespace NordaRo.ViewModel {
             // bool that is true for class mode and false for group mode. A blank name only clears
             // the results.
             string commodityname = objs[0].ToString().Trim();
-            bool ifc = (bool)objs[1];
+            bool byClass = (bool)objs[1];
             if (!string.IsNullOrWhiteSpace(commodityname)) {
                 JObject res = JObject.Parse(QueryAPI.GoodsListAPI(string.Empty, string.Empty, commodityname, string.Empty, string.Empty));
                 JArray Ja = JArray.Parse(res["data"].ToString());
@@ -280,8 +280,8 @@ namespace NordaRo.ViewModel {
                         GoodsContent = Ja[iTemp]["ChineseName"].ToString(),
                         MarkClass = Ja[iTemp]["typeCode"].ToString(),
                         Lsq = Ja[iTemp]["groupCode"].ToString(),
-                        MarkClassLabelVisibility = ifc ? Visibility.Visible : Visibility.Collapsed,
-                        LsqLabelVisibility = ifc ? Visibility.Collapsed : Visibility.Visible
+                        MarkClassLabelVisibility = byClass ? Visibility.Visible : Visibility.Collapsed,
+                        LsqLabelVisibility = byClass ? Visibility.Collapsed : Visibility.Visible
                     });
                 }
             }
@@ -307,13 +307,13 @@ namespace NordaRo.ViewModel {
             } else if (objs[0].ToString() == "商品查询") {
                 if (chooseGoodsData.Count() > 0) {
                     //商品查询时，按类查询还是按群查询
-                    bool ifc = (bool)objs[1];
+                    bool byClass = (bool)objs[1];
                     foreach (var item in chooseGoodsData) {
-                        string sts = ifc ? item.MarkClass : item.Lsq;
+                        string code = byClass ? item.MarkClass : item.Lsq;
                         // Uses the class code or the group code depending on the mode, and skips
                         // blanks and duplicates. Several goods in one class therefore add that
                         // class once.
-                        if (!string.IsNullOrWhiteSpace(sts) && !chooseCtrgs.Contains(sts)) chooseCtrgs.Add(sts);
+                        if (!string.IsNullOrWhiteSpace(code) && !chooseCtrgs.Contains(code)) chooseCtrgs.Add(code);
                     }
                 }
             } else { 
@@ -385,9 +385,9 @@ namespace NordaRo.ViewModel {
         /// Reuses this instance for a new caller. It resets the filters, the tree checks, the goods
         /// results and the selection without reloading the group data.
         /// </summary>
-        public void RestoreInit(int iType = 0) {
+        public void RestoreInit(int requester = 0) {
             GroupCbxValue = "所有";
-            Requester = iType;
+            Requester = requester;
             ToggleTabItemIdx();
             //类选择
             if (Requester == 2) { ClassChecked(); }
