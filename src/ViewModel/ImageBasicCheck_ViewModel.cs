@@ -22,7 +22,7 @@ namespace NordaRo.ViewModel
         /// Requester decides where committed codes go: 0 writes to SBSB_ViewModel.ImgBasic and 1
         /// writes to SBCX_ViewModel.Content.
         /// </summary>
-        public ImageBasicCheck_ViewModel(int iType = 0)
+        public ImageBasicCheck_ViewModel(int requester = 0)
         {
             // The whole tree is loaded synchronously in the constructor, with one request per
             // first-level and second-level node.
@@ -30,7 +30,7 @@ namespace NordaRo.ViewModel
             SearchCommand = new RelayCommand<string>(SearchTreeviewItem);
             CommitImgTypeBtnCommand = new RelayCommand(CommitImgTypeBtn);
 			Instance = this;
-            Requester = iType;
+            Requester = requester;
         }
 
         public int Requester { get; set; }
@@ -57,8 +57,8 @@ namespace NordaRo.ViewModel
             // One counter numbers every node across all levels, so NodeID is unique in the tree.
             // Example: two first-level nodes with one child each, each child with two leaves, get
             // IDs 1, 2, 3, 4 for the first branch and 5, 6, 7, 8 for the second.
-            int i = 1;
-            int firstIdplus, secondIdplus;
+            int nextNodeID = 1;
+            int firstNodeID, secondNodeID;
             string FirstParent = QueryAPI.ImageBasicListAPI("", "", "");
             JObject first_JObject = JObject.Parse(FirstParent);
             if (Convert.ToInt32(first_JObject["status"].ToString())==1)
@@ -66,7 +66,7 @@ namespace NordaRo.ViewModel
                 JArray first_JArray = JArray.Parse( first_JObject["data"].ToString());
                 for (int f = 0; f < first_JArray.Count(); f++)//第一级节点循环
                 {
-                    firstIdplus = i++;
+                    firstNodeID = nextNodeID++;
                     string SecondParent = QueryAPI.ImageBasicListAPI(first_JArray[f]["imageCode"].ToString(), "", "");
                     JObject second_JObject = JObject.Parse(SecondParent);
                     JArray second_JArray = JArray.Parse(second_JObject["data"].ToString());
@@ -74,7 +74,7 @@ namespace NordaRo.ViewModel
                     firGraEleList = new List<GraphicElementModel>();
                     for (int s = 0; s < second_JArray.Count(); s++)//第二级节点循环
                     {
-                        secondIdplus = i++;
+                        secondNodeID = nextNodeID++;
                         string ThirdSecond = QueryAPI.ImageBasicListAPI(second_JArray[s]["imageCode"].ToString(), "", "");
                         JObject third_JObject = JObject.Parse(ThirdSecond);
                         JArray third_JArray = JArray.Parse(third_JObject["data"].ToString());
@@ -84,8 +84,8 @@ namespace NordaRo.ViewModel
                         {
                             secGraEleList.Add(new GraphicElementModel()
                             {
-                                ParentID = secondIdplus,
-                                NodeID = i++,
+                                ParentID = secondNodeID,
+                                NodeID = nextNodeID++,
                                 NodeName = third_JArray[t]["imageCode"].ToString() + " " + third_JArray[t]["imageName"]?.ToString(),
                                 ImageCode = third_JArray[t]["imageCode"].ToString(),
                                 CbxVisibility = Visibility.Visible,
@@ -95,8 +95,8 @@ namespace NordaRo.ViewModel
 
                         firGraEleList.Add(new GraphicElementModel()
                         {
-                            ParentID = firstIdplus,
-                            NodeID = secondIdplus,
+                            ParentID = firstNodeID,
+                            NodeID = secondNodeID,
                             NodeName = second_JArray[s]["imageCode"].ToString() + " " + second_JArray[s]["imageName"]?.ToString(),
                             ImageCode = second_JArray[s]["imageCode"].ToString(),
                             CbxVisibility = third_JArray.Count()>0 ? Visibility.Collapsed : Visibility.Visible,
@@ -108,7 +108,7 @@ namespace NordaRo.ViewModel
                     graEleTreeNodeList.Add(new GraphicElementModel()
                     {
                         ParentID = 0,
-                        NodeID = firstIdplus,
+                        NodeID = firstNodeID,
                         NodeName = first_JArray[f]["imageCode"].ToString() + " " + first_JArray[f]["imageName"]?.ToString(),
                         ImageCode = first_JArray[f]["imageCode"].ToString(),
                         CbxVisibility = second_JArray.Count() > 0 ? Visibility.Collapsed : Visibility.Visible,
@@ -122,7 +122,7 @@ namespace NordaRo.ViewModel
         /// <summary>
         /// 重置初始值
         /// </summary>
-        public void ResInitValue(bool ResChecked = false, int iType = 0)
+        public void ResInitValue(bool ResChecked = false, int requester = 0)
         {
             foreach (GraphicElementModel firstNode in graEleTreeNodeList)//清空和初始化
             {
@@ -161,7 +161,7 @@ namespace NordaRo.ViewModel
                 }
             }
             if (ResChecked)
-                Requester = iType;
+                Requester = requester;
         }
 
         #region 搜索树视图匹配子项
