@@ -41,19 +41,19 @@ namespace NordaRo.ViewModel
         {
             MarkCodeSP = new ObservableCollection<CommodityServiceModel>();
             string apiResult = QueryAPI.GetMarkNoDataPost(MarkNo, MarkClass, "getMarkGoods");
-            JObject JTemp2 = JObject.Parse(apiResult);
+            JObject reply = JObject.Parse(apiResult);
             // The response must contain data.Goods. If it is missing, the indexer throws. Each
             // entry needs GoodsCn and MarkGroupTmios.
-            JArray JArrayTemp2 = JArray.Parse(JTemp2["data"]["Goods"].ToString());
-            if (JArrayTemp2.Count > 0)
+            JArray goods = JArray.Parse(reply["data"]["Goods"].ToString());
+            if (goods.Count > 0)
             {
-                for (int j = 0; j < JArrayTemp2.Count; j++)
+                for (int j = 0; j < goods.Count; j++)
                 {
                     MarkCodeSP.Add(new CommodityServiceModel()
                     {
                         ID = j + 1,
-                        GoodsName = JArrayTemp2[j]["GoodsCn"].ToString(),
-                        MarkGroup = JArrayTemp2[j]["MarkGroupTmios"].ToString(),
+                        GoodsName = goods[j]["GoodsCn"].ToString(),
+                        MarkGroup = goods[j]["MarkGroupTmios"].ToString(),
                     });
                 }
             }

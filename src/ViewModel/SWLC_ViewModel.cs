@@ -43,19 +43,19 @@ namespace NordaRo.ViewModel
         {
             MarkCodeSW = new ObservableCollection<TransactionProcess>();
             string apiResult = QueryAPI.GetMarkNoDataPost(MarkNo, MarkClass, "getMarkProcess");
-            JObject JTemp2 = JObject.Parse(apiResult);
-            JArray JArrayTemp2 = JArray.Parse(JTemp2["data"]["MarkProcess"].ToString());
-            if (JArrayTemp2.Count > 0)
+            JObject reply = JObject.Parse(apiResult);
+            JArray steps = JArray.Parse(reply["data"]["MarkProcess"].ToString());
+            if (steps.Count > 0)
             {
-                for (int j = 0; j < JArrayTemp2.Count(); j++)
+                for (int j = 0; j < steps.Count(); j++)
                 {
                     MarkCodeSW.Add(new TransactionProcess()
                     {
                         ID = j + 1,
-                        XiangMu = JArrayTemp2[j]["XiangMu"].ToString(),
-                        LiuchengDate = JArrayTemp2[j]["LiuchengDate"].ToString(),
-                        StepName = JArrayTemp2[j]["StepName"].ToString(),
-                        Inference = JArrayTemp2[j]["Inference"].ToString(),
+                        XiangMu = steps[j]["XiangMu"].ToString(),
+                        LiuchengDate = steps[j]["LiuchengDate"].ToString(),
+                        StepName = steps[j]["StepName"].ToString(),
+                        Inference = steps[j]["Inference"].ToString(),
                     });
                 }
             }
