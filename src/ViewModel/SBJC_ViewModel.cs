@@ -206,22 +206,22 @@ namespace NordaRo.ViewModel
                 });
             }
             string ErrData = string.Empty;
-            var iDictionary = new System.Collections.Generic.Dictionary<string, string>()
+            var postData = new System.Collections.Generic.Dictionary<string, string>()
             {
                 { "GetDetailByID", GetDetailByID.ToString() }
             };
             if (GetDetailByID)
             {
-                iDictionary.Add("UniqueID", CaseID.ToString());
+                postData.Add("UniqueID", CaseID.ToString());
             }
             else
             {
                 // Rows are 1-based and inclusive: with PerPageCount 15, page 1 asks for rows 1 to
                 // 15 and page 3 for rows 31 to 45.
-                iDictionary.Add("BeginRow", ((CurrentPageNum - 1) * PerPageCount + 1).ToString());
-                iDictionary.Add("EndRow", (CurrentPageNum * PerPageCount).ToString());
+                postData.Add("BeginRow", ((CurrentPageNum - 1) * PerPageCount + 1).ToString());
+                postData.Add("EndRow", (CurrentPageNum * PerPageCount).ToString());
             }
-            var monData = QueryAPI.GetMonitorData(iDictionary, "GetMonitorData");
+            var monData = QueryAPI.GetMonitorData(postData, "GetMonitorData");
             if (!string.IsNullOrWhiteSpace(monData))
             {
                 try
@@ -251,7 +251,7 @@ namespace NordaRo.ViewModel
                         {
                             if (obj.ContainsKey("DataArray") && !string.IsNullOrWhiteSpace(obj["DataArray"].ToString()))
                             {
-                                var iData = JsonConvert.DeserializeObject<List<MonitorCaseListModel>>(obj["DataArray"].ToString());
+                                var cases = JsonConvert.DeserializeObject<List<MonitorCaseListModel>>(obj["DataArray"].ToString());
                                 Application.Current.Dispatcher.Invoke(() =>
                                 {
                                     // Page 1 replaces the list, later pages append; this runs on
@@ -260,19 +260,19 @@ namespace NordaRo.ViewModel
                                     {
                                         monitorCaseList.Clear();
                                     }
-                                    iData.ForEach(v => MonitorCaseList.Add(v));
+                                    cases.ForEach(v => MonitorCaseList.Add(v));
                                 });
                                 if (CurrentPageNum == 1)
                                 {
                                     // The total count is read only with page 1, so CanAddMonData
                                     // reflects the server total as of the last first-page load.
                                     TotalCount = obj.ContainsKey("iCount") && int.TryParse(obj["iCount"].ToString(), out int c) ? c : 0;
-                                    LoadCount = iData.Count();
+                                    LoadCount = cases.Count();
                                     CanTurnPage = true;
                                 }
                                 else
                                 {
-                                    LoadCount += iData.Count();
+                                    LoadCount += cases.Count();
                                 }
                             }
                             else
@@ -382,7 +382,7 @@ namespace NordaRo.ViewModel
             var handler = PendingBox.Show(DeleteData ? "正在删除..." : "正在保存案件...", "", false, Application.Current.MainWindow);
             await Task.Run(() =>
             {
-                var iDictionary = DeleteData ? new System.Collections.Generic.Dictionary<string, string>()
+                var postData = DeleteData ? new System.Collections.Generic.Dictionary<string, string>()
                 {
                     { "DeleteData", DeleteData.ToString() },
                     { "CaseID", monitorCaseData.CaseID.ToString() }
@@ -469,14 +469,14 @@ namespace NordaRo.ViewModel
                         }
                         else
                         {
-                            iDictionary.Add("ImgIsMarkNo", monitorCaseData.ImgIsMarkNo.ToString());
-                            iDictionary.Add("ImgName", monitorCaseData.ImgName);
+                            postData.Add("ImgIsMarkNo", monitorCaseData.ImgIsMarkNo.ToString());
+                            postData.Add("ImgName", monitorCaseData.ImgName);
                         }
                     }
                 }
                 if (string.IsNullOrWhiteSpace(WrongTxt))
                 {
-                    var monData = QueryAPI.GetMonitorData(iDictionary, "MonitorDataEdit");
+                    var monData = QueryAPI.GetMonitorData(postData, "MonitorDataEdit");
                     // Stays unless the reply reports success.
                     WrongTxt = "操作失败！";
                     if (!string.IsNullOrWhiteSpace(monData))
@@ -558,21 +558,21 @@ namespace NordaRo.ViewModel
         /// Keeps exactly one watch type checked: checking one unchecks the rest and updates the
         /// case, and unchecking the last checked one re-checks it.
         /// </summary>
-        private void CancelOtsChecked(MonitorType iCheckType)
+        private void CancelOtsChecked(MonitorType watchType)
         {
-            if (iCheckType.IsChecked)
+            if (watchType.IsChecked)
             {
-                if (!(MonitorCaseData.MonitoringType == iCheckType.TypeNum))
+                if (!(MonitorCaseData.MonitoringType == watchType.TypeNum))
                 {
-                    MonitorTypeArray.ForEach(v => v.IsChecked = v.TypeNum == iCheckType.TypeNum);
-                    MonitorCaseData.MonitoringType = iCheckType.TypeNum;
+                    MonitorTypeArray.ForEach(v => v.IsChecked = v.TypeNum == watchType.TypeNum);
+                    MonitorCaseData.MonitoringType = watchType.TypeNum;
                 }
             }
             else
             {
                 if (!MonitorTypeArray.Exists(v => v.IsChecked))
                 {
-                    iCheckType.IsChecked = true;
+                    watchType.IsChecked = true;
                 }
             }
         }
@@ -592,10 +592,10 @@ namespace NordaRo.ViewModel
             {
                 try
                 {
-                    var iReturn = QueryAPI.GetTMInfo(MarkNo, true);
-                    if (!string.IsNullOrWhiteSpace(iReturn))
+                    var tmInfo = QueryAPI.GetTMInfo(MarkNo, true);
+                    if (!string.IsNullOrWhiteSpace(tmInfo))
                     {
-                        var obj = JObject.Parse(iReturn);
+                        var obj = JObject.Parse(tmInfo);
                         AutoUpgradeProgram.GeneralMethod.LogHelper.Info(obj.ToString());
                         if (int.TryParse(obj["status"].ToString(), out int status) && status == 1)
                         {
@@ -724,19 +724,19 @@ namespace NordaRo.ViewModel
                         AutoUpgradeProgram.GeneralMethod.LogHelper.Info(sObj.ToString());
                         if (sObj["status"].ToString() == "1" && sObj.ContainsKey("data"))
                         {
-                            var dt = JObject.Parse(sObj["data"].ToString());
-                            MonitorCaseData.MarkCnName = !string.IsNullOrEmpty(dt["keyWordCn"].ToString()) ? dt["keyWordCn"].ToString() : "";
+                            var content = JObject.Parse(sObj["data"].ToString());
+                            MonitorCaseData.MarkCnName = !string.IsNullOrEmpty(content["keyWordCn"].ToString()) ? content["keyWordCn"].ToString() : "";
                             // Pinyin matching is switched on only when a Chinese name was recognised.
                             monitorCaseData.MarkPinYin = !string.IsNullOrWhiteSpace(MonitorCaseData.MarkCnName);
 
-                            MonitorCaseData.MarkEngName = !string.IsNullOrEmpty(dt["keyWordEn"].ToString()) ? dt["keyWordEn"].ToString() : "";
-                            if (dt.ContainsKey("imgData") && !string.IsNullOrEmpty(dt["imgData"].ToString()))
+                            MonitorCaseData.MarkEngName = !string.IsNullOrEmpty(content["keyWordEn"].ToString()) ? content["keyWordEn"].ToString() : "";
+                            if (content.ContainsKey("imgData") && !string.IsNullOrEmpty(content["imgData"].ToString()))
                             {
-                                var iImgData = JsonConvert.DeserializeObject<List<ImageCode_Model>>(dt["imgData"].ToString());
+                                var imageCodes = JsonConvert.DeserializeObject<List<ImageCode_Model>>(content["imgData"].ToString());
                                 // Image types are de-duplicated and joined with ";", e.g. types A, B,
                                 // A become "A;B"; an empty list leaves MarkImgType null.
-                                var iMarkImgType = iImgData.Count > 0 ? iImgData.Select(v => v.ImgType).Distinct() : null;
-                                MonitorCaseData.MarkImgType = iMarkImgType != null && iMarkImgType.Count() > 0 ? string.Join(";", iMarkImgType) : null;
+                                var imgTypes = imageCodes.Count > 0 ? imageCodes.Select(v => v.ImgType).Distinct() : null;
+                                MonitorCaseData.MarkImgType = imgTypes != null && imgTypes.Count() > 0 ? string.Join(";", imgTypes) : null;
                             }
                             else
                             {
