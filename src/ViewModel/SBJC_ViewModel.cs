@@ -700,9 +700,8 @@ namespace NordaRo.ViewModel
             {
                 await Task.Run(() =>
                 {
-                    var iUploadResult = string.Empty;
-                    iUploadResult = QueryAPI.ImgUpLoadForm("uploadFile", TempPath, "temp01.jpg");
-                    var Img_Form = JObject.Parse(iUploadResult);
+                    var uploadReply = QueryAPI.ImgUpLoadForm("uploadFile", TempPath, "temp01.jpg");
+                    var Img_Form = JObject.Parse(uploadReply);
                     AutoUpgradeProgram.GeneralMethod.LogHelper.Info("[ImgID]\r\n" + Img_Form.ToString());
                     MonitorCaseData.ImgName = Img_Form["SrcImgID"].ToString();
                     if (GetText)
