@@ -169,11 +169,11 @@ namespace NordaRo.ViewModel
             get
             {
 
-                var res = new RelayCommand<string>((iName) =>
+                var res = new RelayCommand<string>((classCode) =>
                 {
                     foreach (var v in markclasslist)
                     {
-                        if (v.TestCaseInfo != iName)
+                        if (v.TestCaseInfo != classCode)
                         {
                             v.IsChecked = false;
                         }
