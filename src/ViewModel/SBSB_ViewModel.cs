@@ -169,7 +169,7 @@ namespace NordaRo.ViewModel
             get
             {
 
-                var res = new RelayCommand<string>((classCode) =>
+                return new RelayCommand<string>((classCode) =>
                 {
                     foreach (var v in markclasslist)
                     {
@@ -179,7 +179,6 @@ namespace NordaRo.ViewModel
                         }
                     }
                 });
-                return res;
             }
         }
 
