@@ -81,7 +81,7 @@ namespace NordaRo.ViewModel
                     {
                         // Each row is added on the UI thread, so GetData may be called from a
                         // background thread.
-                        Application.Current.Dispatcher.Invoke((Action)(() =>
+                        Application.Current.Dispatcher.Invoke(() =>
                         {
                             // Ja[i] is read inside the delegate, but Invoke runs it synchronously
                             // before i changes.
@@ -98,7 +98,7 @@ namespace NordaRo.ViewModel
                                 QueryType = (string)(Ja[i]["queryType"] ?? "") == "1" ? "商标查询" : "识别查询",
                                 Enable = (string)(Ja[i]["State"] ?? "") == "完成"
                             });
-                        }));
+                        });
                     }
                     // The page number moves on only after a successful load, so a failed request
                     // retries the same page.
@@ -147,7 +147,7 @@ namespace NordaRo.ViewModel
                 if(!cXLS_Model.InputImgUrl.IsNullOrEmpty())
                 {
                     // The image URL must be absolute, or the Uri constructor throws.
-                    MainWindow.Instance.ShowTradeMarkImg.Source = new BitmapImage(new Uri(cXLS_Model.InputImgUrl.ToString(), UriKind.Absolute));  //显示的图片
+                    MainWindow.Instance.ShowTradeMarkImg.Source = new BitmapImage(new Uri(cXLS_Model.InputImgUrl, UriKind.Absolute));  //显示的图片
                     MainWindow.Instance.ShowImg.IsChecked = true;//显示已选内容图片菜单
                     MainWindow.Instance.ShowImg.Visibility = Visibility.Visible;
                     MainWindow.Instance.TradeMarkImg.Visibility = Visibility.Visible;

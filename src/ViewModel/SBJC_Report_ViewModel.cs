@@ -276,7 +276,7 @@ namespace NordaRo.ViewModel
         private async void DeleteMonitorResult()
         {
             // With no checked rows, only a notice is shown; the mask and busy box never open.
-            if (monitorResultList == null || monitorResultList.Count<MonitorResultListModel>() == 0 || monitorResultList.Count(v => v.IsChecked) == 0)
+            if (monitorResultList == null || monitorResultList.Count() == 0 || monitorResultList.Count(v => v.IsChecked) == 0)
             {
                 Public_Class.MessageBoxShow("不存在可删除的监测结果！", true);
                 return;
