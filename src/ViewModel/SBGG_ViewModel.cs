@@ -69,8 +69,8 @@ namespace NordaRo.ViewModel
 
                         if (IsSelectGG.BulImage == null)
                         {
-                            var arr = GetImageFromResponse(imgUrl, null);
-                            System.IO.MemoryStream ms = new System.IO.MemoryStream(arr);
+                            var imageBytes = GetImageFromResponse(imgUrl, null);
+                            System.IO.MemoryStream ms = new System.IO.MemoryStream(imageBytes);
                             BitmapImage bitmap = new BitmapImage();
                             bitmap.BeginInit();
                             // OnLoad reads the whole stream during EndInit, so the bitmap does not
@@ -118,8 +118,8 @@ namespace NordaRo.ViewModel
             };
             var url = WPF_GF.Public_Class.GetAppConfig("GGUrl") + "/gf/trademark/tm/getTmGGForMobile";
             // Both values are escaped because they go into the query string.
-            var url1 = url + "?regNo=" + System.Uri.EscapeDataString(MarkNo) + "&classNo=" + System.Uri.EscapeDataString(MarkClass);
-            var str = GetQuery(url1);
+            var requestUrl = url + "?regNo=" + System.Uri.EscapeDataString(MarkNo) + "&classNo=" + System.Uri.EscapeDataString(MarkClass);
+            var str = GetQuery(requestUrl);
             JObject jsonObj = JObject.Parse(str);
             LogHelper.Info(jsonObj.ToString());
             // The response must contain a "data" array. Each element must have ann_issue and page
