@@ -58,11 +58,11 @@ namespace NordaRo.ViewModel
         public void Query()
         {
             Month_FirstDay = new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1);
-            DateTime _first = new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1);
+            DateTime firstDay = new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1);
             // The first day of the next month minus one day gives the last day of this month, e.g.
             // 2024-02-01 minus one day is 2024-02-29, so month length and leap years need no
             // table.
-            Month_LastDay = _first.AddMonths(1).AddDays(-1);
+            Month_LastDay = firstDay.AddMonths(1).AddDays(-1);
 
             List<Log_Model> log_models = log_Commd.GetLogs();
 
@@ -101,8 +101,8 @@ namespace NordaRo.ViewModel
         void Reset()
         {
             Month_FirstDay = new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1);
-            DateTime _first = new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1);
-            Month_LastDay = _first.AddMonths(1).AddDays(-1);
+            DateTime firstDay = new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1);
+            Month_LastDay = firstDay.AddMonths(1).AddDays(-1);
             // Query sets the same range again, so the range lines above only matter if Query stops
             // setting it.
             Query();
