@@ -333,19 +333,19 @@ namespace NordaRo.ViewModel
 
         public MonitorResultListModel GetDetailResult { get; set; }
         public RelayCommand<MonitorResultListModel> ShowResultList { get; set; }
-        public async void ShowResult(MonitorResultListModel IResult)
+        public async void ShowResult(MonitorResultListModel monitorResult)
         {
-            if (IResult == null || IResult.ResultID <= 0)
+            if (monitorResult == null || monitorResult.ResultID <= 0)
             {
                 Public_Class.MessageBoxShow("请选择具体所需结果对象！", true);
                 return;
             }
-            GetDetailResult = IResult;
+            GetDetailResult = monitorResult;
             // These shared settings are read when QueryResult_ViewModel is built below, so they
             // must be set before that constructor runs.
             Parameter.SearchiType = Convert.ToInt32(Class.Enum.SearchType.SBJC);
-            User.TaskID = IResult.ResultID.ToString();
-            User.IsRead = IResult.IsRead;
+            User.TaskID = monitorResult.ResultID.ToString();
+            User.IsRead = monitorResult.IsRead;
             string cnname = "查询结果";
             // Only one query-result tab is kept. An existing one is removed first, along with its
             // RepeatList entry, before the new one is added.
@@ -358,10 +358,10 @@ namespace NordaRo.ViewModel
                     break;
                 }
             }
-            if (!string.IsNullOrEmpty(IResult.MarkImagePath))
+            if (!string.IsNullOrEmpty(monitorResult.MarkImagePath))
             {
                 // The image path must be an absolute URI, or the Uri constructor throws.
-                MainWindow.Instance.ShowTradeMarkImg.Source = new BitmapImage(new Uri(IResult.MarkImagePath, UriKind.Absolute));
+                MainWindow.Instance.ShowTradeMarkImg.Source = new BitmapImage(new Uri(monitorResult.MarkImagePath, UriKind.Absolute));
                 MainWindow.Instance.ShowImg.IsChecked = true;
                 MainWindow.Instance.ShowImg.Visibility = Visibility.Visible;
                 MainWindow.Instance.TradeMarkImg.Visibility = Visibility.Visible;
@@ -397,7 +397,7 @@ namespace NordaRo.ViewModel
             Public_Class.MaskClose();
             // The row is marked read only after its tab has content. User.IsRead above still holds
             // the state from before it was opened.
-            IResult.IsRead = true;
+            monitorResult.IsRead = true;
         }
     }
 }
