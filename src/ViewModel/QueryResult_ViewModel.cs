@@ -118,11 +118,11 @@ namespace NordaRo.ViewModel
             // 50 pages, so rows past 5000 are never requested even when the service reports more.
             MaxPageNum = (int)Math.Ceiling((Single)MaxTotalCount / (Single)PerPageCount);
             #region 初始化
-            if (type == 0)
+            if (type == Convert.ToInt32(SearchType.SBSB))
             {
                 Init_SBSB();
             }
-            else if (type == 1)
+            else if (type == Convert.ToInt32(SearchType.SBCX))
             {
                 Init_SBCX();
             }
@@ -134,7 +134,7 @@ namespace NordaRo.ViewModel
             }
             // The report button appears only for type 2, the screen that pages existing results
             // instead of running a new search.
-            ReportBtn = type == 2 ? Visibility.Visible : Visibility.Collapsed;
+            ReportBtn = type == Convert.ToInt32(SearchType.SBJC) ? Visibility.Visible : Visibility.Collapsed;
             GetMarkCodeInfoCmd = new RelayCommand<QueryResult_Model>((t) => GetMarkCodeInfoFuc(t));
             SortSetUpCommand = new RelayCommand(SortSetUpCommandFuc);
             FilterCommand = new RelayCommand(FilterCommandFuc);
@@ -334,8 +334,8 @@ namespace NordaRo.ViewModel
                             MarkCodeInfo.HolderAddrCn = (String)(MarkInfo[0]["HolderAddrCn"] ?? "");
                             // The validity period is shown as "start 至 end" only when both dates
                             // exist and are non-empty; otherwise it is an empty string.
-                            MarkCodeInfo.StartEndDate = MarkInfo[0]["StartDate"]!=null && !((Object)MarkInfo[0]["StartDate"]).ToString().IsNullOrEmpty()
-                                                        && MarkInfo[0]["EndDate"] != null &&  !((Object)MarkInfo[0]["EndDate"]).ToString().IsNullOrEmpty()
+                            MarkCodeInfo.StartEndDate = MarkInfo[0]["StartDate"]!=null && !MarkInfo[0]["StartDate"].ToString().IsNullOrEmpty()
+                                                        && MarkInfo[0]["EndDate"] != null &&  !MarkInfo[0]["EndDate"].ToString().IsNullOrEmpty()
                                 ? string.Format("{0} 至 {1} ", MarkInfo[0]["StartDate"], MarkInfo[0]["EndDate"])
                                 : "";
                             MarkCodeInfo.AgentName = (String)(MarkInfo[0]["AgentName"] ?? "");
@@ -525,7 +525,6 @@ namespace NordaRo.ViewModel
                     }
 
                     MarkGroup = userInfo["userInfo"]["userCard"]["validMethod"].ToString();
-                    string TaskID = taskId;
                     // The registration check asks for a fixed first batch of 100 rows, matching
                     // PerPageCount.
                     string FrontCount = "100";
@@ -546,7 +545,7 @@ namespace NordaRo.ViewModel
                     string DateType = ""; string BeginDate = ""; string EndDate = "";
                     string ImgIDs = ""; string selectImg = "1";
                     string PingYin = "";
-                    string str = QueryResult_API_SBSB(TaskID, FrontCount, QueryMode, MarkClass, string.Empty, User.SrcImgID, isQueryPy, Cn, "3", "", En, "3", "", ImgBasic, CodeQm, CodeAL, ImgQm, ImgAL, State, DateType, BeginDate, EndDate, ImgIDs, selectImg, PingYin);
+                    string str = QueryResult_API_SBSB(taskId, FrontCount, QueryMode, MarkClass, string.Empty, User.SrcImgID, isQueryPy, Cn, "3", "", En, "3", "", ImgBasic, CodeQm, CodeAL, ImgQm, ImgAL, State, DateType, BeginDate, EndDate, ImgIDs, selectImg, PingYin);
                     if (str.IsNullOrEmpty())
                         return;
                     JObject jsonRoot = JObject.Parse(str);
@@ -630,20 +629,19 @@ namespace NordaRo.ViewModel
                     }
 
                     MarkGroup = userInfo["userInfo"]["userCard"]["validMethod"].ToString();
-                    string TaskID = taskId;
                     string SearchMode = "2";
                     string SearchType;
                     string Content;
                     string MarkClass;
-                    string QueryMode;
+                    string GroupCodes;
                     string State = "";
                     int DateType = 0;
                     string BeginDate = "";
                     string EndDate = "";
-                    string Algorithm;
+                    string MatchMode;
                     //部分条件特意处理
-                    if (SBCX_ViewModel.Instance.AlgorithmList == null || !SBCX_ViewModel.Instance.AlgorithmList.Any(v=>v.IsChecked)) Algorithm = "1"; 
-                    else Algorithm = SBCX_ViewModel.Instance.AlgorithmList.First(v => v.IsChecked).Id.ToString();
+                    if (SBCX_ViewModel.Instance.AlgorithmList == null || !SBCX_ViewModel.Instance.AlgorithmList.Any(v=>v.IsChecked)) MatchMode = "1"; 
+                    else MatchMode = SBCX_ViewModel.Instance.AlgorithmList.First(v => v.IsChecked).Id.ToString();
                     switch (SBCX_ViewModel.Instance.SearchTypeID)
                     {
                         // Search type -1 uses the alternate type ID with a date range. DateType 4
@@ -678,7 +676,7 @@ namespace NordaRo.ViewModel
                     }
 
                     MarkClass = "";
-                    QueryMode = "";
+                    GroupCodes = "";
                     // Choosing "全类", or all 45 two-digit classes "01".."45", sends an empty
                     // MarkClass, which means no class limit.
                     if (SBCX_ViewModel.Instance.chooseTotalData.Count() > 0)
@@ -686,29 +684,28 @@ namespace NordaRo.ViewModel
                         if (!SBCX_ViewModel.Instance.chooseTotalData.Contains("全类"))
                         {
                             // Entries of two characters or fewer are class numbers. Longer entries
-                            // are group codes; the QueryMode local carries them to the MarkGroup
-                            // parameter, as Algorithm carries the match mode to QueryMode.
+                            // are group codes, sent as MarkGroup.
                             if (SBCX_ViewModel.Instance.chooseTotalData[0].Length <= 2)
                             {
-                                bool flag = true;
+                                bool allClassesChosen = true;
                                 for (int i = 1; i <= 45; i++)
                                 {
-                                    string temp = i.ToString().PadLeft(2, '0');
-                                    if (!SBCX_ViewModel.Instance.chooseTotalData.Contains(temp))
+                                    string classCode = i.ToString().PadLeft(2, '0');
+                                    if (!SBCX_ViewModel.Instance.chooseTotalData.Contains(classCode))
                                     {
-                                        flag = false;
+                                        allClassesChosen = false;
                                     }
                                 }
-                                MarkClass = flag ? "" : String.Join(";", SBCX_ViewModel.Instance.chooseTotalData);
+                                MarkClass = allClassesChosen ? "" : String.Join(";", SBCX_ViewModel.Instance.chooseTotalData);
                             }
                             else
                             {
-                                QueryMode = String.Join(";", SBCX_ViewModel.Instance.chooseTotalData);
+                                GroupCodes = String.Join(";", SBCX_ViewModel.Instance.chooseTotalData);
                             }
                         }
                     }
 
-                    string str = QueryResult_API_SBCX(TaskID, SearchType, Content, MarkClass, QueryMode, Algorithm, State, DateType, BeginDate, EndDate, "", SearchMode, 0);
+                    string str = QueryResult_API_SBCX(taskId, SearchType, Content, MarkClass, GroupCodes, MatchMode, State, DateType, BeginDate, EndDate, "", SearchMode, 0);
                     if (str.IsNullOrEmpty())
                         return;
                     JObject jsonRoot = JObject.Parse(str);

@@ -169,17 +169,16 @@ namespace NordaRo.ViewModel
             get
             {
 
-                var res = new RelayCommand<string>((iName) =>
+                return new RelayCommand<string>((classCode) =>
                 {
                     foreach (var v in markclasslist)
                     {
-                        if (v.TestCaseInfo != iName)
+                        if (v.TestCaseInfo != classCode)
                         {
                             v.IsChecked = false;
                         }
                     }
                 });
-                return res;
             }
         }
 
