@@ -19,7 +19,7 @@ namespace NordaRo.ExportWord
         /// because SaveAs takes it by ref. Only the SBDA branch sets the title, the table size and
         /// the data source in the switch below.
         /// </summary>
-        private static void SetWord2(object path, ToWordType toWordType)
+        private static void SetRecordWord(object path, ToWordType toWordType)
         {
             var strTitle = "";
             var row = 0;
