@@ -21,10 +21,10 @@ namespace NordaRo.ExportWord
         /// </summary>
         private static void SetRecordWord(object path, ToWordType toWordType)
         {
-            var strTitle = "";
+            var title = "";
             var row = 0;
             var column = 0;
-            string[] strHeadArry = null;
+            string[] headers = null;
             dynamic dataObj = null;
             var wordApp = new Application
             {
@@ -84,7 +84,7 @@ namespace NordaRo.ExportWord
                 case ToWordType.SBDA:
                     // SBDA has a fixed layout of 15 rows by 5 columns. Its data is a single record
                     // read from the view model, not a list.
-                    strTitle = "商标档案"; //设置标题的内容
+                    title = "商标档案"; //设置标题的内容
                     row = 15;
                     column = 5;
 
@@ -102,7 +102,7 @@ namespace NordaRo.ExportWord
             // Centring is applied through the selection, which is still inside the title
             // paragraph.
             wordApp.Selection.ParagraphFormat.Alignment = Microsoft.Office.Interop.Word.WdParagraphAlignment.wdAlignParagraphCenter;
-            document.Paragraphs.Last.Range.Text = strTitle;
+            document.Paragraphs.Last.Range.Text = title;
             // The newline after the title starts a new paragraph. The EndKey call with wdStory
             // then moves the selection to the end of the document, so the table is created after
             // the title and not over it.
@@ -140,7 +140,7 @@ namespace NordaRo.ExportWord
                         // Data for item n goes to table row n+1, so row 1 always holds the
                         // headers.
                         if (irow == 1)
-                            table.Cell(irow, j).Range.Text = strHeadArry[j - 1];
+                            table.Cell(irow, j).Range.Text = headers[j - 1];
                         if (j == 1)
                             table.Cell(irow + 1, j).Range.Text = item.Id.ToString();
                         else if (j == 2)
@@ -155,10 +155,10 @@ namespace NordaRo.ExportWord
                             {
                                 string pic = item.TradeMark_Img;
 
-                                object unite = false;
-                                object linked = true;
-                                object savewith = table.Cell(irow + 1, j).Range; //图片生成
-                                wordApp.Application.ActiveDocument.InlineShapes.AddPicture(pic, ref unite, ref linked, ref savewith);
+                                object linkToFile = false;
+                                object saveWithDocument = true;
+                                object range = table.Cell(irow + 1, j).Range; //图片生成
+                                wordApp.Application.ActiveDocument.InlineShapes.AddPicture(pic, ref linkToFile, ref saveWithDocument, ref range);
                             }
                             catch (Exception)
                             {
@@ -186,7 +186,7 @@ namespace NordaRo.ExportWord
                         for (var j = 1; j <= column; j++)
                         {
                             if (irow == 1)
-                                table.Cell(irow, j).Range.Text = strHeadArry[j - 1];
+                                table.Cell(irow, j).Range.Text = headers[j - 1];
                             if (j == 1)
                                 table.Cell(irow + 1, j).Range.Text = item.Id.ToString();
                             else if (j == 2)
@@ -210,7 +210,7 @@ namespace NordaRo.ExportWord
                         for (var j = 1; j <= column; j++)
                         {
                             if (irow == 1)
-                                table.Cell(irow, j).Range.Text = strHeadArry[j - 1];
+                                table.Cell(irow, j).Range.Text = headers[j - 1];
                             if (j == 1)
                                 table.Cell(irow + 1, j).Range.Text = item.PublicationDate;
                             else if (j == 2)
@@ -230,7 +230,7 @@ namespace NordaRo.ExportWord
                         for (var j = 1; j <= column; j++)
                         {
                             if (irow == 1)
-                                table.Cell(irow, j).Range.Text = strHeadArry[j - 1];
+                                table.Cell(irow, j).Range.Text = headers[j - 1];
                             if (j == 1)
                                 table.Cell(irow + 1, j).Range.Text = item.Id.ToString();
                             else if (j == 2)
@@ -251,13 +251,13 @@ namespace NordaRo.ExportWord
 
                     string pic = dataObj.MarkImagePath;
 
-                    object unite = false;
-                    object linked = true;
+                    object linkToFile = false;
+                    object saveWithDocument = true;
                     // The picture goes into the range of cell (1,5). LinkToFile is false and
                     // SaveWithDocument is true, so the image is embedded in the file rather than
                     // linked to the path.
-                    object savewith = table.Cell(1, 5).Range; //图片生成
-                    wordApp.Application.ActiveDocument.InlineShapes.AddPicture(pic, ref unite, ref linked, ref savewith);
+                    object range = table.Cell(1, 5).Range; //图片生成
+                    wordApp.Application.ActiveDocument.InlineShapes.AddPicture(pic, ref linkToFile, ref saveWithDocument, ref range);
 
                     //合并第五列的第一行到第七行
                     table.Cell(1, 5).Select();
