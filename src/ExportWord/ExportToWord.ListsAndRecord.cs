@@ -64,12 +64,12 @@ namespace NordaRo.ExportWord
             #endregion
 
             #region 段落样式
-            int[] t_rows = null;
+            int[] columnWidths = null;
             word.Selection.ParagraphFormat.LineSpacing = 16f; //行间距
             word.Selection.ParagraphFormat.FirstLineIndent = 30f; //首行缩进
             #endregion
 
-            // Each case sets cols and the t_rows widths together, so t_rows must hold at least
+            // Each case sets cols and columnWidths together, so columnWidths must hold at least
             // cols entries or the width loop below goes out of range. Apart from SBDA, rows is the
             // data count plus one header row.
             switch (toWordType)
@@ -84,13 +84,13 @@ namespace NordaRo.ExportWord
                     if (QueryResult_ViewModel.Instance.ExportWithImg)
                     {
                         cols = 9;
-                        t_rows = new int[] { 27, 25, 60, 70, 50, 90, 65, 65, 50 };
+                        columnWidths = new int[] { 27, 25, 60, 70, 50, 90, 65, 65, 50 };
                         table_head = new string[9] { "序号", "类别", "注册号", "商标名称", "商标图样", "注册/申请人", "申请日期", "注册日期", "商标状态" };
                     }
                     else
                     {
                         cols = 8;
-                        t_rows = new int[] { 30, 30, 65, 80, 100, 65, 65, 50 };
+                        columnWidths = new int[] { 30, 30, 65, 80, 100, 65, 65, 50 };
                         table_head = new string[8] { "序号", "类别", "注册号", "商标名称", "注册/申请人", "申请日期", "注册日期", "商标状态" };
                     }
                     break;
@@ -98,7 +98,7 @@ namespace NordaRo.ExportWord
                     wname = "商标事务流程";
                     rows = SWLC_ViewModel.Instance.MarkCodeSW.Count() + 1;
                     cols = 5;
-                    t_rows = new int[] { 40, 80, 80, 200, 80 };
+                    columnWidths = new int[] { 40, 80, 80, 200, 80 };
                     table_head = new string[5] { "序号", "日期", "业务名称", "环节名称", "结论" };
                     source = SWLC_ViewModel.Instance.MarkCodeSW;
                     break;
@@ -106,7 +106,7 @@ namespace NordaRo.ExportWord
                     wname = "商标公告列表";
                     rows = SBGG_ViewModel.Instance.MarkCodeGG.BulletinInfoList.Count() + 1;
                     cols = 3;
-                    t_rows = new int[] { 150, 80, 250 };
+                    columnWidths = new int[] { 150, 80, 250 };
                     table_head = new string[3] { "出版日期", "公告期号", "公告事项" };
                     source = SBGG_ViewModel.Instance.MarkCodeGG.BulletinInfoList;
                     break;
@@ -114,7 +114,7 @@ namespace NordaRo.ExportWord
                     wname = "商品服务列表";
                     rows = SPFW_ViewModel.Instance.MarkCodeSP.Count() + 1;
                     cols = 3;
-                    t_rows = new int[] { 80, 250, 150 };
+                    columnWidths = new int[] { 80, 250, 150 };
                     table_head = new string[3] { "序号", "商品/服务（中文）", "群组" };
                     source = SPFW_ViewModel.Instance.MarkCodeSP;
                     break;
@@ -125,14 +125,14 @@ namespace NordaRo.ExportWord
                     // 15 rows.
                     rows = 15;
                     cols = 5;
-                    t_rows = new int[] { 80, 90, 80, 90, 150 };
+                    columnWidths = new int[] { 80, 90, 80, 90, 150 };
                     source = QueryResult_ViewModel.Instance.MarkCodeInfo;
                     break;
                 case ToWordType.SBDAfw:
                     wname = "商标服务列表";
                     rows = SPFW_ViewModel.Instance.MarkCodeSP.Count() + 1;
                     cols = 3;
-                    t_rows = new int[] { 80, 250, 150 };
+                    columnWidths = new int[] { 80, 250, 150 };
                     table_head = new string[3] { "序号", "商品/服务（中文）", "群组" };
                     source = SPFW_ViewModel.Instance.MarkCodeSP;
                     break;
@@ -175,13 +175,13 @@ namespace NordaRo.ExportWord
             table.Borders.OutsideLineStyle = WdLineStyle.wdLineStyleSingle;
             table.Borders.InsideLineStyle = WdLineStyle.wdLineStyleSingle;
 
-            //根据t_rows中的数据修改表格的每列宽度（以磅为单位）
-            if (t_rows != null)
+            //根据columnWidths中的数据修改表格的每列宽度（以磅为单位）
+            if (columnWidths != null)
             {
                 for (var i = 1; i <= cols; i++)
                 {
-                    // Word columns are 1-based while t_rows is 0-based, and widths are in points.
-                    table.Columns[i].Width = t_rows[i - 1];
+                    // Word columns are 1-based while columnWidths is 0-based, and widths are in points.
+                    table.Columns[i].Width = columnWidths[i - 1];
                 }
             }
 
