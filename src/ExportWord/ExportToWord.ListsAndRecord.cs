@@ -147,7 +147,7 @@ namespace NordaRo.ExportWord
             doc.Paragraphs.Last.Range.Font.Name = "微软雅黑";
             doc.Paragraphs.Last.Range.Font.Bold = 3;
             doc.Paragraphs.Last.Range.Font.Size = 20;
-            // The title paragraph is centred. Line 142 switches back to left alignment once the
+            // The title paragraph is centred. After EndKey it switches back to left alignment once the
             // cursor is past the title, so the table paragraph is not centred.
             word.Selection.ParagraphFormat.Alignment = WdParagraphAlignment.wdAlignParagraphCenter;//设置文字对齐方式
 
