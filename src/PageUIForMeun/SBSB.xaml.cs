@@ -49,8 +49,7 @@ namespace NordaRo.PageUIForMeun
                 else
                 {
                     OpenFileDialog openFile = new OpenFileDialog() { Filter = "图像文件|*.jpg;*.png;*.jpeg;*.bmp;*.gif|所有文件|*.*" };
-                    var flag = openFile.ShowDialog() == true;
-                    if (flag)
+                    if (openFile.ShowDialog() == true)
                     {
                         path = openFile.FileName;
                         // The mask is opened here and not closed in this method, so closing it is
