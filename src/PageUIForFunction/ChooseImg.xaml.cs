@@ -38,12 +38,12 @@ namespace NordaRo.PageUIForFunction
         /// </summary>
         public static int GridCount;
 
-        public ChooseImg(string _path)
+        public ChooseImg(string imagePath)
         {
             InitializeComponent();
             // A new window resets the shared recognition results so a previous image's keywords
             // and codes are not carried over.
-            Path = _path;
+            Path = imagePath;
             Instance = this;
             ImgChange = true;
             Parameter.cn = "";
@@ -79,9 +79,9 @@ namespace NordaRo.PageUIForFunction
             // returns.
             this.IsMaskVisible = true;
             var win = new CutPic(1, Path, null);
-            var bfm = ChangePic.ImageSourceToBitmap(Img.Source);
-            var bmm = ChangePic.BitmapToBitmapImage(bfm);
-            win.Img_Cut.ImageSource = bmm as BitmapImage;
+            var bitmap = ChangePic.ImageSourceToBitmap(Img.Source);
+            var bitmapImage = ChangePic.BitmapToBitmapImage(bitmap);
+            win.Img_Cut.ImageSource = bitmapImage;
             win.ShowDialog();
             this.IsMaskVisible = false;
         }
@@ -104,7 +104,7 @@ namespace NordaRo.PageUIForFunction
                 if (control_item.Header.ToString() == "商标识别")
                 {
                     bool mainImg = true;
-                    bool ShowTip = false;
+                    bool showTip = false;
                     SBSB_Edit control = new SBSB_Edit();
                     control_item.Content = control;
                     Public_Class.MaskOpen();
@@ -131,7 +131,7 @@ namespace NordaRo.PageUIForFunction
                             }
                             else
                             {
-                                int cn = 1;
+                                int cardNo = 1;
                                 List<string> selectIDs = new List<string>();
                                 foreach (var grid in ImgListPanel.Children)
                                 {
@@ -155,8 +155,8 @@ namespace NordaRo.PageUIForFunction
                                             // The MemoryStream is the dictionary key, so each card
                                             // is its own entry even when two cards have equal
                                             // pixels.
-                                            imgList.Add(ms, cn);
-                                            cn++;
+                                            imgList.Add(ms, cardNo);
+                                            cardNo++;
                                         }
                                     }
                                 }
@@ -170,12 +170,11 @@ namespace NordaRo.PageUIForFunction
                         foreach (var item in imgList)
                         {
                             using (var bitmap = new System.Drawing.Bitmap(item.Key)) bitmap.Save(path);
-                            string bubzkAll = string.Empty;
                             // Value 0 uploads a new source image and yields a new SrcImgID. Card
                             // uploads are attached to the SrcImgID already held from the tab
                             // switch.
-                            bubzkAll = item.Value == 0 ? QueryAPI.ImgUpLoadForm("uploadFile", path, "temp.jpg", "", -1) : QueryAPI.ImgUpLoadForm("uploadCardImg", path, "temp.jpg", User.SrcImgID, item.Value);
-                            var qr_img = JObject.Parse(bubzkAll);
+                            string uploadReply = item.Value == 0 ? QueryAPI.ImgUpLoadForm("uploadFile", path, "temp.jpg", "", -1) : QueryAPI.ImgUpLoadForm("uploadCardImg", path, "temp.jpg", User.SrcImgID, item.Value);
+                            var qr_img = JObject.Parse(uploadReply);
                             AutoUpgradeProgram.GeneralMethod.LogHelper.Info($"[ImgID_{item.Value}]\r\n" + qr_img);
                             if (item.Value == 0)
                             {
@@ -257,13 +256,13 @@ namespace NordaRo.PageUIForFunction
                             }
                             // The warning is shown only when the service answered status 1 but
                             // found no figurative element codes (none, or an empty array).
-                            ShowTip = success && Parameter.imgData.Replace("[]", "").IsNullOrEmpty();      // 判断是否显示警告提示信息
+                            showTip = success && Parameter.imgData.Replace("[]", "").IsNullOrEmpty();      // 判断是否显示警告提示信息
                         });
                     });
-                    // The continuation is awaited, so by here ShowTip has been set on the UI
+                    // The continuation is awaited, so by here showTip has been set on the UI
                     // thread.
                     handler.Close();
-                    if (ShowTip) Public_Class.MessageBoxShow("检测到的图形要素为空，若存在图形要素，请手动录入！", true);
+                    if (showTip) Public_Class.MessageBoxShow("检测到的图形要素为空，若存在图形要素，请手动录入！", true);
                     Public_Class.MaskClose();
                     break;
                 }
@@ -291,9 +290,8 @@ namespace NordaRo.PageUIForFunction
                 string Img_GetCon = "";
                 await System.Threading.Tasks.Task.Run(() =>
                 {
-                    string bubzkAll = string.Empty;
-                    bubzkAll = QueryAPI.ImgUpLoadForm("uploadFile", temppath, "temp.jpg", "", -1);
-                    var qr_img = JObject.Parse(bubzkAll);
+                    string uploadReply = QueryAPI.ImgUpLoadForm("uploadFile", temppath, "temp.jpg", "", -1);
+                    var qr_img = JObject.Parse(uploadReply);
                     AutoUpgradeProgram.GeneralMethod.LogHelper.Info("[ImgID]\r\n" + qr_img);
                     User.SrcImgID = qr_img["SrcImgID"].ToString();
                     Img_GetCon = QueryAPI.Img_GetContent(User.SrcImgID, 1, 0, "");
@@ -339,11 +337,11 @@ namespace NordaRo.PageUIForFunction
                         // so that re-adding the same names later does not collide.
                         for (int i = -6; i < GridCount; i++)
                         {
-                            var num = i < 0 ? "_" + (-i).ToString() : i.ToString();
-                            var element = Instance.ImgListPanel.FindName("ImgGrid" + num);
-                            if (element is Grid) Instance.ImgListPanel.UnregisterName("ImgGrid" + num);
-                            var element2 = Instance.ImgListPanel.FindName("ImgCbx" + num);
-                            if (element2 is CheckBox) Instance.ImgListPanel.UnregisterName("ImgCbx" + num);
+                            var suffix = i < 0 ? "_" + (-i).ToString() : i.ToString();
+                            var element = Instance.ImgListPanel.FindName("ImgGrid" + suffix);
+                            if (element is Grid) Instance.ImgListPanel.UnregisterName("ImgGrid" + suffix);
+                            var element2 = Instance.ImgListPanel.FindName("ImgCbx" + suffix);
+                            if (element2 is CheckBox) Instance.ImgListPanel.UnregisterName("ImgCbx" + suffix);
                         }
                         GridCount = 0;
                         ImgListPanel.Children.Clear();
