@@ -24,7 +24,7 @@ namespace NordaRo.PageUIForFunction
         /// The crop target: 1 replaces the main image, 2 adds to the image list, 3 sets the
         /// monitoring mark image.
         /// </summary>
-        private static int itype { get; set; }
+        private static int CropTarget { get; set; }
         /// <summary>
         /// Static, so the reset image is shared by every instance and belongs to whichever dialog
         /// was built last.
@@ -35,7 +35,7 @@ namespace NordaRo.PageUIForFunction
         {
             InitializeComponent();
             Instance = this;
-            itype = type;
+            CropTarget = type;
             // With no path the image comes from OriImgSource, so at least one of the two must be
             // given.
             if (string.IsNullOrWhiteSpace(_path))
@@ -80,18 +80,18 @@ namespace NordaRo.PageUIForFunction
                 Public_Class.MessageBoxShow("请上传图片！！！", false);
                 return;
             }
-            if (itype == 1)
+            if (CropTarget == 1)
             {
                 ChooseImg.ImgChange = true;
-                ChooseImg.Instance.Img.Source = (ImageSource)Img_Cut.GetCutImage();
+                ChooseImg.Instance.Img.Source = Img_Cut.GetCutImage();
             }
-            else if (itype == 2)
+            else if (CropTarget == 2)
             {
                 // The list accepts at most four images; any further crop is silently dropped.
                 if (ChooseImg.Instance.ImgListPanel.Children.Count < 4)
                     ChooseImg.AutoAddControl(null, Img_Cut.GetCutImage(), "");
             }
-            else if (itype == 3)
+            else if (CropTarget == 3)
             {
                 SBJC_ViewModel.Instance.MarkImage = Img_Cut.GetCutImage();
                 // A cropped image is new user content, so the mark-number flag and image name from
