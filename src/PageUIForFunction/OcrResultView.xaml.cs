@@ -47,7 +47,7 @@ namespace NordaRo.PageUIForFunction
                 {
                     // The constructor is expected to set ImageBasicCheck_ViewModel.Instance, which
                     // is read just below.
-                    var IbcViewModel = new ImageBasicCheck_ViewModel(0);
+                    new ImageBasicCheck_ViewModel(0);
                 }
                 Dispatcher.Invoke(() =>
                 {
