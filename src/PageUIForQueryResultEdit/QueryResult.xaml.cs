@@ -37,7 +37,7 @@ namespace NordaRo.PageUIForQueryResultEdit
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
             // Search type 0 starts in card view. Every other type starts in the table.
-            if (Class.Parameter.SearchiType == 0)//查询类型为商标,初始状态表格，不显示集合
+            if (Class.Parameter.SearchiType == Convert.ToInt32(Class.Enum.SearchType.SBSB))//查询类型为商标,初始状态表格，不显示集合
             {
                 DataGridList.Visibility = Visibility.Collapsed;
                 ItemsControlList.Visibility = Visibility.Visible;
@@ -281,7 +281,7 @@ namespace NordaRo.PageUIForQueryResultEdit
                 Loading.IsRunning = true;
                 // The offset is saved before loading and restored afterwards so the view stays
                 // where the user was when new rows are appended.
-                double VerBefore = scroll.VerticalOffset;
+                double offsetBefore = scroll.VerticalOffset;
                 // The next page is fetched off the UI thread so the list stays responsive while
                 // the loading tip is shown.
                 await Task.Run(() => {
@@ -289,11 +289,11 @@ namespace NordaRo.PageUIForQueryResultEdit
                 });
                 // One handler serves both the table and the card list, so the sender is cast to
                 // whichever control raised the event.
-                var dataGrid = e.Source.GetType() == typeof(DataGrid) ? sender as DataGrid : sender as ItemsControl;
+                var itemsControl = e.Source.GetType() == typeof(DataGrid) ? sender as DataGrid : sender as ItemsControl;
                 // Layout is forced first so the restored offset applies to the grown content and
                 // not the old extent.
-                dataGrid.UpdateLayout();
-                scroll.ScrollToVerticalOffset(VerBefore);
+                itemsControl.UpdateLayout();
+                scroll.ScrollToVerticalOffset(offsetBefore);
                 Loading.IsRunning = false;
                 TipLbl.Content = "加载完成";
                 TipPanel.Visibility = Visibility.Hidden;
@@ -364,8 +364,8 @@ namespace NordaRo.PageUIForQueryResultEdit
                 // Only the shown card list is positioned; in table view its containers are never laid out.
                 if (itemCtlScroll != null && ItemsControlList.Visibility == Visibility.Visible && QueryResult_ViewModel.Instance.QueryResultList.Where(v => v.IsSelected).Count() > 0)
                 {
-                    var First = QueryResult_ViewModel.Instance.QueryResultList.Where(v => v.IsSelected).First();
-                    DependencyObject container = this.ItemsControlList.ItemContainerGenerator.ContainerFromItem(First);
+                    var first = QueryResult_ViewModel.Instance.QueryResultList.Where(v => v.IsSelected).First();
+                    DependencyObject container = this.ItemsControlList.ItemContainerGenerator.ContainerFromItem(first);
                     if (container == null || VisualTreeHelper.GetChildrenCount(container) == 0) return;
                     var grid = VisualTreeHelper.GetChild(container, 0) as Grid;
                     // The card's top-left, measured relative to the scroll viewer, gives its
