@@ -26,14 +26,14 @@ namespace NordaRo.PageUIForQueryResultEdit
         {
             // "All" means only records with ID up to 100, not every record; "Checked" means ticked
             // records.
-            var iData = All.IsChecked.Value ? ViewModel.QueryResult_ViewModel.Instance.QueryResultList.Where(v => v.ID <= 100) : ViewModel.QueryResult_ViewModel.Instance.QueryResultList.Where(v => v.IsCheck);
-            if (iData.Count()>0)
+            var records = All.IsChecked.Value ? ViewModel.QueryResult_ViewModel.Instance.QueryResultList.Where(v => v.ID <= 100) : ViewModel.QueryResult_ViewModel.Instance.QueryResultList.Where(v => v.IsCheck);
+            if (records.Count()>0)
             {
                 this.Hide();
                 // ExportWithImg is set before printing, and the layout file is chosen by the same
                 // flag.
                 NordaRo.ViewModel.QueryResult_ViewModel.Instance.ExportWithImg = ExportImg.IsChecked.Value;
-                Print.PrintFuction.ToPrint(ExportImg.IsChecked.Value? "Print/QueryResult_Table.xaml" : "Print/QueryResultTableNonImg.xaml", iData, new Print.QueryResult_Table_DocumentRenderer());
+                Print.PrintFuction.ToPrint(ExportImg.IsChecked.Value? "Print/QueryResult_Table.xaml" : "Print/QueryResultTableNonImg.xaml", records, new Print.QueryResult_Table_DocumentRenderer());
             }
             else
             {
@@ -49,8 +49,8 @@ namespace NordaRo.PageUIForQueryResultEdit
         /// </summary>
         private async void Exportword_btn_Click(object sender, RoutedEventArgs e)
         {
-            var iData = All.IsChecked.Value ? ViewModel.QueryResult_ViewModel.Instance.QueryResultList.Where(v => v.ID <= 100) : ViewModel.QueryResult_ViewModel.Instance.QueryResultList.Where(v => v.IsCheck);
-            if (iData.Count() > 0)
+            var records = All.IsChecked.Value ? ViewModel.QueryResult_ViewModel.Instance.QueryResultList.Where(v => v.ID <= 100) : ViewModel.QueryResult_ViewModel.Instance.QueryResultList.Where(v => v.IsCheck);
+            if (records.Count() > 0)
             {
                 NordaRo.ViewModel.QueryResult_ViewModel.Instance.ToWordModel = All.IsChecked.Value;
                 NordaRo.ViewModel.QueryResult_ViewModel.Instance.ExportWithImg = ExportImg.IsChecked.Value;
