@@ -133,7 +133,7 @@ namespace NordaRo.Print
             // sequence runs its query twice. With zero items the loop never runs and the division
             // below is never reached.
             int count = queryResult.Count();
-            double count2 = 0;
+            double progress = 0;
             foreach (var item in queryResult)
             {
                 var row1 = new TableRow();
@@ -187,7 +187,7 @@ namespace NordaRo.Print
                         }
                         // When no image bytes come back, the Image cell is still added with a null
                         // Source, so the column count stays the same for every row.
-                        return (BitmapImage)null;
+                        return null;
                     });
                     img.Source = results.GetAwaiter().GetResult();
 
@@ -198,11 +198,11 @@ namespace NordaRo.Print
 
                 }
                 //进度条
-                count2 = (double)n / (double)count;
+                progress = (double)n / count;
                 SaveProgressBar.Instance.pbar.Dispatcher.Invoke(
                                            System.Windows.Threading.DispatcherPriority.Background,
                                            new Action<System.Windows.DependencyProperty, object>(SaveProgressBar.Instance.pbar.SetValue),
-                                           System.Windows.Controls.Primitives.RangeBase.ValueProperty, count2);
+                                           System.Windows.Controls.Primitives.RangeBase.ValueProperty, progress);
 
                 // Cell order must match the column order defined in the table template. The image
                 // column is present only when ExportWithImg is true, and the template has to match
@@ -289,8 +289,8 @@ namespace NordaRo.Print
             TableRowGroup tableRowGroup = doc.FindName("RowsDetails") as TableRowGroup;
             Style borderedCellStyle = doc.Resources["BorderedCell"] as Style;
             // The data must be this exact collection type; any other IEnumerable fails the cast.
-            var sbda_model = (System.Collections.ObjectModel.ObservableCollection<CommodityServiceModel>)data;
-            foreach (var item in sbda_model)
+            var services = (System.Collections.ObjectModel.ObservableCollection<CommodityServiceModel>)data;
+            foreach (var item in services)
             {
                 var row1 = new TableRow();
                 row1.FontWeight = System.Windows.FontWeights.Bold;
@@ -345,7 +345,7 @@ namespace NordaRo.Print
                                        System.Windows.Controls.Primitives.RangeBase.ValueProperty, 0.0);
             int n = 1;
             int count = sbgg_model.BulletinInfoList.Count();
-            double count2 = 0;
+            double progress = 0;
             // Each bulletin becomes four single-cell rows: class and number, publication name,
             // date, and the image.
             foreach (var item in sbgg_model.BulletinInfoList)
@@ -386,17 +386,17 @@ namespace NordaRo.Print
 
 
 
-                count2 = (double)n / (double)count;
+                progress = (double)n / count;
                 SaveProgressBar.Instance.pbar.Dispatcher.Invoke(
                                            System.Windows.Threading.DispatcherPriority.Background,
                                            new Action<System.Windows.DependencyProperty, object>(SaveProgressBar.Instance.pbar.SetValue),
-                                           System.Windows.Controls.Primitives.RangeBase.ValueProperty, count2);
+                                           System.Windows.Controls.Primitives.RangeBase.ValueProperty, progress);
 
                 var row4 = new TableRow();
                 // The fixed height of 870 makes one announcement image fill most of a page at the
                 // template's size.
-                var paragraph4 = new Image() { Height = 870, Source = item.BulImage };
-                BlockUIContainer ins = new BlockUIContainer(paragraph4);
+                var image = new Image() { Height = 870, Source = item.BulImage };
+                BlockUIContainer ins = new BlockUIContainer(image);
                 var cell4 = new TableCell(ins);
                 row4.Cells.Add(cell4);
                 // Rows are added only after the image is resolved, so each group of four stays in

@@ -59,7 +59,7 @@ namespace NordaRo.Print
             // If total is 0 the loop never runs, so there is no division by zero; Count()
             // enumerates the items once before the loop enumerates them again.
             int total = items.Count();
-            double res = 0.0;
+            double progress = 0.0;
             var detailRows = doc.FindName("RowsDetails") as TableRowGroup;
             var tableBorder = doc.Resources["BorderedCell"] as Style;
             foreach (var item in items)
@@ -107,8 +107,8 @@ namespace NordaRo.Print
                 tr.Cells.Add(tableCell);
                 // Fraction done after this row, between 0 and 1 to match the bar's Maximum of 1;
                 // for example, row 3 of 12 gives 0.25.
-                res = (double)i / total;
-                SaveProgressBar.Instance.pbar.Dispatcher.Invoke(new Action<DependencyProperty, object>(SaveProgressBar.Instance.pbar.SetValue), DispatcherPriority.Background, RangeBase.ValueProperty, res);
+                progress = (double)i / total;
+                SaveProgressBar.Instance.pbar.Dispatcher.Invoke(new Action<DependencyProperty, object>(SaveProgressBar.Instance.pbar.SetValue), DispatcherPriority.Background, RangeBase.ValueProperty, progress);
 
 
                 paragrap = new Paragraph(new Run(item.MarkClass));
