@@ -175,7 +175,7 @@ namespace NordaRo.PageUIForMeun
             }
             int iType = Convert.ToInt32(SearchType.SBCX);
             Parameter.SearchiType = iType;
-            string cnname = "查询结果";
+            string tabHeader = "查询结果";
             bool isHaveContent = false;
             QueryResult_ViewModel queryResult_ViewModel = null;
             WPF_GF.Public_Class.MaskOpen();
@@ -200,17 +200,17 @@ namespace NordaRo.PageUIForMeun
                         // throw.
                         foreach (TabItem item in MainWindow.Instance.TabControl.Items)
                         {
-                            if (item.Header.ToString() == cnname)
+                            if (item.Header.ToString() == tabHeader)
                             {
                                 MainWindow.Instance.TabControl.Items.Remove(item);
-                                MainWindow.RepeatList.Remove(cnname);
+                                MainWindow.RepeatList.Remove(tabHeader);
                                 break;
                             }
                         }
 
                         MainWindow.Instance.TabControl.Items.Add(new TabItem
                         {
-                            Header = cnname,
+                            Header = tabHeader,
                             IsSelected = true,
                             Content = QueryResultWin
                         });
@@ -218,7 +218,7 @@ namespace NordaRo.PageUIForMeun
                         // The data context is set after the tab is added, so the view receives the
                         // view model once it is in the visual tree.
                         QueryResultWin.DataContext = queryResult_ViewModel;
-                        MainWindow.RepeatList.Add(cnname);
+                        MainWindow.RepeatList.Add(tabHeader);
                     });
                 }
             });

@@ -57,7 +57,7 @@ namespace NordaRo.PageUIForMeun
             }
             int iType = Convert.ToInt32(SearchType.SBSB);
             Parameter.SearchiType = iType;
-            string cnname = "查询结果";
+            string tabHeader = "查询结果";
             QueryResult_ViewModel queryResult_ViewModel = null;
             Public_Class.MaskOpen();
             IPendingHandler handler = PendingBox.Show("正在执行查询...", "", false, Application.Current.MainWindow);
@@ -66,17 +66,17 @@ namespace NordaRo.PageUIForMeun
             {
                 foreach (TabItem item in MainWindow.Instance.TabControl.Items)
                 {
-                    if (item.Header.ToString() == cnname)
+                    if (item.Header.ToString() == tabHeader)
                     {
                         MainWindow.Instance.TabControl.Items.Remove(item);
-                        MainWindow.RepeatList.Remove(cnname);
+                        MainWindow.RepeatList.Remove(tabHeader);
                         break;
                     }
                 }
                 QueryResult QueryResultWin = new QueryResult();
-                MainWindow.Instance.TabControl.Items.Add(new TabItem { Header = cnname, IsSelected = true, Content = QueryResultWin });
+                MainWindow.Instance.TabControl.Items.Add(new TabItem { Header = tabHeader, IsSelected = true, Content = QueryResultWin });
                 QueryResultWin.DataContext = queryResult_ViewModel;
-                MainWindow.RepeatList.Add(cnname);
+                MainWindow.RepeatList.Add(tabHeader);
                 // 显示已选图片
                 MainWindow.Instance.ShowTradeMarkImg.Source = SBSB_ViewModel.Instance.SearchImg;
                 MainWindow.Instance.ShowImg.IsChecked = true;
