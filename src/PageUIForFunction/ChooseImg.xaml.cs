@@ -196,11 +196,11 @@ namespace NordaRo.PageUIForFunction
 
                         // The second argument is 1 for the whole image and 0 for confirmed cards.
                         Img_GetCon = QueryAPI.Img_GetContent(User.SrcImgID, mainImg ? 1 : 0, 1, "");
-                    }).ContinueWith(ant =>
+                    }).ContinueWith(task =>
                     {
                         // A failed upload or request leaves the page without the previous image's
                         // words and codes.
-                        if (ant.Exception != null)
+                        if (task.Exception != null)
                         {
                             Public_Class.MessageBoxShow_Dispatcher("操作失败！", false);
                             return;
@@ -296,11 +296,11 @@ namespace NordaRo.PageUIForFunction
                     User.SrcImgID = qr_img["SrcImgID"].ToString();
                     Img_GetCon = QueryAPI.Img_GetContent(User.SrcImgID, 1, 0, "");
                     if (File.Exists(temppath)) File.Delete(temppath);
-                }).ContinueWith(ant =>
+                }).ContinueWith(task =>
                 {
                     // Cleared once the upload went through, even when parsing fails, so the same
                     // image is not re-uploaded on every tab switch; a failed upload is tried again.
-                    ImgChange = ant.Exception != null;  // 更新成功后不再做其他变更
+                    ImgChange = task.Exception != null;  // 更新成功后不再做其他变更
                     if (ImgChange)
                     {
                         Parameter.cardImage = "";

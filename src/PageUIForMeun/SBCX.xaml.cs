@@ -186,9 +186,9 @@ namespace NordaRo.PageUIForMeun
             {
                 queryResult_ViewModel = new QueryResult_ViewModel(iType);
                 isHaveContent = queryResult_ViewModel.QueryResultList != null && queryResult_ViewModel.QueryResultList.Count() > 0;
-            }).ContinueWith(ant =>
+            }).ContinueWith(task =>
             {
-                if (ant.Exception != null)
+                if (task.Exception != null)
                     WPF_GF.Public_Class.MessageBoxShow_Dispatcher("操作失败！请稍后重试！", false);
                 if (isHaveContent)
                 {
