@@ -210,24 +210,24 @@ namespace NordaRo.PageUIForFunction
                         {
                             try
                             {
-                                var qr2 = JObject.Parse(Img_GetCon);
-                                AutoUpgradeProgram.GeneralMethod.LogHelper.Info(qr2.ToString());
-                                if (qr2["status"].ToString() == "1")
+                                var reply = JObject.Parse(Img_GetCon);
+                                AutoUpgradeProgram.GeneralMethod.LogHelper.Info(reply.ToString());
+                                if (reply["status"].ToString() == "1")
                                 {
                                     success = true;
-                                    var qr3 = JObject.Parse(qr2["data"].ToString());
+                                    var data = JObject.Parse(reply["data"].ToString());
                                     // Keywords are taken only in auto mode; in card mode the ones
                                     // set by the tab switch stay in place.
                                     if (mainImg)
                                     {
-                                        Parameter.cn = !qr3["keyWordCn"].ToString().IsNullOrEmpty() ? qr3["keyWordCn"].ToString() : "";
-                                        Parameter.en = !qr3["keyWordEn"].ToString().IsNullOrEmpty() ? qr3["keyWordEn"].ToString() : "";
+                                        Parameter.cn = !data["keyWordCn"].ToString().IsNullOrEmpty() ? data["keyWordCn"].ToString() : "";
+                                        Parameter.en = !data["keyWordEn"].ToString().IsNullOrEmpty() ? data["keyWordEn"].ToString() : "";
                                     }
-                                    Parameter.imgData = !qr3["imgData"].ToString().IsNullOrEmpty() ? qr3["imgData"].ToString() : "";
+                                    Parameter.imgData = !data["imgData"].ToString().IsNullOrEmpty() ? data["imgData"].ToString() : "";
                                 }
                                 else
                                 {
-                                    Public_Class.MessageBoxShow_Dispatcher(Public_Class.dataStatus_2(Convert.ToInt32(qr2["status"])), false);
+                                    Public_Class.MessageBoxShow_Dispatcher(Public_Class.dataStatus_2(Convert.ToInt32(reply["status"])), false);
                                 }
                             }
                             catch
@@ -310,18 +310,18 @@ namespace NordaRo.PageUIForFunction
                     {
                         try
                         {
-                            var qr2 = JObject.Parse(Img_GetCon);
-                            AutoUpgradeProgram.GeneralMethod.LogHelper.Info(qr2.ToString());
-                            if (qr2["status"].ToString() == "1")
+                            var reply = JObject.Parse(Img_GetCon);
+                            AutoUpgradeProgram.GeneralMethod.LogHelper.Info(reply.ToString());
+                            if (reply["status"].ToString() == "1")
                             {
-                                var qr3 = JObject.Parse(qr2["data"].ToString());
-                                Parameter.cn = !qr3["keyWordCn"].ToString().IsNullOrEmpty() ? qr3["keyWordCn"].ToString() : "";
-                                Parameter.en = !qr3["keyWordEn"].ToString().IsNullOrEmpty() ? qr3["keyWordEn"].ToString() : "";
-                                Parameter.cardImage = !qr3["cardImage"].ToString().IsNullOrEmpty() ? qr3["cardImage"].ToString() : "";
+                                var data = JObject.Parse(reply["data"].ToString());
+                                Parameter.cn = !data["keyWordCn"].ToString().IsNullOrEmpty() ? data["keyWordCn"].ToString() : "";
+                                Parameter.en = !data["keyWordEn"].ToString().IsNullOrEmpty() ? data["keyWordEn"].ToString() : "";
+                                Parameter.cardImage = !data["cardImage"].ToString().IsNullOrEmpty() ? data["cardImage"].ToString() : "";
                             }
                             else
                             {
-                                Public_Class.MessageBoxShow_Dispatcher(Public_Class.dataStatus_2(Convert.ToInt32(qr2["status"])), false);
+                                Public_Class.MessageBoxShow_Dispatcher(Public_Class.dataStatus_2(Convert.ToInt32(reply["status"])), false);
                             }
                         }
                         catch
