@@ -118,10 +118,10 @@ namespace NordaRo.Print
                                           new Action<System.Windows.DependencyProperty, object>(SaveProgressBar.Instance.pbar.SetValue),
                                           System.Windows.Controls.Primitives.RangeBase.ValueProperty, 0.0);
             //保持显示在最上层
-            Application.Current.Dispatcher.Invoke((Action)(() =>
+            Application.Current.Dispatcher.Invoke(() =>
             {
                 SaveProgressBar.Instance.Show();
-            }));
+            });
             // Reset to 0 after showing, so a bar left at 1.0 by an earlier render starts empty
             // even when it was just created.
             SaveProgressBar.Instance.pbar.Dispatcher.Invoke(
@@ -229,10 +229,10 @@ namespace NordaRo.Print
                 tableRowGroup.Rows.Add(row1);
                 n++;
             }
-            Application.Current.Dispatcher.Invoke((Action)(() =>
+            Application.Current.Dispatcher.Invoke(() =>
             {
                 SaveProgressBar.Instance.Hide();
-            }));
+            });
         }
     }
     #endregion
@@ -335,10 +335,10 @@ namespace NordaRo.Print
                                           new Action<System.Windows.DependencyProperty, object>(SaveProgressBar.Instance.pbar.SetValue),
                                           System.Windows.Controls.Primitives.RangeBase.ValueProperty, 0.0);
             //保持显示在最上层
-            Application.Current.Dispatcher.Invoke((Action)(() =>
+            Application.Current.Dispatcher.Invoke(() =>
             {
                 SaveProgressBar.Instance.Show();
-            }));
+            });
             SaveProgressBar.Instance.pbar.Dispatcher.Invoke(
                                        System.Windows.Threading.DispatcherPriority.Background,
                                        new Action<System.Windows.DependencyProperty, object>(SaveProgressBar.Instance.pbar.SetValue),
@@ -407,10 +407,10 @@ namespace NordaRo.Print
                 tableRowGroup.Rows.Add(row4);
                 n++;
             }
-            Application.Current.Dispatcher.Invoke((Action)(() =>
+            Application.Current.Dispatcher.Invoke(() =>
             {
                 SaveProgressBar.Instance.Hide();
-            }));
+            });
         }
 
         /// <summary>
