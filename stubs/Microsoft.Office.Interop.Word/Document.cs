@@ -38,10 +38,10 @@ namespace Microsoft.Office.Interop.Word
         /// table row with its cells tab-separated, and "[图片] path" for each picture. The other
         /// arguments (format and save options) are ignored.
         /// </summary>
-        public void SaveAs(ref object FileName, ref object FileFormat, ref object LockComments, ref object Password,
-            ref object AddToRecentFiles, ref object WritePassword, ref object ReadOnlyRecommended, ref object EmbedTrueTypeFonts, ref object SaveNativePictureFormat,
-            ref object SaveFormsData, ref object SaveAsAOCELetter, ref object Encoding, ref object InsertLineBreaks, ref object AllowSubstitutions,
-            ref object LineEnding, ref object AddBiDiMarks)
+        public void SaveAs(ref object FileName, ref object FileFormat, ref object option3, ref object option4,
+            ref object option5, ref object option6, ref object option7, ref object option8, ref object option9,
+            ref object option10, ref object option11, ref object option12, ref object option13, ref object option14,
+            ref object option15, ref object option16)
         {
             var lines = new List<string>();
             foreach (object block in Blocks)
