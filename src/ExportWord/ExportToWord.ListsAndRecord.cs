@@ -147,8 +147,8 @@ namespace NordaRo.ExportWord
             doc.Paragraphs.Last.Range.Font.Name = "微软雅黑";
             doc.Paragraphs.Last.Range.Font.Bold = 3;
             doc.Paragraphs.Last.Range.Font.Size = 20;
-            // The title paragraph is centred. After EndKey it switches back to left alignment once the
-            // cursor is past the title, so the table paragraph is not centred.
+            // The title paragraph is centred. After the EndKey call below the alignment goes back
+            // to left, so the table paragraph is not centred.
             word.Selection.ParagraphFormat.Alignment = WdParagraphAlignment.wdAlignParagraphCenter;//设置文字对齐方式
 
             //添加标题
